@@ -1,0 +1,9 @@
+namespace SolvoZo.Squid
+{
+    public enum NoiseSystem
+    {
+        NoiseHub,
+        NoiseTools,
+        CommsAPI
+    }
+}
