@@ -6,7 +6,6 @@ using System.Text;
 using System.Runtime.InteropServices;
 using System.Threading;
 
-using SolvoZo.Squid.Data.Export;
 using SolvoZo.Squid.Database;
 using SolvoZo.Squid.Data.Measurement;
 using SolvoZo.Squid.Extra;
@@ -15,6 +14,7 @@ using SolvoZo.Squid.Languages;
 
 namespace SolvoZo.Squid.Data.ImportExport
 {
+	using Measurement = SolvoZo.Squid.Data.Measurement.Measurement;
 	/// <summary>
 	/// Description of LeqFile.
 	/// </summary>
