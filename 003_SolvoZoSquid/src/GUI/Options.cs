@@ -11,6 +11,7 @@ using SolvoZo.Squid.Languages;
 using SolvoZo.Squid.Resources;
 
 namespace SolvoZo.Squid.GUI {
+    using Instrument = SolvoZo.Squid.Data.Instrument;
     /// <summary>
     /// GUI form allowing users to edit settings.
     /// </summary>

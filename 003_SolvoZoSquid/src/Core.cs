@@ -1,0 +1,410 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+
+using SolvoZo.Squid.Data;
+using SolvoZo.Squid.Database;
+using SolvoZo.Squid.Extra;
+using SolvoZo.Squid.Languages;
+
+using Measurement = SolvoZo.Squid.Data.Measurement.Measurement;
+
+namespace SolvoZo.Squid {
+    /// <summary>
+    /// The heart of the program: owns the settings and data databases in its data folder, the
+    /// settings, the licensed features and the instruments, and passes events on to the sinks
+    /// attached to it.
+    /// </summary>
+    public class Core {
+
+        #region Fields
+
+        /// <summary>
+        /// The help folder beside the program, ending with a separator.
+        /// </summary>
+        public static readonly string HELP_PATH = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "help") + Path.DirectorySeparatorChar;
+
+        private const string SETTINGS_FILE = "Settings.vdb";
+        private const string DATA_FILE = "Data.vdb";
+
+        /// <summary>
+        /// The measurement tables and their time column, as the measurement index covers them.
+        /// </summary>
+        private static readonly string[,] MEASUREMENT_TABLES = {
+            { "Alarm", "Time" }, { "Alert", "Time" }, { "Calibration", "Time" }, { "Command", "Time" },
+            { "Measurement", "StartTime" }, { "Event", "StartTime" }, { "Weather", "StartTime" }, { "TimeHistory", "StartTime" } };
+
+        private string dataFolder;
+        private string settingsFile;
+        private string dataFile;
+        private bool firstRun;
+        private CoreSettings settings;
+        private string[] features;
+        private Data.Instrument[] instruments;
+        private Dictionary<int, string> statusMessages = new Dictionary<int, string>();
+        private List<string> systemErrors = new List<string>();
+        private List<CoreEventData> eventSinks = new List<CoreEventData>();
+
+        #endregion
+
+        #region Constructor
+
+        /// <summary>
+        /// Opens the data folder, creating it and both databases from the schema scripts beside the
+        /// program when they are missing (a first run).
+        /// </summary>
+        public Core(string dataFolder) {
+            this.dataFolder = Path.GetFullPath(dataFolder);
+            Directory.CreateDirectory(this.dataFolder);
+            settingsFile = Path.Combine(this.dataFolder, SETTINGS_FILE);
+            dataFile = Path.Combine(this.dataFolder, DATA_FILE);
+
+            firstRun = CreateDatabase(settingsFile, "Settings.sql") | CreateDatabase(dataFile, "Data.sql");
+            ReloadSettings();
+        }
+
+        private static bool CreateDatabase(string file, string schema) {
+            if (File.Exists(file)) {
+                return false;
+            }
+            DBConnection conn = new DBConnection(file);
+            try {
+                conn.ExecuteScript(File.ReadAllText(Path.Combine(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "schema"), schema)));
+            } finally {
+                conn.Dispose();
+            }
+            return true;
+        }
+
+        #endregion
+
+        #region Properties
+
+        /// <summary>
+        /// True when this start created the databases.
+        /// </summary>
+        public bool FirstRun {
+            get { return firstRun; }
+        }
+
+        public string DataFolder {
+            get { return dataFolder; }
+        }
+
+        /// <summary>
+        /// A new connection to the settings database; the caller disposes it.
+        /// </summary>
+        public DBConnection SettingsDatabase {
+            get { return new DBConnection(settingsFile); }
+        }
+
+        /// <summary>
+        /// A new connection to the data database; the caller disposes it.
+        /// </summary>
+        public DBConnection MainDatabase {
+            get { return new DBConnection(dataFile); }
+        }
+
+        public DBConnection MainDatabaseReadOnly {
+            get { return new DBConnection(dataFile, true); }
+        }
+
+        public CoreSettings Settings {
+            get { return settings; }
+        }
+
+        /// <summary>
+        /// The features of the stored licence: its edition's standard features and the ones its
+        /// key holds. None without a valid licence.
+        /// </summary>
+        public string[] Features {
+            get { return features; }
+        }
+
+        public Data.Instrument[] AvailableInstruments {
+            get { return instruments; }
+        }
+
+        #endregion
+
+        #region Settings
+
+        /// <summary>
+        /// Reads the settings, the licence and the instruments again.
+        /// </summary>
+        public void ReloadSettings() {
+            Dictionary<string, string> values = new Dictionary<string, string>();
+            DBConnection conn = SettingsDatabase;
+            try {
+                conn.Open();
+                DBReader reader = conn.ExecuteReader(new DBCommand("SELECT Name, Value FROM Settings"));
+                while (reader.Read()) {
+                    values[reader.GetString(0)] = reader.GetString(1);
+                }
+                reader.Dispose();
+            } catch (DBException ex) {
+                ErrorLogger.Log(ex, "cannot read settings");
+            } finally {
+                conn.Close();
+                conn.Dispose();
+            }
+            settings = new CoreSettings(values);
+            features = LoadFeatures(values);
+            instruments = LoadInstruments();
+        }
+
+        private static string[] LoadFeatures(Dictionary<string, string> values) {
+            string name, company, key, edition;
+            values.TryGetValue("Name", out name);
+            values.TryGetValue("Company", out company);
+            values.TryGetValue("LicenseKey", out key);
+            if (String.IsNullOrEmpty(key)) {
+                return new string[0];
+            }
+            string[] licensed = License.DecodeKey(name, company, key, out edition);
+            if (licensed == null) {
+                return new string[0];
+            }
+            List<string> result = new List<string>(License.GetStandardFeatures(edition));
+            foreach (string feature in licensed) {
+                if (feature.Length > 0 && !result.Contains(feature)) {
+                    result.Add(feature);
+                }
+            }
+            return result.ToArray();
+        }
+
+        private Data.Instrument[] LoadInstruments() {
+            List<Data.Instrument> result = new List<Data.Instrument>();
+            DBConnection conn = MainDatabase;
+            try {
+                conn.Open();
+                DBReader reader = conn.ExecuteReader(new DBCommand(
+                    "SELECT Instrument.ID, Name, Longitude, Latitude, Instrument.Type, Serial, IDChar, Enabled, [Group] " +
+                    "FROM Instrument LEFT JOIN IConnection ON Instrument.ID = IConnection.Instrument ORDER BY Name"));
+                while (reader.Read()) {
+                    result.Add(new Data.Instrument(reader.GetInt(0), reader.GetString(1), reader.GetDecimal(2), reader.GetDecimal(3),
+                        reader.GetString(4), null, reader.GetString(5), reader.GetString(6), reader.GetBool(7), reader.GetString(8)));
+                }
+                reader.Dispose();
+            } catch (DBException ex) {
+                ErrorLogger.Log(ex, "cannot read instruments");
+            } finally {
+                conn.Close();
+                conn.Dispose();
+            }
+            return result.ToArray();
+        }
+
+        /// <summary>
+        /// The name of an instrument, or an empty string for an unknown id.
+        /// </summary>
+        public string GetInstrumentName(int instrument) {
+            foreach (Data.Instrument i in instruments) {
+                if (i.Id == instrument) {
+                    return i.Name;
+                }
+            }
+            return "";
+        }
+
+        #endregion
+
+        #region Start and stop
+
+        public void Start() {
+        }
+
+        public void Stop() {
+        }
+
+        /// <summary>
+        /// Stops all work on the databases, e.g. while one is packed.
+        /// </summary>
+        public void Pause() {
+            Stop();
+            DBConnection.ClearAllPools();
+        }
+
+        public void Restart() {
+            Start();
+        }
+
+        #endregion
+
+        #region Events
+
+        /// <summary>
+        /// Attaches a sink to the events named in types (StatusChanged, LevelChanged, AlarmRaised,
+        /// DownloadComplete, Alert, StorageStatusChanged).
+        /// </summary>
+        public void AttachEvents(CoreEventHelper client, string[] types) {
+            Delegate[] handlers = {
+                new Func<int, string, bool>(client.StatusChanged),
+                new Func<int, float, string, bool>(client.LevelChanged),
+                new Func<int, string[], bool>(client.AlarmRaised),
+                new Func<int, string[], bool>(client.DownloadComplete),
+                new Func<int, DateTime, float[], float, float, string, bool, bool>(client.Alert),
+                new Func<string, int, bool>(client.StorageStatusChanged) };
+            lock (eventSinks) {
+                foreach (Delegate handler in handlers) {
+                    if (CoreEventHelper.IsAttachedTo(handler.Method.Name, types)) {
+                        eventSinks.Add(new CoreEventData { Client = client, Delegate = handler });
+                    }
+                }
+            }
+        }
+
+        public void DetachEvents(CoreEventHelper client) {
+            lock (eventSinks) {
+                eventSinks.RemoveAll(data => data.Client == client);
+            }
+        }
+
+        /// <summary>
+        /// Calls each sink attached to the event; a sink that fails is logged and detached.
+        /// </summary>
+        private void RaiseEvent(string type, params object[] args) {
+            CoreEventData[] sinks;
+            lock (eventSinks) {
+                sinks = eventSinks.ToArray();
+            }
+            foreach (CoreEventData data in sinks) {
+                Delegate handler = (Delegate)data.Delegate;
+                if (handler.Method.Name == type) {
+                    try {
+                        handler.DynamicInvoke(args);
+                    } catch (Exception ex) {
+                        ErrorLogger.Log(ex, "event sink failed, detached");
+                        DetachEvents(data.Client);
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Keeps the status of an instrument (0: the program) and passes it to the sinks.
+        /// </summary>
+        public void InvokeStatusChanged(int instrument, string status) {
+            lock (statusMessages) {
+                statusMessages[instrument] = status;
+            }
+            RaiseEvent("StatusChanged", instrument, status);
+        }
+
+        public string GetStatusMessage(int instrument) {
+            string status;
+            lock (statusMessages) {
+                return statusMessages.TryGetValue(instrument, out status) ? status : "";
+            }
+        }
+
+        public void InvokeAlert(int instrument, DateTime time, float[] levels, float threshold1, float threshold2, string levelType, bool complete) {
+            RaiseEvent("Alert", instrument, time, levels, threshold1, threshold2, levelType, complete);
+        }
+
+        /// <summary>
+        /// Logs an error of a part of the program and keeps it, newest last.
+        /// </summary>
+        public void AddSystemError(string error) {
+            ErrorLogger.Log(error);
+            lock (systemErrors) {
+                systemErrors.Add(DateTime.Now.ToString(CultureInfo.CurrentCulture) + " " + error);
+            }
+            InvokeStatusChanged(0, error);
+        }
+
+        #endregion
+
+        #region Measurement index
+
+        /// <summary>
+        /// Marks that the instrument has measurements of a type on a day.
+        /// </summary>
+        public void UpdateMeasurementIndex(int instrument, string type, DateTime date) {
+            DBConnection conn = MainDatabase;
+            try {
+                conn.Open();
+                Measurement.UpdateIndex(conn, instrument, type, date);
+            } finally {
+                conn.Close();
+                conn.Dispose();
+            }
+        }
+
+        /// <summary>
+        /// Removes every entry of the measurement index and recreates it from the measurement
+        /// tables.
+        /// </summary>
+        public void RebuildMeasurementIndex() {
+            InvokeStatusChanged(0, Language.RebuildingMeasurementIndex);
+            DBConnection conn = MainDatabase;
+            try {
+                conn.Open();
+                conn.Execute(new DBCommand("DELETE FROM MeasurementIndex"));
+                for (int t = 0; t < MEASUREMENT_TABLES.GetLength(0); t++) {
+                    List<KeyValuePair<int, DateTime>> days = new List<KeyValuePair<int, DateTime>>();
+                    DBRemoteReader reader = conn.ExecuteRemoteReader(new DBCommand("SELECT Instrument, " + MEASUREMENT_TABLES[t, 1] + " FROM " + MEASUREMENT_TABLES[t, 0]));
+                    while (reader.Read()) {
+                        KeyValuePair<int, DateTime> day = new KeyValuePair<int, DateTime>(reader.GetInt(0), reader.GetDateTime(1).Date);
+                        if (!days.Contains(day)) {
+                            days.Add(day);
+                        }
+                    }
+                    foreach (KeyValuePair<int, DateTime> day in days) {
+                        Measurement.UpdateIndex(conn, day.Key, MEASUREMENT_TABLES[t, 0], day.Value);
+                    }
+                }
+            } catch (DBException ex) {
+                AddSystemError(ex.Message);
+            } finally {
+                conn.Close();
+                conn.Dispose();
+            }
+            InvokeStatusChanged(0, "");
+        }
+
+        /// <summary>
+        /// Deletes measurements that repeat another of the same instrument and time, keeping the
+        /// first stored, and the values of the deleted ones.
+        /// </summary>
+        public void RemoveDuplicateMeasurements() {
+            InvokeStatusChanged(0, Language.RemovingDuplicateMeasurements);
+            DBConnection conn = MainDatabase;
+            try {
+                conn.Open();
+                for (int t = 0; t < MEASUREMENT_TABLES.GetLength(0); t++) {
+                    string table = MEASUREMENT_TABLES[t, 0];
+                    conn.Execute(new DBCommand("DELETE FROM " + table + " WHERE ID NOT IN (SELECT MIN(ID) FROM " + table +
+                                               " GROUP BY Instrument, " + MEASUREMENT_TABLES[t, 1] + ")"));
+                }
+                foreach (string table in new string[] { "Calibration", "Event", "Measurement" }) {
+                    conn.Execute(new DBCommand("DELETE FROM " + table + "Value WHERE Measurement NOT IN (SELECT ID FROM " + table + ")"));
+                }
+                conn.Execute(new DBCommand("DELETE FROM TimeHistorySegment WHERE Event NOT IN (SELECT ID FROM Event)"));
+            } catch (DBException ex) {
+                AddSystemError(ex.Message);
+            } finally {
+                conn.Close();
+                conn.Dispose();
+            }
+            InvokeStatusChanged(0, "");
+        }
+
+        #endregion
+
+        #region Files
+
+        /// <summary>
+        /// The file in the culture's sub-folder of its folder when there is one (help/de/tip.html
+        /// for help/tip.html), else the file itself.
+        /// </summary>
+        public static string GetLocalisedFile(CultureInfo culture, string file) {
+            string localised = Path.Combine(Path.Combine(Path.GetDirectoryName(file), culture.Name), Path.GetFileName(file));
+            return culture.Name.Length > 0 && File.Exists(localised) ? localised : file;
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,79 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+
+namespace SolvoZo.Squid
+{
+    /// <summary>
+    /// The settings Core and its parts read, taken from the Settings table. A missing or
+    /// unreadable value keeps its default.
+    /// </summary>
+    public class CoreSettings
+    {
+        private Dictionary<string, string> values;
+
+        internal CoreSettings(Dictionary<string, string> values)
+        {
+            this.values = values;
+        }
+
+        private string GetString(string name, string defaultValue)
+        {
+            string value;
+            return values.TryGetValue(name, out value) && value != null ? value : defaultValue;
+        }
+
+        private int GetInt(string name, int defaultValue)
+        {
+            int value;
+            return Int32.TryParse(GetString(name, null), NumberStyles.Integer, CultureInfo.InvariantCulture, out value) ? value : defaultValue;
+        }
+
+        private bool GetBool(string name, bool defaultValue)
+        {
+            bool value;
+            return Boolean.TryParse(GetString(name, null), out value) ? value : defaultValue;
+        }
+
+        public bool EnableAlerts
+        {
+            get { return GetBool("EnableAlerts", true); }
+        }
+
+        /// <summary>
+        /// Seconds either side of an event within which a flight may be linked to it.
+        /// </summary>
+        public int MaxCorrelationOffset
+        {
+            get { return GetInt("MaxCorrelationOffset", 60); }
+        }
+
+        public bool WeatherCheckEnabled
+        {
+            get { return GetBool("WeatherCheckEnabled", false); }
+        }
+
+        /// <summary>
+        /// The number of levels a live graph shows.
+        /// </summary>
+        public int TimeHistoryLength
+        {
+            get { return GetInt("TimeHistoryLength", 300); }
+        }
+
+        public string SmsUsername
+        {
+            get { return GetString("SMSUsername", ""); }
+        }
+
+        public string SmsPassword
+        {
+            get { return GetString("SMSPassword", ""); }
+        }
+
+        public bool ShowTipsOnStart
+        {
+            get { return GetBool("ShowTipsOnStart", true); }
+        }
+    }
+}

@@ -1,0 +1,47 @@
+using System;
+using System.Drawing;
+using System.IO;
+
+namespace SolvoZo.Squid.Resources
+{
+    /// <summary>
+    /// Loads the program's images and icons from the images folder beside the program.
+    /// </summary>
+    public static class ImageManager
+    {
+        private static readonly string IMAGE_PATH = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "images");
+
+        /// <summary>
+        /// The path of an image file, e.g. "meter.png".
+        /// </summary>
+        public static string GetPath(string file)
+        {
+            return Path.Combine(IMAGE_PATH, file);
+        }
+
+        /// <summary>
+        /// Loads name.png; a missing image gives null.
+        /// </summary>
+        public static Image LoadImage(string name)
+        {
+            string file = GetPath(name + ".png");
+            if (!File.Exists(file))
+            {
+                return null;
+            }
+            using (MemoryStream stream = new MemoryStream(File.ReadAllBytes(file)))
+            {
+                return new Bitmap(stream);
+            }
+        }
+
+        /// <summary>
+        /// Loads name.ico; a missing icon gives null.
+        /// </summary>
+        public static Icon LoadIcon(string name)
+        {
+            string file = GetPath(name + ".ico");
+            return File.Exists(file) ? new Icon(file) : null;
+        }
+    }
+}
