@@ -2,7 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Net.Mail;
+using System.Reflection;
+using System.Text;
+using System.Threading;
 
+using SolvoZo.Squid.Communication;
 using SolvoZo.Squid.Data;
 using SolvoZo.Squid.Database;
 using SolvoZo.Squid.Extra;
@@ -46,6 +51,17 @@ namespace SolvoZo.Squid {
         private List<string> systemErrors = new List<string>();
         private List<CoreEventData> eventSinks = new List<CoreEventData>();
 
+        /// <summary>
+        /// The most levels kept for an instrument's recent time history.
+        /// </summary>
+        private const int MAX_RECENT = 3600;
+
+        private List<Connection> connectionTypes = new List<Connection>();
+        private Dictionary<string, Type> instrumentTypes = new Dictionary<string, Type>();
+        private Dictionary<int, Instrument.Instrument> connected = new Dictionary<int, Instrument.Instrument>();
+        private Dictionary<int, List<float>> recentLevels = new Dictionary<int, List<float>>();
+        private Instrument.Monitor monitor;
+
         #endregion
 
         #region Constructor
@@ -61,7 +77,40 @@ namespace SolvoZo.Squid {
             dataFile = Path.Combine(this.dataFolder, DATA_FILE);
 
             firstRun = CreateDatabase(settingsFile, "Settings.sql") | CreateDatabase(dataFile, "Data.sql");
+            LoadPlugins();
+            monitor = new Instrument.Monitor(this);
             ReloadSettings();
+        }
+
+        /// <summary>
+        /// Finds the connection types and instrument drivers in this assembly and in the
+        /// assemblies of the plugins folder beside the program.
+        /// </summary>
+        private void LoadPlugins() {
+            List<Assembly> assemblies = new List<Assembly>();
+            assemblies.Add(typeof(Core).Assembly);
+            string folder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "plugins");
+            if (Directory.Exists(folder)) {
+                foreach (string file in Directory.GetFiles(folder, "*.dll")) {
+                    try {
+                        assemblies.Add(Assembly.LoadFrom(file));
+                    } catch (BadImageFormatException ex) {
+                        ErrorLogger.Log(ex, "not a plug-in: " + file);
+                    }
+                }
+            }
+            foreach (Assembly assembly in assemblies) {
+                foreach (Type type in assembly.GetTypes()) {
+                    if (type.IsAbstract) {
+                        continue;
+                    }
+                    if (typeof(Connection).IsAssignableFrom(type) && type.GetConstructor(Type.EmptyTypes) != null) {
+                        connectionTypes.Add((Connection)Activator.CreateInstance(type));
+                    } else if (typeof(Instrument.Instrument).IsAssignableFrom(type)) {
+                        instrumentTypes[type.Name] = type;
+                    }
+                }
+            }
         }
 
         private static bool CreateDatabase(string file, string schema) {
@@ -152,6 +201,8 @@ namespace SolvoZo.Squid {
             settings = new CoreSettings(values);
             features = LoadFeatures(values);
             instruments = LoadInstruments();
+            SMS.Gateway = settings.SmsGateway;
+            monitor.LoadSettings();
         }
 
         private static string[] LoadFeatures(Dictionary<string, string> values) {
@@ -181,11 +232,12 @@ namespace SolvoZo.Squid {
             try {
                 conn.Open();
                 DBReader reader = conn.ExecuteReader(new DBCommand(
-                    "SELECT Instrument.ID, Name, Longitude, Latitude, Instrument.Type, Serial, IDChar, Enabled, [Group] " +
-                    "FROM Instrument LEFT JOIN IConnection ON Instrument.ID = IConnection.Instrument ORDER BY Name"));
+                    "SELECT Instrument.ID, Name, Longitude, Latitude, Instrument.Type, Serial, IDChar, Enabled, [Group], IConnection.Type, " +
+                    "COMPort, BaudRate, Parity, DataBits, StopBits, Handshake, TelephoneNumber, IPAddress, MACAddress, PortNumber, DeviceName, " +
+                    "IdleDisconnect, AutoReconnect FROM Instrument LEFT JOIN IConnection ON Instrument.ID = IConnection.Instrument ORDER BY Name"));
                 while (reader.Read()) {
                     result.Add(new Data.Instrument(reader.GetInt(0), reader.GetString(1), reader.GetDecimal(2), reader.GetDecimal(3),
-                        reader.GetString(4), null, reader.GetString(5), reader.GetString(6), reader.GetBool(7), reader.GetString(8)));
+                        reader.GetString(4), CreateConnection(reader), reader.GetString(5), reader.GetString(6), reader.GetBool(7), reader.GetString(8)));
                 }
                 reader.Dispose();
             } catch (DBException ex) {
@@ -198,15 +250,49 @@ namespace SolvoZo.Squid {
         }
 
         /// <summary>
+        /// The connection of an instrument's IConnection row, made by the connection type of the
+        /// same Type; null when there is no row or no such type, or the row cannot be read.
+        /// </summary>
+        private Connection CreateConnection(DBReader reader) {
+            foreach (Connection type in connectionTypes) {
+                if (type.Type == reader.GetString(9)) {
+                    try {
+                        return type.Create(new ConnectionInfo(reader.GetString(10), reader.GetInt(11), Text(reader, 12), Text(reader, 13),
+                            Text(reader, 14), Text(reader, 15), reader.GetString(16), reader.GetString(17), reader.GetString(18),
+                            reader.GetInt(19), reader.GetString(20), reader.GetBool(21), reader.GetBool(22)));
+                    } catch (ArgumentException ex) {
+                        ErrorLogger.Log(ex, "bad connection settings of instrument " + reader.GetInt(0));
+                    } catch (FormatException ex) {
+                        ErrorLogger.Log(ex, "bad connection settings of instrument " + reader.GetInt(0));
+                    }
+                }
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// The column's text, null when empty.
+        /// </summary>
+        private static string Text(DBReader reader, int column) {
+            string text = reader.GetString(column);
+            return String.IsNullOrEmpty(text) ? null : text;
+        }
+
+        private Data.Instrument FindInstrument(int instrument) {
+            foreach (Data.Instrument i in instruments) {
+                if (i.Id == instrument) {
+                    return i;
+                }
+            }
+            return null;
+        }
+
+        /// <summary>
         /// The name of an instrument, or an empty string for an unknown id.
         /// </summary>
         public string GetInstrumentName(int instrument) {
-            foreach (Data.Instrument i in instruments) {
-                if (i.Id == instrument) {
-                    return i.Name;
-                }
-            }
-            return "";
+            Data.Instrument i = FindInstrument(instrument);
+            return i == null ? "" : i.Name;
         }
 
         #endregion
@@ -216,7 +302,13 @@ namespace SolvoZo.Squid {
         public void Start() {
         }
 
+        /// <summary>
+        /// Disconnects every instrument.
+        /// </summary>
         public void Stop() {
+            foreach (int instrument in new List<int>(connected.Keys)) {
+                Disconnect(instrument);
+            }
         }
 
         /// <summary>
@@ -229,6 +321,195 @@ namespace SolvoZo.Squid {
 
         public void Restart() {
             Start();
+        }
+
+        #endregion
+
+        #region Instruments
+
+        /// <summary>
+        /// Connects an instrument: its driver (the type named by the instrument's Type) is made
+        /// over its connection, the connection opened and the driver monitored.
+        /// </summary>
+        /// <exception cref="CommunicationException">The instrument cannot be connected.</exception>
+        public void Connect(int instrument) {
+            Data.Instrument info = FindInstrument(instrument);
+            if (info == null || info.Connection == null) {
+                throw new CommunicationException(Language.NoConnectionSettings);
+            }
+            Type driverType;
+            if (!instrumentTypes.TryGetValue(info.InstrumentType ?? "", out driverType)) {
+                throw new CommunicationException(Language.DriverNotInstalled + ": " + info.InstrumentType);
+            }
+            lock (connected) {
+                if (connected.ContainsKey(instrument)) {
+                    return;
+                }
+                InvokeStatusChanged(instrument, Language.Connecting);
+                Instrument.Instrument driver = (Instrument.Instrument)Activator.CreateInstance(driverType, info.Connection, this);
+                driver.UniqueIdentifier = instrument;
+                driver.SerialNumber = info.Serial;
+                driver.LevelChanged += Instrument_LevelChanged;
+                bool open;
+                try {
+                    open = info.Connection.Connect();
+                } catch (Exception ex) {
+                    ErrorLogger.Log(ex, "connect failed");
+                    throw new CommunicationException(Language.ConnectFailed + ": " + ex.Message, ex);
+                }
+                if (!open) {
+                    InvokeStatusChanged(instrument, Language.ConnectFailed);
+                    throw new CommunicationException(Language.ConnectFailed);
+                }
+                connected[instrument] = driver;
+                monitor.Add(driver);
+            }
+            InvokeStatusChanged(instrument, Language.Ready);
+        }
+
+        public void Disconnect(int instrument) {
+            Instrument.Instrument driver;
+            lock (connected) {
+                if (!connected.TryGetValue(instrument, out driver)) {
+                    return;
+                }
+                connected.Remove(instrument);
+            }
+            monitor.Remove(driver);
+            driver.LevelChanged -= Instrument_LevelChanged;
+            driver.Disconnect();
+            InvokeStatusChanged(instrument, Language.Disconnected);
+        }
+
+        public bool IsConnected(int instrument) {
+            lock (connected) {
+                return connected.ContainsKey(instrument);
+            }
+        }
+
+        private void Instrument_LevelChanged(Instrument.Instrument sender) {
+            List<float> levels;
+            lock (recentLevels) {
+                if (!recentLevels.TryGetValue(sender.UniqueIdentifier, out levels)) {
+                    levels = recentLevels[sender.UniqueIdentifier] = new List<float>();
+                }
+                levels.Add(sender.Level[0]);
+                if (levels.Count > MAX_RECENT) {
+                    levels.RemoveAt(0);
+                }
+            }
+            RaiseEvent("LevelChanged", sender.UniqueIdentifier, sender.Level[0], sender.LevelType[0]);
+        }
+
+        private Instrument.Instrument GetDriver(int instrument) {
+            Instrument.Instrument driver;
+            lock (connected) {
+                return connected.TryGetValue(instrument, out driver) ? driver : null;
+            }
+        }
+
+        /// <summary>
+        /// The latest level of a connected instrument, 0 otherwise.
+        /// </summary>
+        public float GetCurrentLevel(int instrument) {
+            Instrument.Instrument driver = GetDriver(instrument);
+            return driver == null || driver.Level.Length == 0 ? 0 : driver.Level[0];
+        }
+
+        /// <summary>
+        /// The type of the latest level of a connected instrument, e.g. LAeq; empty otherwise.
+        /// </summary>
+        public string GetCurrentLevelType(int instrument) {
+            Instrument.Instrument driver = GetDriver(instrument);
+            return driver == null || driver.LevelType.Length == 0 ? "" : driver.LevelType[0];
+        }
+
+        /// <summary>
+        /// One line for each connected instrument: its name, level and level type.
+        /// </summary>
+        public string GetCurrentLevels() {
+            StringBuilder result = new StringBuilder();
+            List<int> ids;
+            lock (connected) {
+                ids = new List<int>(connected.Keys);
+            }
+            ids.Sort();
+            foreach (int id in ids) {
+                result.AppendLine(GetInstrumentName(id) + ": " + GetCurrentLevel(id).ToString("0.0", CultureInfo.CurrentCulture) + " " + GetCurrentLevelType(id));
+            }
+            return result.ToString();
+        }
+
+        /// <summary>
+        /// The last count levels of an instrument, oldest first, with zeros before them when
+        /// fewer have arrived.
+        /// </summary>
+        public float[] GetRecentTimeHistory(int instrument, int count) {
+            float[] result = new float[count];
+            lock (recentLevels) {
+                List<float> levels;
+                if (recentLevels.TryGetValue(instrument, out levels)) {
+                    int n = Math.Min(count, levels.Count);
+                    levels.CopyTo(levels.Count - n, result, count - n, n);
+                }
+            }
+            return result;
+        }
+
+        #endregion
+
+        #region Notifications
+
+        /// <summary>
+        /// Sends a level notification by e-mail and SMS, as the rule says, with its template from
+        /// the templates folder beside the program filled in. A failure is kept as a system error.
+        /// </summary>
+        internal void SendNotification(Instrument.Monitor.Notification notification, float[] levels, string levelType) {
+            ThreadPool.QueueUserWorkItem(delegate {
+                try {
+                    if (notification.email && notification.emailAddresses.Length > 0) {
+                        MailMessage mail = new MailMessage();
+                        foreach (string address in notification.emailAddresses) {
+                            mail.To.Add(address);
+                        }
+                        string from = settings.EmailAddress;
+                        if (from.Length > 0) {
+                            mail.From = new MailAddress(from);
+                        }
+                        mail.Subject = Language.ThresholdNotification + " - " + GetInstrumentName(notification.instrument);
+                        mail.Body = FillTemplate(notification.emailTemplateName, notification, levels, levelType);
+                        mail.IsBodyHtml = notification.sendAsHtml;
+                        EMail.Send(mail, settings.SmtpServer, settings.SmtpUsername, settings.SmtpPassword);
+                    }
+                    if (notification.sms && notification.phoneNumbers.Length > 0) {
+                        new SMS(settings.SmsUsername, settings.SmsPassword).Send(notification.phoneNumbers,
+                            FillTemplate(notification.smsTemplateName, notification, levels, levelType));
+                    }
+                } catch (Exception ex) {
+                    ErrorLogger.Log(ex, "notification failed");
+                    AddSystemError(Language.ThresholdNotification + ": " + ex.Message);
+                }
+            });
+        }
+
+        /// <summary>
+        /// The template with its fields filled in: &lt;!INSTRUMENT!&gt;, &lt;!TIME!&gt;,
+        /// &lt;!THRESHOLD!&gt;, &lt;!LEVELTYPE!&gt;, &lt;!LEVELS!&gt; and &lt;!MAXIMUM!&gt;.
+        /// </summary>
+        private string FillTemplate(string template, Instrument.Monitor.Notification notification, float[] levels, string levelType) {
+            string text = File.ReadAllText(Path.Combine(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "templates"), template));
+            StringBuilder list = new StringBuilder();
+            float maximum = 0;
+            foreach (float level in levels) {
+                list.Append(list.Length > 0 ? ", " : "").Append(level.ToString("0.0", CultureInfo.CurrentCulture));
+                maximum = Math.Max(maximum, level);
+            }
+            return text.Replace("<!INSTRUMENT!>", GetInstrumentName(notification.instrument))
+                       .Replace("<!TIME!>", DateTime.Now.ToString(CultureInfo.CurrentCulture))
+                       .Replace("<!THRESHOLD!>", notification.threshold.ToString("0.0", CultureInfo.CurrentCulture))
+                       .Replace("<!LEVELTYPE!>", levelType)
+                       .Replace("<!LEVELS!>", list.ToString())
+                       .Replace("<!MAXIMUM!>", maximum.ToString("0.0", CultureInfo.CurrentCulture));
         }
 
         #endregion

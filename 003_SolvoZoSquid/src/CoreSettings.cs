@@ -71,6 +71,43 @@ namespace SolvoZo.Squid
             get { return GetString("SMSPassword", ""); }
         }
 
+        /// <summary>
+        /// The address notifications are sent from; empty for the default.
+        /// </summary>
+        public string EmailAddress
+        {
+            get { return GetString("EmailAddress", ""); }
+        }
+
+        /// <summary>
+        /// The SMTP server as host or host:port.
+        /// </summary>
+        public string SmtpServer
+        {
+            get { return GetString("SMTPServer", "localhost"); }
+        }
+
+        /// <summary>
+        /// The SMTP account; null when none is set.
+        /// </summary>
+        public string SmtpUsername
+        {
+            get { return GetString("SMTPUsername", "").Length > 0 ? GetString("SMTPUsername", "") : null; }
+        }
+
+        public string SmtpPassword
+        {
+            get { return SmtpUsername == null ? null : GetString("SMTPPassword", ""); }
+        }
+
+        /// <summary>
+        /// The address of the SMS gateway.
+        /// </summary>
+        public string SmsGateway
+        {
+            get { return GetString("SMSGateway", ""); }
+        }
+
         public bool ShowTipsOnStart
         {
             get { return GetBool("ShowTipsOnStart", true); }

@@ -3,14 +3,17 @@ using System.Drawing;
 using System.Globalization;
 using System.Windows.Forms;
 
+using SolvoZo.Squid.Communication;
 using SolvoZo.Squid.Extra;
+using SolvoZo.Squid.GUI.Live;
 using SolvoZo.Squid.Languages;
 using SolvoZo.Squid.Resources;
 
 namespace SolvoZo.Squid.GUI {
     /// <summary>
-    /// The main window: the instrument list, a status line fed by Core's events, and the menu that
-    /// opens the other screens. Its size and place are kept in the data folder.
+    /// The main window: the instrument list with Connect and Disconnect, a live graph of the
+    /// selected instrument's level, a status line fed by Core's events, and the menu that opens the
+    /// other screens. Its size and place are kept in the data folder.
     /// </summary>
     public class MainForm : Form {
 
@@ -20,6 +23,9 @@ namespace SolvoZo.Squid.GUI {
         private CoreEvents _Events;
         private FormStateStore _State;
         private ListBox lstInstruments;
+        private Button btnConnect;
+        private Button btnDisconnect;
+        private LineGraph graph;
         private ToolStripStatusLabel lblStatus;
 
         #endregion
@@ -32,7 +38,8 @@ namespace SolvoZo.Squid.GUI {
             _Events = new CoreEvents();
             _Events.StatusChangedEvent += Core_StatusChanged;
             _Events.AlertEvent += Core_Alert;
-            _Core.AttachEvents(_Events, new string[] { "StatusChanged", "Alert" });
+            _Events.LevelChangedEvent += Core_LevelChanged;
+            _Core.AttachEvents(_Events, new string[] { "StatusChanged", "Alert", "LevelChanged" });
         }
 
         private void InitializeComponent() {
@@ -54,12 +61,31 @@ namespace SolvoZo.Squid.GUI {
             lstInstruments.Name = "lstInstruments";
             lstInstruments.Dock = DockStyle.Fill;
             lstInstruments.IntegralHeight = false;
+            lstInstruments.SelectedIndexChanged += lstInstruments_SelectedIndexChanged;
+            FlowLayoutPanel buttons = new FlowLayoutPanel();
+            buttons.Dock = DockStyle.Bottom;
+            buttons.Height = 36;
+            btnConnect = new Button();
+            btnConnect.Name = "btnConnect";
+            btnConnect.Text = Language.Connect;
+            btnConnect.Click += btnConnect_Click;
+            btnDisconnect = new Button();
+            btnDisconnect.Name = "btnDisconnect";
+            btnDisconnect.Text = Language.Disconnect;
+            btnDisconnect.Click += btnDisconnect_Click;
+            buttons.Controls.AddRange(new Control[] { btnConnect, btnDisconnect });
             grpInstruments.Controls.Add(lstInstruments);
+            grpInstruments.Controls.Add(buttons);
+
+            graph = new LineGraph();
+            graph.Name = "graph";
+            graph.Dock = DockStyle.Fill;
 
             StatusStrip status = new StatusStrip();
             lblStatus = new ToolStripStatusLabel(Language.Ready);
             status.Items.Add(lblStatus);
 
+            Controls.Add(graph);
             Controls.Add(grpInstruments);
             Controls.Add(status);
             Controls.Add(menu);
@@ -100,7 +126,42 @@ namespace SolvoZo.Squid.GUI {
         private void LoadInstruments() {
             lstInstruments.Items.Clear();
             lstInstruments.Items.AddRange(_Core.AvailableInstruments);
+            if (lstInstruments.Items.Count > 0) {
+                lstInstruments.SelectedIndex = 0;
+            }
         }
+
+        private Data.Instrument SelectedInstrument {
+            get { return lstInstruments.SelectedItem as Data.Instrument; }
+        }
+
+        #region Instruments
+
+        private void lstInstruments_SelectedIndexChanged(object sender, EventArgs e) {
+            if (SelectedInstrument != null) {
+                graph.Label = SelectedInstrument.Name + " " + _Core.GetCurrentLevelType(SelectedInstrument.Id);
+                graph.SetTimeHistory(SelectedInstrument.Id, _Core);
+                SetStatus(_Core.GetStatusMessage(SelectedInstrument.Id));
+            }
+        }
+
+        private void btnConnect_Click(object sender, EventArgs e) {
+            if (SelectedInstrument != null) {
+                try {
+                    _Core.Connect(SelectedInstrument.Id);
+                } catch (CommunicationException ex) {
+                    SetStatus(SelectedInstrument.Name + ": " + ex.Message);
+                }
+            }
+        }
+
+        private void btnDisconnect_Click(object sender, EventArgs e) {
+            if (SelectedInstrument != null) {
+                _Core.Disconnect(SelectedInstrument.Id);
+            }
+        }
+
+        #endregion
 
         #region Menu
 
@@ -140,6 +201,18 @@ namespace SolvoZo.Squid.GUI {
 
         private void Core_StatusChanged(int instrument, string status) {
             SetStatus(instrument == 0 || status.Length == 0 ? status : _Core.GetInstrumentName(instrument) + ": " + status);
+        }
+
+        /// <summary>
+        /// Each level of the selected instrument moves the graph on by one value.
+        /// </summary>
+        private void Core_LevelChanged(int instrument, float level, string levelType) {
+            if (InvokeRequired) {
+                BeginInvoke(new CoreEvents.LevelChangedEventHandler(Core_LevelChanged), instrument, level, levelType);
+            } else if (SelectedInstrument != null && SelectedInstrument.Id == instrument) {
+                graph.Label = SelectedInstrument.Name + " " + levelType;
+                graph.Value = level;
+            }
         }
 
         private void Core_Alert(int instrument, DateTime time, float[] levels, float threshold1, float threshold2, string levelType, bool complete) {

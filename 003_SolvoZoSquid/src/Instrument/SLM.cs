@@ -14,7 +14,7 @@ namespace SolvoZo.Squid.Instrument
         /// </summary>
         bool autoStoreInstrument = true;
 
-        public SLM(SolvoZo.Squid.Communication.Connection conn, Core.Core core)
+        public SLM(SolvoZo.Squid.Communication.Connection conn, Core core)
             : base(conn, core)
         {
         }
@@ -87,7 +87,7 @@ namespace SolvoZo.Squid.Instrument
         /// Lists all instruments found on the connection
         /// </summary>
         /// <returns></returns>
-        public abstract SLM[] ListInstruments(Core.Core core, SolvoZo.Squid.Communication.Connection[] connectionPlugins);
+        public abstract SLM[] ListInstruments(Core core, SolvoZo.Squid.Communication.Connection[] connectionPlugins);
 
         public abstract void ListMeasurements();
         public abstract void ListMoreMeasurements();
