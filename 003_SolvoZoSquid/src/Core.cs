@@ -11,7 +11,9 @@ using SolvoZo.Squid.Communication;
 using SolvoZo.Squid.Data;
 using SolvoZo.Squid.Database;
 using SolvoZo.Squid.Extra;
+using SolvoZo.Squid.GUI;
 using SolvoZo.Squid.Languages;
+using SolvoZo.Squid.Web;
 
 using Measurement = SolvoZo.Squid.Data.Measurement.Measurement;
 
@@ -61,6 +63,7 @@ namespace SolvoZo.Squid {
         private Dictionary<int, Instrument.Instrument> connected = new Dictionary<int, Instrument.Instrument>();
         private Dictionary<int, List<float>> recentLevels = new Dictionary<int, List<float>>();
         private Instrument.Monitor monitor;
+        private WebServer webServer;
 
         #endregion
 
@@ -299,23 +302,34 @@ namespace SolvoZo.Squid {
 
         #region Start and stop
 
+        /// <summary>
+        /// Starts the web server on the host and port of the settings.
+        /// </summary>
         public void Start() {
+            if (webServer == null) {
+                webServer = new WebServer(this, settings.WebHost, settings.WebPort);
+                webServer.Start();
+            }
         }
 
         /// <summary>
         /// Disconnects every instrument.
         /// </summary>
         public void Stop() {
+            Pause();
             foreach (int instrument in new List<int>(connected.Keys)) {
                 Disconnect(instrument);
             }
         }
 
         /// <summary>
-        /// Stops all work on the databases, e.g. while one is packed.
+        /// Stops the web server and all other work on the databases, e.g. while one is packed.
         /// </summary>
         public void Pause() {
-            Stop();
+            if (webServer != null) {
+                webServer.Stop();
+                webServer = null;
+            }
             DBConnection.ClearAllPools();
         }
 
@@ -671,6 +685,68 @@ namespace SolvoZo.Squid {
                 conn.Dispose();
             }
             InvokeStatusChanged(0, "");
+        }
+
+        #endregion
+
+        #region Time histories
+
+        /// <summary>
+        /// Reads the stored time histories (Leq, one a second, "ushort*10") of an instrument that
+        /// reach into the period from startDate to end. The levels start at the first of them,
+        /// and startDate is moved to its start; the markers are given as offsets in those levels.
+        /// Without any, no levels are returned and startDate is kept.
+        /// </summary>
+        public static float[] LoadTimeHistory(DBConnection connection, int instrument, ref Graph.Marker[] markers, ref DateTime startDate, DateTime end) {
+            List<KeyValuePair<DateTime, byte[]>> parts = new List<KeyValuePair<DateTime, byte[]>>();
+            List<Graph.Marker> found = new List<Graph.Marker>();
+            float[] levels = new float[0];
+            try {
+                connection.Open();
+                DBCommand command = new DBCommand("SELECT StartTime, EndTime, Data FROM TimeHistory WHERE Instrument = @Instrument " +
+                    "AND Name = 'Leq' AND ParameterData = 'ushort*10' AND EndTime > @Start AND StartTime < @End ORDER BY StartTime");
+                command.AddParameter("@Instrument", instrument);
+                command.AddParameter("@Start", startDate);
+                command.AddParameter("@End", end);
+                DBRemoteReader reader = connection.ExecuteRemoteReader(command);
+                DateTime last = DateTime.MinValue;
+                while (reader.Read()) {
+                    parts.Add(new KeyValuePair<DateTime, byte[]>(reader.GetDateTime(0), (byte[])reader[2]));
+                    if (reader.GetDateTime(1) > last) {
+                        last = reader.GetDateTime(1);
+                    }
+                }
+                if (parts.Count == 0) {
+                    return levels;
+                }
+                DateTime first = parts[0].Key;
+                levels = new float[(int)Math.Ceiling((last - first).TotalSeconds)];
+                foreach (KeyValuePair<DateTime, byte[]> part in parts) {
+                    int offset = (int)(part.Key - first).TotalSeconds;
+                    for (int i = 0; i + 1 < part.Value.Length && offset + i / 2 < levels.Length; i += 2) {
+                        levels[offset + i / 2] = BitConverter.ToUInt16(part.Value, i) / 10f;
+                    }
+                }
+
+                command = new DBCommand("SELECT StartTime, EndTime FROM TimeHistoryMarker WHERE Instrument = @Instrument " +
+                    "AND EndTime > @Start AND StartTime < @End ORDER BY StartTime");
+                command.AddParameter("@Instrument", instrument);
+                command.AddParameter("@Start", first);
+                command.AddParameter("@End", last);
+                reader = connection.ExecuteRemoteReader(command);
+                while (reader.Read()) {
+                    Graph.Marker marker = new Graph.Marker();
+                    marker.Start = (int)(reader.GetDateTime(0) - first).TotalSeconds;
+                    marker.End = (int)(reader.GetDateTime(1) - first).TotalSeconds;
+                    found.Add(marker);
+                }
+                startDate = first;
+                markers = found.ToArray();
+            } finally {
+                connection.Close();
+                connection.Dispose();
+            }
+            return levels;
         }
 
         #endregion

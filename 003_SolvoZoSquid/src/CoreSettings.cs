@@ -108,6 +108,19 @@ namespace SolvoZo.Squid
             get { return GetString("SMSGateway", ""); }
         }
 
+        /// <summary>
+        /// The host name the web interface is reached at; empty for localhost.
+        /// </summary>
+        public string WebHost
+        {
+            get { return GetString("WebHost", ""); }
+        }
+
+        public int WebPort
+        {
+            get { return GetInt("WebPort", 8080); }
+        }
+
         public bool ShowTipsOnStart
         {
             get { return GetBool("ShowTipsOnStart", true); }

@@ -12,11 +12,11 @@ namespace SolvoZo.Squid.Resources
         private static readonly string IMAGE_PATH = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "images");
 
         /// <summary>
-        /// The path of an image file, e.g. "meter.png".
+        /// The path of an image's file, e.g. images/add.png for "add".
         /// </summary>
-        public static string GetPath(string file)
+        public static string GetPath(string name)
         {
-            return Path.Combine(IMAGE_PATH, file);
+            return Path.Combine(IMAGE_PATH, name + ".png");
         }
 
         /// <summary>
@@ -24,7 +24,7 @@ namespace SolvoZo.Squid.Resources
         /// </summary>
         public static Image LoadImage(string name)
         {
-            string file = GetPath(name + ".png");
+            string file = GetPath(name);
             if (!File.Exists(file))
             {
                 return null;
@@ -40,7 +40,7 @@ namespace SolvoZo.Squid.Resources
         /// </summary>
         public static Icon LoadIcon(string name)
         {
-            string file = GetPath(name + ".ico");
+            string file = Path.Combine(IMAGE_PATH, name + ".ico");
             return File.Exists(file) ? new Icon(file) : null;
         }
     }

@@ -5,17 +5,13 @@ using System.Net;
 using System.IO;
 using System.Drawing;
 using SolvoZo.Squid.Communication;
-using SolvoZo.Squid.Communication.II;
 using System.Web;
-using SolvoZo.Squid.Data.FTP;
 using SolvoZo.Squid.GUI.Live;
-using SolvoZo.Squid.HttpServer;
 using System.Threading;
 using SolvoZo.Squid.GUI;
 using SolvoZo.Squid.Languages;
 using SolvoZo.Squid.Extra;
 using System.Globalization;
-using SolvoZo.SquidPro;
 
 namespace SolvoZo.Squid.Web
 {
@@ -42,19 +38,19 @@ namespace SolvoZo.Squid.Web
                             {
                                 core.Connect(dest);
                                 Thread.Sleep(5000);
-                                response.Redirect("http://" + request.UrlReferrer.Host + "/index.aspx");
+                                response.Redirect("http://" + request.UrlReferrer.Authority + "/index.aspx");
                                 ErrorLogger.Log(request.UrlReferrer.Host);
                                 ErrorLogger.Log(request.UrlReferrer);
                             }
                             catch (Communication.CommunicationException e)
                             {
-                                response.Redirect("http://" + request.UrlReferrer.Host + "/index.aspx?message=" + HttpUtility.UrlEncode("Connect Failed: " + e.Message));
+                                response.Redirect("http://" + request.UrlReferrer.Authority + "/index.aspx?message=" + HttpUtility.UrlEncode("Connect Failed: " + e.Message));
                             }
                             break;
                         case "Disconnect":
                             core.Disconnect(dest);
                             Thread.Sleep(5000);
-                            response.Redirect("http://" + request.UrlReferrer.Host + "/index.aspx");
+                            response.Redirect("http://" + request.UrlReferrer.Authority + "/index.aspx");
                             break;
                         default:
                             response.Redirect(request.UrlReferrer.ToString());

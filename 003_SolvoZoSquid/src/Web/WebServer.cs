@@ -7,7 +7,6 @@ using System.Windows.Forms;
 
 using SolvoZo.Squid.Extra;
 using SolvoZo.Squid.Resources;
-using SolvoZo.Squid.Properties;
 
 namespace SolvoZo.Squid.Web
 {
