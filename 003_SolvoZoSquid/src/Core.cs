@@ -1,5 +1,7 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Globalization;
 using System.IO;
 using System.Net.Mail;
@@ -9,6 +11,7 @@ using System.Threading;
 
 using SolvoZo.Squid.Communication;
 using SolvoZo.Squid.Data;
+using SolvoZo.Squid.Data.ImportExport;
 using SolvoZo.Squid.Database;
 using SolvoZo.Squid.Extra;
 using SolvoZo.Squid.GUI;
@@ -64,6 +67,14 @@ namespace SolvoZo.Squid {
         private Dictionary<int, List<float>> recentLevels = new Dictionary<int, List<float>>();
         private Instrument.Monitor monitor;
         private WebServer webServer;
+        private List<Type> dataFormats = new List<Type>();
+        private Timer scheduler;
+        private int schedulerBusy;
+
+        /// <summary>
+        /// How often the scheduled tasks are checked, in milliseconds.
+        /// </summary>
+        private const int SCHEDULE_INTERVAL = 30000;
 
         #endregion
 
@@ -111,6 +122,9 @@ namespace SolvoZo.Squid {
                         connectionTypes.Add((Connection)Activator.CreateInstance(type));
                     } else if (typeof(Instrument.Instrument).IsAssignableFrom(type)) {
                         instrumentTypes[type.Name] = type;
+                    } else if ((typeof(IDataImport).IsAssignableFrom(type) || typeof(IDataExport).IsAssignableFrom(type))
+                               && type.GetConstructor(Type.EmptyTypes) != null) {
+                        dataFormats.Add(type);
                     }
                 }
             }
@@ -303,12 +317,15 @@ namespace SolvoZo.Squid {
         #region Start and stop
 
         /// <summary>
-        /// Starts the web server on the host and port of the settings.
+        /// Starts the web server on the host and port of the settings, and the scheduled tasks.
         /// </summary>
         public void Start() {
             if (webServer == null) {
                 webServer = new WebServer(this, settings.WebHost, settings.WebPort);
                 webServer.Start();
+            }
+            if (scheduler == null) {
+                scheduler = new Timer(delegate { RunDueTasks(DateTime.Now); }, null, 0, SCHEDULE_INTERVAL);
             }
         }
 
@@ -326,6 +343,10 @@ namespace SolvoZo.Squid {
         /// Stops the web server and all other work on the databases, e.g. while one is packed.
         /// </summary>
         public void Pause() {
+            if (scheduler != null) {
+                scheduler.Dispose();
+                scheduler = null;
+            }
             if (webServer != null) {
                 webServer.Stop();
                 webServer = null;
@@ -685,6 +706,226 @@ namespace SolvoZo.Squid {
                 conn.Dispose();
             }
             InvokeStatusChanged(0, "");
+        }
+
+        #endregion
+
+        #region Scheduled tasks
+
+        /// <summary>
+        /// Runs each scheduled task of the settings database that is due at the time and has not
+        /// run since it fell due.
+        /// </summary>
+        private void RunDueTasks(DateTime now) {
+            if (Interlocked.Exchange(ref schedulerBusy, 1) == 1) {
+                return;
+            }
+            try {
+                foreach (KeyValuePair<Schedule, DateTime?> task in LoadSchedules()) {
+                    DateTime due;
+                    if (IsDue(task.Key, task.Value, now, out due)) {
+                        DateTime from = task.Value ?? (task.Key.ScheduleTime == ScheduleTimeType.Monthly ? due.AddMonths(-1) : due.AddDays(-1));
+                        RunTask(task.Key, from, now);
+                    }
+                }
+            } catch (DBException ex) {
+                ErrorLogger.Log(ex, "cannot read scheduled tasks");
+            } finally {
+                schedulerBusy = 0;
+            }
+        }
+
+        /// <summary>
+        /// The scheduled tasks with the time each last ran.
+        /// </summary>
+        private List<KeyValuePair<Schedule, DateTime?>> LoadSchedules() {
+            List<KeyValuePair<Schedule, DateTime?>> result = new List<KeyValuePair<Schedule, DateTime?>>();
+            DBConnection conn = SettingsDatabase;
+            try {
+                conn.Open();
+                DBRemoteReader reader = conn.ExecuteRemoteReader(new DBCommand("SELECT ID, Name, Type, Time, ScheduleTime, Monday, Tuesday, " +
+                    "Wednesday, Thursday, Friday, Saturday, Sunday, Email, Results, RunProgram, Locked, LastRun FROM Schedule"));
+                while (reader.Read()) {
+                    Schedule schedule = new Schedule(reader.GetString(1), reader.GetDateTime(3));
+                    schedule.Id = reader.GetInt(0);
+                    schedule.Type = (ScheduleType)Enum.Parse(typeof(ScheduleType), reader.GetString(2), true);
+                    schedule.ScheduleTime = (ScheduleTimeType)Enum.Parse(typeof(ScheduleTimeType), reader.GetString(4), true);
+                    schedule.Monday = reader.GetInt(5) != 0;
+                    schedule.Tuesday = reader.GetInt(6) != 0;
+                    schedule.Wednesday = reader.GetInt(7) != 0;
+                    schedule.Thursday = reader.GetInt(8) != 0;
+                    schedule.Friday = reader.GetInt(9) != 0;
+                    schedule.Saturday = reader.GetInt(10) != 0;
+                    schedule.Sunday = reader.GetInt(11) != 0;
+                    schedule.Email = reader.GetInt(12) != 0;
+                    schedule.Results = reader.GetInt(13) != 0;
+                    schedule.RunProgram = reader.GetString(14);
+                    schedule.Locked = reader.GetInt(15) != 0;
+                    DBCommand items = new DBCommand("SELECT Data FROM ScheduleItem WHERE Schedule = @Schedule ORDER BY ID");
+                    items.AddParameter("@Schedule", schedule.Id);
+                    DBRemoteReader itemReader = conn.ExecuteRemoteReader(items);
+                    while (itemReader.Read()) {
+                        schedule.Items.Add(new ScheduleItem(itemReader.GetString(0)));
+                    }
+                    result.Add(new KeyValuePair<Schedule, DateTime?>(schedule, reader[16] == null ? (DateTime?)null : reader.GetDateTime(16)));
+                }
+            } finally {
+                conn.Close();
+                conn.Dispose();
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// Daily tasks fall due on their ticked days at their time of day, monthly ones on their
+        /// day of the month at that time, and once-only ones at their date and time.
+        /// </summary>
+        private static bool IsDue(Schedule schedule, DateTime? lastRun, DateTime now, out DateTime due) {
+            due = now.Date + schedule.Time.TimeOfDay;
+            bool day;
+            switch (schedule.ScheduleTime) {
+            case ScheduleTimeType.Daily:
+                bool[] days = { schedule.Sunday, schedule.Monday, schedule.Tuesday, schedule.Wednesday, schedule.Thursday, schedule.Friday, schedule.Saturday };
+                day = days[(int)now.DayOfWeek];
+                break;
+            case ScheduleTimeType.Monthly:
+                day = now.Day == schedule.Time.Day;
+                break;
+            default:
+                due = schedule.Time;
+                day = true;
+                break;
+            }
+            return day && now >= due && (lastRun == null || lastRun.Value < due);
+        }
+
+        /// <summary>
+        /// Runs a task, reporting its start and end as status, then starts its program when it
+        /// succeeded and e-mails its result when it asks to.
+        /// </summary>
+        private void RunTask(Schedule schedule, DateTime from, DateTime now) {
+            string task = schedule.Name + " (" + schedule.DisplayTime() + " " + schedule.DisplayDetails(this) + ")";
+            InvokeStatusChanged(0, Language.ScheduledTasks + ": " + task);
+            DBConnection conn = SettingsDatabase;
+            try {
+                conn.Open();
+                DBCommand lastRun = new DBCommand("UPDATE Schedule SET LastRun = @LastRun WHERE ID = @ID");
+                lastRun.AddParameter("@LastRun", now);
+                lastRun.AddParameter("@ID", schedule.Id);
+                conn.Execute(lastRun);
+            } finally {
+                conn.Close();
+                conn.Dispose();
+            }
+
+            string result = Language.Completed;
+            bool succeeded = true;
+            try {
+                switch (schedule.Type) {
+                case ScheduleType.Import:
+                case ScheduleType.Export:
+                    foreach (ScheduleItem item in schedule.Items) {
+                        RunImportExport(schedule.Type == ScheduleType.Import, item, from, now);
+                    }
+                    break;
+                case ScheduleType.FlightCorr:
+                    CorrelateFlights(schedule, from, now);
+                    break;
+                default:
+                    succeeded = false;
+                    result = schedule.Type + " " + Language.Skipped;
+                    ErrorLogger.Log("scheduled task type not available: " + schedule.Type);
+                    break;
+                }
+            } catch (Exception ex) {
+                ErrorLogger.Log(ex, "scheduled task " + schedule.Name);
+                succeeded = false;
+                result = Language.Failed + ": " + ex.Message;
+            }
+            InvokeStatusChanged(0, Language.ScheduledTasks + ": " + task + " " + result);
+
+            try {
+                if (succeeded && !String.IsNullOrEmpty(schedule.RunProgram)) {
+                    Process.Start(schedule.RunProgram);
+                }
+                if (schedule.Email && settings.EmailAddress.Length > 0) {
+                    MailMessage mail = new MailMessage();
+                    mail.To.Add(settings.EmailAddress);
+                    mail.Subject = Language.ScheduledTaskReport + ": " + schedule.Name;
+                    mail.Body = task + Environment.NewLine + result;
+                    EMail.Send(mail, settings.SmtpServer, settings.SmtpUsername, settings.SmtpPassword);
+                }
+            } catch (Exception ex) {
+                AddSystemError(Language.ScheduledTasks + ": " + schedule.Name + ": " + ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// Imports or exports one item with the format whose name or file extension is the
+        /// item's type, set up with its settings and the data database (and for an export the
+        /// period), and waits until it is done.
+        /// </summary>
+        private void RunImportExport(bool import, ScheduleItem item, DateTime from, DateTime to) {
+            Type format = dataFormats.Find(t => (import ? typeof(IDataImport) : typeof(IDataExport)).IsAssignableFrom(t)
+                && Matches(Activator.CreateInstance(t), item.ImportExportType));
+            if (format == null) {
+                throw new CoreException("no " + (import ? "import" : "export") + " format " + item.ImportExportType);
+            }
+            Hashtable properties = new Hashtable();
+            foreach (KeyValuePair<string, string> setting in item.ImportExportSettings) {
+                properties[setting.Key] = setting.Value;
+            }
+            properties["Database"] = MainDatabase;
+            ManualResetEvent done = new ManualResetEvent(false);
+            if (import) {
+                IDataImport importer = (IDataImport)Activator.CreateInstance(format);
+                importer.SetupImport(properties);
+                importer.DoImport(delegate { done.Set(); });
+            } else {
+                properties["Start"] = from;
+                properties["End"] = to;
+                IDataExport exporter = (IDataExport)Activator.CreateInstance(format);
+                exporter.SetupExport(properties);
+                exporter.DoExport(delegate { done.Set(); });
+            }
+            done.WaitOne();
+        }
+
+        private static bool Matches(object format, string type) {
+            IDataImport importer = format as IDataImport;
+            IDataExport exporter = format as IDataExport;
+            string name = importer != null ? importer.Name : exporter.Name;
+            string extension = importer != null ? importer.FileExtension : exporter.FileExtension;
+            return String.Equals(name, type, StringComparison.OrdinalIgnoreCase) || String.Equals(extension, type, StringComparison.OrdinalIgnoreCase);
+        }
+
+        /// <summary>
+        /// Links the period's events of each item's instrument (all without items) to flights,
+        /// then the sound gate pairs since the last correlation, and keeps the time.
+        /// </summary>
+        private void CorrelateFlights(Schedule schedule, DateTime from, DateTime to) {
+            if (schedule.Items.Count == 0) {
+                new FlightCorrelation(this).Correlate(from, to, 0);
+            }
+            foreach (ScheduleItem item in schedule.Items) {
+                new FlightCorrelation(this).Correlate(from, to, item.Instrument);
+            }
+            try {
+                new SoundGateFlightCorrelation(this).Correlate(settings.LastCorrelation ?? from);
+            } catch (CoreException ex) {
+                ErrorLogger.Log(ex, "sound gate correlation");
+            }
+            DBConnection conn = SettingsDatabase;
+            try {
+                conn.Open();
+                DBCommand update = new DBCommand("UPDATE Settings SET Value = @Value WHERE Name = 'LastCorrelation'");
+                update.AddParameter("@Value", to.ToString(CultureInfo.CurrentCulture));
+                conn.Execute(update);
+            } finally {
+                conn.Close();
+                conn.Dispose();
+            }
+            ReloadSettings();
         }
 
         #endregion

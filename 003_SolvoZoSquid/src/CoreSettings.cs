@@ -121,6 +121,18 @@ namespace SolvoZo.Squid
             get { return GetInt("WebPort", 8080); }
         }
 
+        /// <summary>
+        /// When flights were last correlated; null before the first time.
+        /// </summary>
+        public DateTime? LastCorrelation
+        {
+            get
+            {
+                DateTime value;
+                return DateTime.TryParse(GetString("LastCorrelation", ""), out value) ? value : (DateTime?)null;
+            }
+        }
+
         public bool ShowTipsOnStart
         {
             get { return GetBool("ShowTipsOnStart", true); }

@@ -89,7 +89,7 @@ namespace SolvoZo.Squid {
 		public void Correlate(DateTime lastCorrelation) {
 			int sg1 = 0;
 			int sg2 = 0;
-			foreach (Instrument instrument in this.core.AvailableInstruments) {
+			foreach (Data.Instrument instrument in this.core.AvailableInstruments) {
 				// The match is by name prefix. If several instruments share a prefix, the last one
 				// enumerated wins.
 				if (instrument.Name.StartsWith(sg1Name)) { sg1 = instrument.Id; }

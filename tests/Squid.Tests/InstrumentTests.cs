@@ -69,7 +69,7 @@ namespace SolvoZo.Squid.Tests {
             }
         }
 
-        static int FreePort() {
+        internal static int FreePort() {
             TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
             int port = ((IPEndPoint)listener.LocalEndpoint).Port;
