@@ -132,7 +132,7 @@ namespace SolvoZo.Squid.Tests {
                             WaitFor(() => TestData.Scalar(core.MainDatabase, "SELECT COUNT(*) FROM Alert").Equals(1L), 15);
                             WaitFor(() => new WebClient().DownloadString(gatewayAddress + "messages").Contains("76.0"), 10);
                             WaitFor(() => { lock (mail) return mail.ToString().Contains("76.0"); }, 10);
-                            Thread.Sleep(3000);
+                            Thread.Sleep(1500);
                         } finally {
                             core.Disconnect(1);
                         }
