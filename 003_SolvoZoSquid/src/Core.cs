@@ -416,12 +416,6 @@ namespace SolvoZo.Squid {
             InvokeStatusChanged(instrument, Language.Disconnected);
         }
 
-        public bool IsConnected(int instrument) {
-            lock (connected) {
-                return connected.ContainsKey(instrument);
-            }
-        }
-
         private void Instrument_LevelChanged(Instrument.Instrument sender) {
             List<float> levels;
             lock (recentLevels) {

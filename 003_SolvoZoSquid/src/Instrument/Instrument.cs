@@ -12,14 +12,12 @@ namespace SolvoZo.Squid.Instrument
     public abstract class Instrument
     {
         protected Connection connection;
-        protected Core core;
         private float[] level = new float[0];
         private string[] levelType = new string[0];
 
         protected Instrument(Connection conn, Core core)
         {
             this.connection = conn;
-            this.core = core;
         }
 
         public delegate void LevelChangedEventHandler(Instrument sender);
