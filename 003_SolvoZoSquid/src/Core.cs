@@ -53,7 +53,6 @@ namespace SolvoZo.Squid {
         private string[] features;
         private Data.Instrument[] instruments;
         private Dictionary<int, string> statusMessages = new Dictionary<int, string>();
-        private List<string> systemErrors = new List<string>();
         private List<CoreEventData> eventSinks = new List<CoreEventData>();
 
         /// <summary>
@@ -330,11 +329,15 @@ namespace SolvoZo.Squid {
         }
 
         /// <summary>
-        /// Disconnects every instrument.
+        /// Pauses and disconnects every instrument.
         /// </summary>
         public void Stop() {
             Pause();
-            foreach (int instrument in new List<int>(connected.Keys)) {
+            List<int> ids;
+            lock (connected) {
+                ids = new List<int>(connected.Keys);
+            }
+            foreach (int instrument in ids) {
                 Disconnect(instrument);
             }
         }
@@ -615,13 +618,10 @@ namespace SolvoZo.Squid {
         }
 
         /// <summary>
-        /// Logs an error of a part of the program and keeps it, newest last.
+        /// Logs an error of a part of the program and keeps it as the program's status.
         /// </summary>
         public void AddSystemError(string error) {
             ErrorLogger.Log(error);
-            lock (systemErrors) {
-                systemErrors.Add(DateTime.Now.ToString(CultureInfo.CurrentCulture) + " " + error);
-            }
             InvokeStatusChanged(0, error);
         }
 
@@ -654,13 +654,10 @@ namespace SolvoZo.Squid {
                 conn.Open();
                 conn.Execute(new DBCommand("DELETE FROM MeasurementIndex"));
                 for (int t = 0; t < MEASUREMENT_TABLES.GetLength(0); t++) {
-                    List<KeyValuePair<int, DateTime>> days = new List<KeyValuePair<int, DateTime>>();
+                    HashSet<KeyValuePair<int, DateTime>> days = new HashSet<KeyValuePair<int, DateTime>>();
                     DBRemoteReader reader = conn.ExecuteRemoteReader(new DBCommand("SELECT Instrument, " + MEASUREMENT_TABLES[t, 1] + " FROM " + MEASUREMENT_TABLES[t, 0]));
                     while (reader.Read()) {
-                        KeyValuePair<int, DateTime> day = new KeyValuePair<int, DateTime>(reader.GetInt(0), reader.GetDateTime(1).Date);
-                        if (!days.Contains(day)) {
-                            days.Add(day);
-                        }
+                        days.Add(new KeyValuePair<int, DateTime>(reader.GetInt(0), reader.GetDateTime(1).Date));
                     }
                     foreach (KeyValuePair<int, DateTime> day in days) {
                         Measurement.UpdateIndex(conn, day.Key, MEASUREMENT_TABLES[t, 0], day.Value);

@@ -92,7 +92,11 @@ namespace SolvoZo.Squid
         /// </summary>
         public string SmtpUsername
         {
-            get { return GetString("SMTPUsername", "").Length > 0 ? GetString("SMTPUsername", "") : null; }
+            get
+            {
+                string username = GetString("SMTPUsername", "");
+                return username.Length > 0 ? username : null;
+            }
         }
 
         public string SmtpPassword
