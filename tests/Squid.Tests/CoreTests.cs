@@ -49,7 +49,7 @@ namespace SolvoZo.Squid.Tests {
 
                     length.Text = "many";
                     FormHelper.Click(options, "btnSave");
-                    Assert.NotEqual("", FormHelper.Get<ErrorProvider>(options, "errorProvider").GetError(length));
+                    Assert.Equal("'Time History Length' does not contain a valid number.", FormHelper.Get<ErrorProvider>(options, "errorProvider").GetError(length));
                     Assert.Equal("300", Setting(core, "TimeHistoryLength"));
 
                     length.Text = " 120";
@@ -108,6 +108,7 @@ namespace SolvoZo.Squid.Tests {
                     Assert.Equal("Operator", FormHelper.Get<TextBox>(levels, "txtName").Text);
                     Assert.True(FormHelper.Get<CheckBox>(levels, "checkBox1").Checked);
                     FormHelper.Click(levels, "btnAdd");
+                    Assert.Equal("New", FormHelper.Get<ListBox>(levels, "lstLevel").SelectedItem);
                     Assert.Equal("ADDI", TestData.Scalar(conn, "SELECT Code FROM LevelActions, AccessLevel WHERE LevelActions.Level = AccessLevel.Level AND Name = 'Operator'"));
                     Assert.Equal("New", TestData.Scalar(conn, "SELECT Name FROM AccessLevel WHERE Name <> 'Operator'"));
 

@@ -123,11 +123,16 @@ namespace SolvoZo.Squid.GUI {
 
         #endregion
 
+        /// <summary>
+        /// Fills the instrument list, keeping the selected instrument when it is still there.
+        /// </summary>
         private void LoadInstruments() {
+            int selected = SelectedInstrument == null ? 0 : SelectedInstrument.Id;
+            Data.Instrument[] instruments = _Core.AvailableInstruments;
             lstInstruments.Items.Clear();
-            lstInstruments.Items.AddRange(_Core.AvailableInstruments);
+            lstInstruments.Items.AddRange(instruments);
             if (lstInstruments.Items.Count > 0) {
-                lstInstruments.SelectedIndex = 0;
+                lstInstruments.SelectedIndex = Math.Max(0, Array.FindIndex(instruments, i => i.Id == selected));
             }
         }
 

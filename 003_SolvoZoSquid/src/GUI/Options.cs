@@ -292,6 +292,8 @@ namespace SolvoZo.Squid.GUI {
                                 TextBox txt = (TextBox)ctrl2;
                                 name = txt.Name;
                                 string valid = Language.Input_Valid;
+                                // The setting's shown name is the text of the label before its editor.
+                                string shownName = ctrl.Controls[ctrl.Controls.GetChildIndex(txt) - 1].Text;
                                 try
                                 {
                                     if ((string)txt.Tag == "Time")
@@ -305,7 +307,7 @@ namespace SolvoZo.Squid.GUI {
                                         if (t.TotalHours > 24)
                                         {
                                             value = null;
-                                            errorProvider.SetError(txt, valid);
+                                            errorProvider.SetError(txt, String.Format(valid, shownName));
                                         }
                                         else
                                         {
@@ -346,9 +348,9 @@ namespace SolvoZo.Squid.GUI {
                                         value = txt.Text;
                                     }
                                 }
-                                catch (FormatException) { errorProvider.SetError(txt, valid); }
-                                catch (ArgumentException) { errorProvider.SetError(txt, valid); }
-                                catch (OverflowException) { errorProvider.SetError(txt, valid); }
+                                catch (FormatException) { errorProvider.SetError(txt, String.Format(valid, shownName)); }
+                                catch (ArgumentException) { errorProvider.SetError(txt, String.Format(valid, shownName)); }
+                                catch (OverflowException) { errorProvider.SetError(txt, String.Format(valid, shownName)); }
                             }
                             else if (ctrl2 is CheckBox)
                             {
