@@ -727,7 +727,8 @@ namespace SolvoZo.Squid {
         }
 
         /// <summary>
-        /// The scheduled tasks with the time each last ran.
+        /// The scheduled tasks with the time each last ran; a row of unknown Type or ScheduleTime
+        /// is logged and skipped.
         /// </summary>
         private List<KeyValuePair<Schedule, DateTime?>> LoadSchedules() {
             List<KeyValuePair<Schedule, DateTime?>> result = new List<KeyValuePair<Schedule, DateTime?>>();
@@ -737,10 +738,16 @@ namespace SolvoZo.Squid {
                 DBRemoteReader reader = conn.ExecuteRemoteReader(new DBCommand("SELECT ID, Name, Type, Time, ScheduleTime, Monday, Tuesday, " +
                     "Wednesday, Thursday, Friday, Saturday, Sunday, Email, Results, RunProgram, Locked, LastRun FROM Schedule"));
                 while (reader.Read()) {
+                    ScheduleType type;
+                    ScheduleTimeType scheduleTime;
+                    if (!Enum.TryParse(reader.GetString(2), true, out type) || !Enum.TryParse(reader.GetString(4), true, out scheduleTime)) {
+                        ErrorLogger.Log("scheduled task skipped, unknown Type or ScheduleTime: " + reader.GetString(1));
+                        continue;
+                    }
                     Schedule schedule = new Schedule(reader.GetString(1), reader.GetDateTime(3));
                     schedule.Id = reader.GetInt(0);
-                    schedule.Type = (ScheduleType)Enum.Parse(typeof(ScheduleType), reader.GetString(2), true);
-                    schedule.ScheduleTime = (ScheduleTimeType)Enum.Parse(typeof(ScheduleTimeType), reader.GetString(4), true);
+                    schedule.Type = type;
+                    schedule.ScheduleTime = scheduleTime;
                     schedule.Monday = reader.GetInt(5) != 0;
                     schedule.Tuesday = reader.GetInt(6) != 0;
                     schedule.Wednesday = reader.GetInt(7) != 0;

@@ -173,7 +173,67 @@ namespace VistaDB.Provider
 
         public override int ExecuteNonQuery()
         {
-            return Run(c => c.ExecuteNonQuery());
+            return Run(c => {
+                List<KeyValuePair<string, long>> written = new List<KeyValuePair<string, long>>();
+                SQLiteUpdateEventHandler hook = (sender, e) => {
+                    if (e.Event != UpdateEventType.Delete)
+                        written.Add(new KeyValuePair<string, long>(e.Table, e.RowId));
+                };
+                c.Connection.Update += hook;
+                int rows;
+                try {
+                    rows = c.ExecuteNonQuery();
+                } finally {
+                    c.Connection.Update -= hook;
+                }
+                StoreDateText(c, written);
+                return rows;
+            });
+        }
+
+        /// <summary>
+        /// The old engine stored date text written into a date column (a script's
+        /// '12/13/2026 23:52:07') as a date: such text in the current culture in the written rows
+        /// is stored again as a DateTime parameter is, so that queries by time find it.
+        /// </summary>
+        private static void StoreDateText(SqliteCommand command, List<KeyValuePair<string, long>> written)
+        {
+            Dictionary<string, List<string>> dateColumns = new Dictionary<string, List<string>>();
+            foreach (KeyValuePair<string, long> row in written) {
+                List<string> columns;
+                if (!dateColumns.TryGetValue(row.Key, out columns)) {
+                    dateColumns[row.Key] = columns = new List<string>();
+                    using (SqliteCommand info = Sub(command, "PRAGMA table_info([" + row.Key + "])"))
+                    using (SqliteDataReader r = info.ExecuteReader())
+                        while (r.Read())
+                            if (r.GetString(2).ToUpperInvariant().Contains("DATE"))
+                                columns.Add(r.GetString(1));
+                }
+                foreach (string column in columns) {
+                    object text;
+                    using (SqliteCommand select = Sub(command, "SELECT CAST([" + column + "] AS TEXT) FROM [" + row.Key + "] WHERE rowid = @Row AND typeof(["
+                                                             + column + "]) = 'text' AND [" + column + "] NOT GLOB '[0-9][0-9][0-9][0-9]-*'")) {
+                        select.Parameters.Add(new SqliteParameter("@Row", row.Value));
+                        text = select.ExecuteScalar();
+                    }
+                    DateTime date;
+                    if (text is string && DateTime.TryParse((string)text, CultureInfo.CurrentCulture, DateTimeStyles.None, out date)) {
+                        using (SqliteCommand update = Sub(command, "UPDATE [" + row.Key + "] SET [" + column + "] = @Date WHERE rowid = @Row")) {
+                            update.Parameters.Add(new SqliteParameter("@Date", date));
+                            update.Parameters.Add(new SqliteParameter("@Row", row.Value));
+                            update.ExecuteNonQuery();
+                        }
+                    }
+                }
+            }
+        }
+
+        private static SqliteCommand Sub(SqliteCommand command, string text)
+        {
+            SqliteCommand sub = command.Connection.CreateCommand();
+            sub.CommandText = text;
+            sub.Transaction = command.Transaction;
+            return sub;
         }
 
         public override object ExecuteScalar()

@@ -125,6 +125,13 @@ namespace SolvoZo.Squid.Tests {
                 Assert.Equal(75L, TestData.Scalar(target, "SELECT Score FROM Event WHERE Flight = 1"));
                 Assert.Equal("81.2", TestData.Scalar(target, "SELECT Value FROM EventValue WHERE Measurement = 1"));
                 Assert.Equal(1L, TestData.Scalar(target, "SELECT COUNT(*) FROM Alert"));
+
+                // the script's date text is stored as dates, so the same period exports the same rows
+                SQLFile again = new SQLFile();
+                again.SetupExport(new Hashtable { { "FileName", data.File("again.sql") }, { "Database", new DBConnection(data.File("target.vdb")) },
+                                                  { "Start", Start }, { "End", Start.AddHours(1) } });
+                Wait(again.DoExport);
+                Assert.Equal(File.ReadAllText(file), File.ReadAllText(data.File("again.sql")));
             }
         }
 

@@ -62,7 +62,8 @@ namespace SolvoZo.Squid.Tests {
                     "INSERT INTO Schedule (Name, Type, Time, ScheduleTime) VALUES ('Due import', 'Import', @Due, 'OnceOnly');" +
                     "INSERT INTO ScheduleItem (Schedule, Data) VALUES (1, 'leq;Instrument=1;FileName=" + leq + ";');" +
                     "INSERT INTO Schedule (Name, Type, Time, ScheduleTime) VALUES ('Later export', 'Export', @Later, 'OnceOnly');" +
-                    "INSERT INTO ScheduleItem (Schedule, Data) VALUES (2, 'mtp;Instrument=1;FileName=" + data.File("later.mtp") + ";');");
+                    "INSERT INTO ScheduleItem (Schedule, Data) VALUES (2, 'mtp;Instrument=1;FileName=" + data.File("later.mtp") + ";');" +
+                    "INSERT INTO Schedule (Name, Type, Time, ScheduleTime) VALUES ('Misspelt type, skipped', 'Imprt', @Due, 'OnceOnly');");
 
                 RunTasks(core);
 
