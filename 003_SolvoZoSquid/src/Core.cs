@@ -392,10 +392,12 @@ namespace SolvoZo.Squid {
                 try {
                     open = info.Connection.Connect();
                 } catch (Exception ex) {
+                    driver.Disconnect();
                     ErrorLogger.Log(ex, "connect failed");
                     throw new CommunicationException(Language.ConnectFailed + ": " + ex.Message, ex);
                 }
                 if (!open) {
+                    driver.Disconnect();
                     InvokeStatusChanged(instrument, Language.ConnectFailed);
                     throw new CommunicationException(Language.ConnectFailed);
                 }
@@ -494,7 +496,8 @@ namespace SolvoZo.Squid {
 
         /// <summary>
         /// Sends a level notification by e-mail and SMS, as the rule says, with its template from
-        /// the templates folder beside the program filled in. A failure is kept as a system error.
+        /// the templates folder beside the program filled in. Each is sent on its own; a failure
+        /// is kept as a system error.
         /// </summary>
         internal void SendNotification(Instrument.Monitor.Notification notification, float[] levels, string levelType) {
             ThreadPool.QueueUserWorkItem(delegate {
@@ -513,6 +516,11 @@ namespace SolvoZo.Squid {
                         mail.IsBodyHtml = notification.sendAsHtml;
                         EMail.Send(mail, settings.SmtpServer, settings.SmtpUsername, settings.SmtpPassword);
                     }
+                } catch (Exception ex) {
+                    ErrorLogger.Log(ex, "notification failed");
+                    AddSystemError(Language.ThresholdNotification + ": " + ex.Message);
+                }
+                try {
                     if (notification.sms && notification.phoneNumbers.Length > 0) {
                         new SMS(settings.SmsUsername, settings.SmsPassword).Send(notification.phoneNumbers,
                             FillTemplate(notification.smsTemplateName, notification, levels, levelType));
@@ -932,9 +940,10 @@ namespace SolvoZo.Squid {
 
         /// <summary>
         /// Reads the stored time histories (Leq, one a second, "ushort*10") of an instrument that
-        /// reach into the period from startDate to end. The levels start at the first of them,
-        /// and startDate is moved to its start; the markers are given as offsets in those levels.
-        /// Without any, no levels are returned and startDate is kept.
+        /// reach into the period from startDate to end. The levels start at the first of them, or
+        /// at startDate when that is earlier (zero where nothing is stored), and startDate is moved
+        /// to their start; the markers are given as offsets in those levels. Without any, no
+        /// levels are returned and startDate is kept.
         /// </summary>
         public static float[] LoadTimeHistory(DBConnection connection, int instrument, ref Graph.Marker[] markers, ref DateTime startDate, DateTime end) {
             List<KeyValuePair<DateTime, byte[]>> parts = new List<KeyValuePair<DateTime, byte[]>>();
@@ -958,7 +967,7 @@ namespace SolvoZo.Squid {
                 if (parts.Count == 0) {
                     return levels;
                 }
-                DateTime first = parts[0].Key;
+                DateTime first = parts[0].Key < startDate ? parts[0].Key : startDate;
                 levels = new float[(int)Math.Ceiling((last - first).TotalSeconds)];
                 foreach (KeyValuePair<DateTime, byte[]> part in parts) {
                     int offset = (int)(part.Key - first).TotalSeconds;

@@ -62,6 +62,22 @@ namespace SolvoZo.Squid.Tests {
         }
 
         [Fact]
+        public void AFailedConnectLeavesNothingAttachedToTheNextOne() {
+            using (TestData data = new TestData()) {
+                Core core = PlaybackCore(data, "64.5");
+                File.Move(data.File("levels.txt"), data.File("later.txt"));
+                Assert.Throws<CommunicationException>(() => core.Connect(1));
+                File.Move(data.File("later.txt"), data.File("levels.txt"));
+                core.Connect(1);
+                try {
+                    WaitFor(() => core.GetCurrentLevel(1) == 64.5f, 10);
+                } finally {
+                    core.Disconnect(1);
+                }
+            }
+        }
+
+        [Fact]
         public void ConnectingAnUnknownInstrumentThrows() {
             using (TestData data = new TestData()) {
                 Core core = new Core(data.Folder);
@@ -148,6 +164,32 @@ namespace SolvoZo.Squid.Tests {
                         }
                     } finally {
                         Stop(smtp);
+                        Stop(gateway);
+                    }
+                }
+            }
+        }
+
+        [Fact]
+        public void WithTheMailServerDownTheSmsIsStillSent() {
+            using (TestData data = new TestData()) {
+                string gatewayAddress;
+                using (Process gateway = StartSmsGateway(out gatewayAddress)) {
+                    try {
+                        Core core = PlaybackCore(data, "75", "76");
+                        TestData.Execute(core.SettingsDatabase,
+                            "UPDATE Settings SET Value = 'localhost:" + FreePort() + "' WHERE Name = 'SMTPServer';" +
+                            "UPDATE Settings SET Value = '" + gatewayAddress + "' WHERE Name = 'SMSGateway';" +
+                            "INSERT INTO Notification (Instrument, Threshold, MinDuration, Email, Sms, EmailAddresses, PhoneNumbers, EmailTemplate, SmsTemplate) " +
+                            "VALUES (1, 70, 2, 1, 1, 'ops@example.org', '+441234', 'Threshold.txt', 'Threshold.sms')");
+                        core.ReloadSettings();
+                        core.Connect(1);
+                        try {
+                            WaitFor(() => new WebClient().DownloadString(gatewayAddress + "messages").Contains("+441234"), 15);
+                        } finally {
+                            core.Disconnect(1);
+                        }
+                    } finally {
                         Stop(gateway);
                     }
                 }

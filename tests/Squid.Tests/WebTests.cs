@@ -1,9 +1,11 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using System.Threading;
 using SolvoZo.Squid.Database;
 using SolvoZo.Squid.GUI;
 using Xunit;
@@ -130,6 +132,27 @@ namespace SolvoZo.Squid.Tests {
         }
 
         [Fact]
+        public void AWebPortInUseIsLoggedAndTheProgramGoesOn() {
+            using (TestData data = new TestData()) {
+                TcpListener holder = new TcpListener(IPAddress.Any, 0);
+                holder.Start();
+                Core core = new Core(data.Folder);
+                TestData.Execute(core.SettingsDatabase, "UPDATE Settings SET Value = '" + ((IPEndPoint)holder.LocalEndpoint).Port + "' WHERE Name = 'WebPort'");
+                Func<int> logged = () => File.Exists(Extra.ErrorLogger.CURRENT_LOGFILE) ? File.ReadAllText(Extra.ErrorLogger.CURRENT_LOGFILE).Split(new[] { "Port in use" }, StringSplitOptions.None).Length : 0;
+                int before = logged();
+                Process squid = Process.Start(new ProcessStartInfo("mono", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Squid.exe") + "\" \"" + data.Folder + "\"") { UseShellExecute = false });
+                try {
+                    InstrumentTests.WaitFor(() => logged() > before, 30);
+                    Thread.Sleep(1000);
+                    Assert.False(squid.HasExited);
+                } finally {
+                    InstrumentTests.Stop(squid);
+                    holder.Stop();
+                }
+            }
+        }
+
+        [Fact]
         public void GraphsMeterAndKmlShowTheInstruments() {
             AssertPng(Get(site + "recent.sdc?id=1"));
             AssertPng(Get(site + "meter.sdc?id=1"));
@@ -143,20 +166,28 @@ namespace SolvoZo.Squid.Tests {
         }
 
         [Fact]
-        public void LoadTimeHistoryGivesTheStoredLevelsFromTheirStart() {
+        public void LoadTimeHistoryStartsAtTheAskedStartWhenTheStoredLevelsStartLater() {
             Graph.Marker[] markers = new Graph.Marker[0];
             DateTime from = RunningProgram.Start.AddMinutes(-1);
             Core core = new Core(program.Data.Folder);
             float[] levels = Core.LoadTimeHistory(core.MainDatabaseReadOnly, 1, ref markers, ref from, RunningProgram.Start.AddHours(1));
-            Assert.Equal(new[] { 65f, 66f, 67f }, levels);
-            Assert.Equal(RunningProgram.Start, from);
+            Assert.Equal(63, levels.Length);
+            Assert.Equal(new[] { 0f, 65f, 66f, 67f }, levels.Skip(59));
+            Assert.Equal(RunningProgram.Start.AddMinutes(-1), from);
         }
 
         [Fact]
-        public void AnSmsAsksForTheCurrentLevelsAndGetsThem() {
-            Assert.Equal("200", Get(site + "process_sms.sdc?source=%2B4477&dest=%2B4400&id=9&msg=levels")[0]);
+        public void SmsCommandsConnectDisconnectAndAskForTheCurrentLevelsInOneReply() {
+            Assert.Equal("200", Get(site + "process_sms.sdc?source=%2B4477&dest=%2B4400&id=8&msg=Connect%20South")[0]);
+            InstrumentTests.WaitFor(() => Get(site + "status.sdc?id=2")[2] == "Ready", 10);
+            Get(site + "process_sms.sdc?source=%2B4477&dest=%2B4400&id=9&msg=Disconnect%20South");
+            InstrumentTests.WaitFor(() => Get(site + "status.sdc?id=2")[2] == "Disconnected", 10);
+
+            Assert.Equal("200", Get(site + "process_sms.sdc?source=%2B4477&dest=%2B4400&id=10&msg=levels%3Bstatus")[0]);
             InstrumentTests.WaitFor(() => new WebClient().DownloadString(program.Gateway + "messages").Contains("North: 58.5 LAeq"), 10);
-            Assert.Contains("\"to\": \"+4477\"", new WebClient().DownloadString(program.Gateway + "messages"));
+            Thread.Sleep(1000);
+            string messages = new WebClient().DownloadString(program.Gateway + "messages");
+            Assert.Equal(2, messages.Split(new[] { "\"to\": \"+4477\"" }, StringSplitOptions.None).Length);
         }
     }
 }

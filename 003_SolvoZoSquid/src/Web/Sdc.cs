@@ -398,6 +398,13 @@ namespace SolvoZo.Squid.Web
                     int connectInstrument = GetInstrument(command);
                     if (connectInstrument > 0)
                     {
+                        try
+                        {
+                            core.Connect(connectInstrument);
+                        }
+                        catch (CommunicationException)
+                        {
+                        }
                     }
                 }
                 else if (command.StartsWith(Language.Calibrate, true, CultureInfo.CurrentCulture))
@@ -419,6 +426,7 @@ namespace SolvoZo.Squid.Web
                     int disconnectInstrument = GetInstrument(command);
                     if (disconnectInstrument > 0)
                     {
+                        core.Disconnect(disconnectInstrument);
                     }
                 }
                 else
@@ -449,19 +457,18 @@ namespace SolvoZo.Squid.Web
                     {
                     } 
                 }
+            }
 
-                if (messageBuilder.Length > 0 && sourceNumber.Length > 0)
+            if (messageBuilder.Length > 0 && sourceNumber.Length > 0)
+            {
+                try
                 {
-                    try
-                    {
-                        SMS sms = new SMS(core.Settings.SmsUsername, core.Settings.SmsPassword);
-                        sms.Send(new string[] { sourceNumber }, messageBuilder.ToString());
-                    }
-                    catch (SMSException)
-                    {
-                    }
+                    SMS sms = new SMS(core.Settings.SmsUsername, core.Settings.SmsPassword);
+                    sms.Send(new string[] { sourceNumber }, messageBuilder.ToString());
                 }
-
+                catch (SMSException)
+                {
+                }
             }
         }
 

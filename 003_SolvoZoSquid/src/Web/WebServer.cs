@@ -101,7 +101,8 @@ namespace SolvoZo.Squid.Web
                     thread.Start();
                 }
             }
-            catch (HttpListenerException ex)
+            // HttpListenerException, or SocketException under Mono
+            catch (System.ComponentModel.Win32Exception ex)
             {
                 ErrorLogger.Log(ex);
                 core.AddSystemError("Web Server not Running. Port in use.");
