@@ -203,7 +203,7 @@ namespace VistaDB.Provider
                 List<string> columns;
                 if (!dateColumns.TryGetValue(row.Key, out columns)) {
                     dateColumns[row.Key] = columns = new List<string>();
-                    using (SqliteCommand info = Sub(command, "PRAGMA table_info([" + row.Key + "])"))
+                    using (SqliteCommand info = OnSameConnection(command, "PRAGMA table_info([" + row.Key + "])"))
                     using (SqliteDataReader r = info.ExecuteReader())
                         while (r.Read())
                             if (r.GetString(2).ToUpperInvariant().Contains("DATE"))
@@ -211,14 +211,14 @@ namespace VistaDB.Provider
                 }
                 foreach (string column in columns) {
                     object text;
-                    using (SqliteCommand select = Sub(command, "SELECT CAST([" + column + "] AS TEXT) FROM [" + row.Key + "] WHERE rowid = @Row AND typeof(["
+                    using (SqliteCommand select = OnSameConnection(command, "SELECT CAST([" + column + "] AS TEXT) FROM [" + row.Key + "] WHERE rowid = @Row AND typeof(["
                                                              + column + "]) = 'text' AND [" + column + "] NOT GLOB '[0-9][0-9][0-9][0-9]-*'")) {
                         select.Parameters.Add(new SqliteParameter("@Row", row.Value));
                         text = select.ExecuteScalar();
                     }
                     DateTime date;
                     if (text is string && DateTime.TryParse((string)text, CultureInfo.CurrentCulture, DateTimeStyles.None, out date)) {
-                        using (SqliteCommand update = Sub(command, "UPDATE [" + row.Key + "] SET [" + column + "] = @Date WHERE rowid = @Row")) {
+                        using (SqliteCommand update = OnSameConnection(command, "UPDATE [" + row.Key + "] SET [" + column + "] = @Date WHERE rowid = @Row")) {
                             update.Parameters.Add(new SqliteParameter("@Date", date));
                             update.Parameters.Add(new SqliteParameter("@Row", row.Value));
                             update.ExecuteNonQuery();
@@ -228,7 +228,7 @@ namespace VistaDB.Provider
             }
         }
 
-        private static SqliteCommand Sub(SqliteCommand command, string text)
+        private static SqliteCommand OnSameConnection(SqliteCommand command, string text)
         {
             SqliteCommand sub = command.Connection.CreateCommand();
             sub.CommandText = text;

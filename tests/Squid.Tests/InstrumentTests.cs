@@ -127,6 +127,21 @@ namespace SolvoZo.Squid.Tests {
             return gateway;
         }
 
+        /// <summary>
+        /// A playback core whose instrument 1 notifies ops@example.org and +441234 by e-mail and SMS
+        /// after two levels at or above 70.
+        /// </summary>
+        static Core NotifyingCore(TestData data, int smtpPort, string gatewayAddress, params string[] levels) {
+            Core core = PlaybackCore(data, levels);
+            TestData.Execute(core.SettingsDatabase,
+                "UPDATE Settings SET Value = 'localhost:" + smtpPort + "' WHERE Name = 'SMTPServer';" +
+                "UPDATE Settings SET Value = '" + gatewayAddress + "' WHERE Name = 'SMSGateway';" +
+                "INSERT INTO Notification (Instrument, Threshold, MinDuration, Email, Sms, EmailAddresses, PhoneNumbers, EmailTemplate, SmsTemplate) " +
+                "VALUES (1, 70, 2, 1, 1, 'ops@example.org', '+441234', 'Threshold.txt', 'Threshold.sms')");
+            core.ReloadSettings();
+            return core;
+        }
+
         [Fact]
         public void ABreachStoresAnAlertAndSendsOneEmailAndOneSms() {
             using (TestData data = new TestData()) {
@@ -136,13 +151,7 @@ namespace SolvoZo.Squid.Tests {
                 using (Process smtp = Start("-m aiosmtpd -n -l 127.0.0.1:" + smtpPort, mail))
                 using (Process gateway = StartSmsGateway(out gatewayAddress)) {
                     try {
-                        Core core = PlaybackCore(data, "60", "72", "76", "65", "60", "60", "60", "60");
-                        TestData.Execute(core.SettingsDatabase,
-                            "UPDATE Settings SET Value = 'localhost:" + smtpPort + "' WHERE Name = 'SMTPServer';" +
-                            "UPDATE Settings SET Value = '" + gatewayAddress + "' WHERE Name = 'SMSGateway';" +
-                            "INSERT INTO Notification (Instrument, Threshold, MinDuration, Email, Sms, EmailAddresses, PhoneNumbers, EmailTemplate, SmsTemplate) " +
-                            "VALUES (1, 70, 2, 1, 1, 'ops@example.org', '+441234', 'Threshold.txt', 'Threshold.sms')");
-                        core.ReloadSettings();
+                        Core core = NotifyingCore(data, smtpPort, gatewayAddress, "60", "72", "76", "65", "60", "60", "60", "60");
                         core.Connect(1);
                         try {
                             WaitFor(() => TestData.Scalar(core.MainDatabase, "SELECT COUNT(*) FROM Alert").Equals(1L), 15);
@@ -176,13 +185,7 @@ namespace SolvoZo.Squid.Tests {
                 string gatewayAddress;
                 using (Process gateway = StartSmsGateway(out gatewayAddress)) {
                     try {
-                        Core core = PlaybackCore(data, "75", "76");
-                        TestData.Execute(core.SettingsDatabase,
-                            "UPDATE Settings SET Value = 'localhost:" + FreePort() + "' WHERE Name = 'SMTPServer';" +
-                            "UPDATE Settings SET Value = '" + gatewayAddress + "' WHERE Name = 'SMSGateway';" +
-                            "INSERT INTO Notification (Instrument, Threshold, MinDuration, Email, Sms, EmailAddresses, PhoneNumbers, EmailTemplate, SmsTemplate) " +
-                            "VALUES (1, 70, 2, 1, 1, 'ops@example.org', '+441234', 'Threshold.txt', 'Threshold.sms')");
-                        core.ReloadSettings();
+                        Core core = NotifyingCore(data, FreePort(), gatewayAddress, "75", "76");
                         core.Connect(1);
                         try {
                             WaitFor(() => new WebClient().DownloadString(gatewayAddress + "messages").Contains("+441234"), 15);
