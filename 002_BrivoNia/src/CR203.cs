@@ -365,12 +365,12 @@ namespace BrivoNia{
 		        if(bytesRead == size)
 			        configBlock = data;
 	        }else
-		        new System.IO.IOException("CRC");
+		        throw new System.IO.IOException("CRC");
 
 	        // The Type getter throws InvalidOperationException when no block was kept or its size
 	        // or type byte is wrong, so a failed read surfaces here.
 	        if(Type != DEFAULT_TYPE)
-		                new System.IO.IOException("NCL");
+		                throw new System.IO.IOException("NCL");
         }
 
         /// <summary>

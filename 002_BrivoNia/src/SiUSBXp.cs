@@ -47,7 +47,8 @@ namespace BrivoNia{
 	        SI_IO_PENDING = 0x0F
         };
 
-        private uint handle;
+        // the driver's HANDLE is pointer-sized
+        private IntPtr handle;
         private bool resetOnClose;
 
         #region "SiLab.dll DllImports"
@@ -58,19 +59,19 @@ namespace BrivoNia{
         static unsafe extern Status SI_GetProductString(UInt32 devId, void* devString, UInt32 dwFlags);
 
         [DllImport("SiUSBXp.dll", EntryPoint = "SI_Open")]
-        static extern Status SI_Open(UInt32 devId, ref uint handle);
+        static extern Status SI_Open(UInt32 devId, ref IntPtr handle);
 
         [DllImport("SiUSBXp.dll", EntryPoint = "SI_Close")]
-        static extern Status SI_Close(uint handle);
+        static extern Status SI_Close(IntPtr handle);
 
         [DllImport("SiUSBXp.dll", EntryPoint = "SI_Read")]
-        static unsafe extern Status SI_Read(UInt32 handle, void* buffer, UInt32 bytesToRead, ref UInt32 bytesRead, Int32 o);
+        static unsafe extern Status SI_Read(IntPtr handle, void* buffer, UInt32 bytesToRead, ref UInt32 bytesRead, Int32 o);
 
         [DllImport("SiUSBXp.dll", EntryPoint = "SI_Write")]
-        static unsafe extern Status SI_Write(UInt32 handle, void* buffer, UInt32 bytesToWrite, ref UInt32 bytesWritten, Int32 o);
+        static unsafe extern Status SI_Write(IntPtr handle, void* buffer, UInt32 bytesToWrite, ref UInt32 bytesWritten, Int32 o);
 
         [DllImport("SiUSBXp.dll", EntryPoint = "SI_CheckRXQueue")]
-        static extern Status SI_CheckRXQueue(UInt32 handle, ref uint bytesInQueue, ref uint queueStatus);
+        static extern Status SI_CheckRXQueue(IntPtr handle, ref uint bytesInQueue, ref uint queueStatus);
 
         [DllImport("setupapi.dll", CharSet = CharSet.Auto)]
         private static extern IntPtr SetupDiGetClassDevs([In] IntPtr classguid,

@@ -869,7 +869,7 @@ namespace SolvoZo.Squid {
         /// <summary>
         /// Imports or exports one item with the format whose name or file extension is the
         /// item's type, set up with its settings and the data database (and for an export the
-        /// period), and waits until it is done.
+        /// period), and waits until it is done; a failure it reports in its Status is thrown.
         /// </summary>
         private void RunImportExport(bool import, ScheduleItem item, DateTime from, DateTime to) {
             Type format = dataFormats.Find(t => (import ? typeof(IDataImport) : typeof(IDataExport)).IsAssignableFrom(t)
@@ -883,18 +883,24 @@ namespace SolvoZo.Squid {
             }
             properties["Database"] = MainDatabase;
             ManualResetEvent done = new ManualResetEvent(false);
+            IDataImport importer = null;
+            IDataExport exporter = null;
             if (import) {
-                IDataImport importer = (IDataImport)Activator.CreateInstance(format);
+                importer = (IDataImport)Activator.CreateInstance(format);
                 importer.SetupImport(properties);
                 importer.DoImport(delegate { done.Set(); });
             } else {
                 properties["Start"] = from;
                 properties["End"] = to;
-                IDataExport exporter = (IDataExport)Activator.CreateInstance(format);
+                exporter = (IDataExport)Activator.CreateInstance(format);
                 exporter.SetupExport(properties);
                 exporter.DoExport(delegate { done.Set(); });
             }
             done.WaitOne();
+            string status = import ? importer.Status : exporter.Status;
+            if (status != null) {
+                throw new CoreException(status);
+            }
         }
 
         private static bool Matches(object format, string type) {

@@ -57,8 +57,8 @@ namespace SolvoZo.Squid
         private List<WeatherShare> weatherSharing;
 
         /// <summary>
-        /// A DBException while loading is swallowed, so the lists keep whatever rows were read
-        /// before the failure. A duplicate AircraftType value makes Dictionary.Add throw
+        /// A DBException while loading is logged and thrown on, since the correlation would give
+        /// wrong offsets without its modifier tables. A duplicate AircraftType value makes Dictionary.Add throw
         /// ArgumentException, which this catch does not handle. The settings connection is disposed
         /// here and not used again.
         /// </summary>
@@ -125,8 +125,10 @@ namespace SolvoZo.Squid
                 reader.Close();
                 reader.Dispose();
             }
-            catch (DBException)
+            catch (DBException ex)
             {
+                ErrorLogger.Log(ex, "correlation settings");
+                throw;
             }
             finally
             {
@@ -158,11 +160,13 @@ namespace SolvoZo.Squid
                 querySplitter.Query = delegate
                 {
                     DBCommand c = new DBCommand();
+                    // The name is part of the join, so an event without a LAMaxTime value is still
+                    // read, at its start time.
                     c.CommandText = "SELECT Instrument, StartTime, Duration, Event.ID, Value FROM Event " +
-                                    "LEFT JOIN EventValue ON Event.ID = EventValue.Measurement " +
+                                    "LEFT JOIN EventValue ON Event.ID = EventValue.Measurement AND Name = @Name " +
                                     "WHERE StartTime BETWEEN @Start AND @End " +
                                     "AND Flight IS NULL " +
-                                    "AND Exclude = @Exclude AND Name = @Name";
+                                    "AND Exclude = @Exclude";
                     if (instId > 0) { c.CommandText += " AND Instrument = @Instrument"; }
                     c.AddParameter("@Start", querySplitter.Start);
                     c.AddParameter("@End", querySplitter.End);
@@ -207,7 +211,7 @@ namespace SolvoZo.Squid
                 querySplitter.Query = delegate
                 {
                     DBCommand c = new DBCommand();
-                    c.CommandText = "SELECT Flight.ID, Time, Runway, Direction, AircraftType " +
+                    c.CommandText = "SELECT Flight.ID, Time, Runway, Direction, AircraftType, EngineType " +
                                     "FROM Flight WHERE Time BETWEEN @Start AND @End";
                     c.AddParameter("@Start", querySplitter.Start);
                     c.AddParameter("@End", querySplitter.End);
@@ -222,6 +226,7 @@ namespace SolvoZo.Squid
                         flight.Runway = r.GetString(2);
                         flight.Direction = r.GetString(3);
                         flight.AircraftType = r.GetString(4);
+                        flight.EngineType = r.GetString(5);
 
                         flights.Add(flight);
                     }
@@ -630,8 +635,8 @@ namespace SolvoZo.Squid
         }
 
         /// <summary>
-        /// Matches on exact, case-sensitive strings. With no matching row the delay is 0, so only
-        /// the flight time itself is compared.
+        /// Matches on exact, case-sensitive strings. With no matching row it gives -999, and the
+        /// flight is not a candidate for an event of this instrument.
         /// </summary>
         private int GetTimeModifier(int instrument, string runway, string direction)
         {
@@ -639,7 +644,7 @@ namespace SolvoZo.Squid
             if (modifier != null)
                 return modifier.offset;
 
-            return 0;
+            return -999;
         }
 
         /// <summary>

@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
 using System.Globalization;
-using System.Text.RegularExpressions;
 using Mono.Data.Sqlite;
 using VistaDB.Diagnostic;
 
@@ -53,7 +52,12 @@ namespace VistaDB.Provider
         /// </summary>
         internal static SqliteConnection OpenFile(string file, bool readOnly)
         {
-            SqliteConnection c = new SqliteConnection("Data Source=" + file + ";Read Only=" + readOnly + ";Default Timeout=30;Pooling=False");
+            DbConnectionStringBuilder options = new DbConnectionStringBuilder();
+            options["Data Source"] = file;
+            options["Read Only"] = readOnly;
+            options["Default Timeout"] = 30;
+            options["Pooling"] = false;
+            SqliteConnection c = new SqliteConnection(options.ConnectionString);
             c.Open();
             return c;
         }
@@ -64,9 +68,11 @@ namespace VistaDB.Provider
             set
             {
                 connectionString = value;
-                Match m = Regex.Match(value ?? "", "Data Source='([^']*)'", RegexOptions.IgnoreCase);
-                dataSource = m.Success ? m.Groups[1].Value : null;
-                readOnly = (value ?? "").IndexOf("ReadOnly", StringComparison.OrdinalIgnoreCase) >= 0;
+                DbConnectionStringBuilder options = new DbConnectionStringBuilder();
+                options.ConnectionString = value ?? "";
+                object source, mode;
+                dataSource = options.TryGetValue("Data Source", out source) ? (string)source : null;
+                readOnly = options.TryGetValue("Open Mode", out mode) && ((string)mode).EndsWith("ReadOnly", StringComparison.OrdinalIgnoreCase);
             }
         }
 

@@ -30,12 +30,14 @@ namespace SolvoZo.Squid.Tests {
         [Fact]
         public void AFreshDataFolderIsAFirstRunWithBothDatabases() {
             using (TestData data = new TestData()) {
-                Core core = new Core(data.Folder);
+                // a folder name with a quote and a semicolon stays whole in the connection string
+                string folder = data.File("O'Brien;data");
+                Core core = new Core(folder);
                 Assert.True(core.FirstRun);
-                Assert.True(File.Exists(data.File("Settings.vdb")) && File.Exists(data.File("Data.vdb")));
+                Assert.True(File.Exists(Path.Combine(folder, "Settings.vdb")) && File.Exists(Path.Combine(folder, "Data.vdb")));
                 Assert.Equal("1.0", core.MainDatabase.GetVersion());
                 Assert.Empty(core.Features);
-                Assert.False(new Core(data.Folder).FirstRun);
+                Assert.False(new Core(folder).FirstRun);
             }
         }
 
@@ -86,6 +88,36 @@ namespace SolvoZo.Squid.Tests {
                 Assert.Equal(2L, TestData.Scalar(core.MainDatabase, "SELECT COUNT(*) FROM MeasurementIndex WHERE (Instrument = 1 AND Type = 'Event') OR (Instrument = 2 AND Type = 'Alert')"));
                 Assert.Equal(1L, TestData.Scalar(core.MainDatabase, "SELECT COUNT(*) FROM Event"));
                 Assert.Equal(0L, TestData.Scalar(core.MainDatabase, "SELECT COUNT(*) FROM EventValue"));
+            }
+        }
+
+        [Fact]
+        public void OptionsSavesCorrelationAndAircraftTypeModifiersAndDropsATooLargeOne() {
+            using (TestData data = new TestData()) {
+                Core core = CoreWithInstruments(data);
+                using (Options options = new Options(core)) {
+                    options.Show();
+                    FormHelper.Get<TabControl>(options, "tabs").SelectedTab = FormHelper.Get<TabPage>(options, "tabCorrelation");
+                    Application.DoEvents();
+                    // the groups a licence with flight correlation opens
+                    FormHelper.Get<GroupBox>(options, "grpCorrModifiers").Enabled = true;
+                    FormHelper.Get<GroupBox>(options, "grpATModifiers").Enabled = true;
+                    foreach (string[] row in new[] { new[] { "27", "D", "99999999999" }, new[] { "09", "A", "30" } }) {
+                        FormHelper.Get<ComboBox>(options, "cmbInstrument").SelectedIndex = row[2] == "30" ? 1 : 0;
+                        FormHelper.Get<ComboBox>(options, "cmbRunway").Text = row[0];
+                        FormHelper.Get<ComboBox>(options, "cmbDirection").Text = row[1];
+                        FormHelper.Get<TextBox>(options, "txtModifier").Text = row[2];
+                        FormHelper.Click(options, "btnAdd");
+                    }
+                    FormHelper.Get<ComboBox>(options, "cmbAircraftType").Text = "B737";
+                    FormHelper.Get<ComboBox>(options, "cmbModifier").Text = "120%";
+                    FormHelper.Click(options, "btnATModAdd");
+                    FormHelper.Click(options, "btnSave");
+                    options.Close();
+                }
+                Assert.Equal(1L, TestData.Scalar(core.SettingsDatabase, "SELECT COUNT(*) FROM CorrelationModifier"));
+                Assert.Equal(30L, TestData.Scalar(core.SettingsDatabase, "SELECT Modifier FROM CorrelationModifier WHERE Instrument = 2 AND Runway = '09'"));
+                Assert.Equal(120L, TestData.Scalar(core.SettingsDatabase, "SELECT Modifier FROM AircraftType WHERE Value = 'B737'"));
             }
         }
 

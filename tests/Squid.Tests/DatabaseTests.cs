@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -45,7 +46,7 @@ namespace SolvoZo.Squid.Tests {
                 DBConnection conn = data.Create("data.vdb", "Data");
                 string file = data.File("test.leq");
                 byte[] header = new byte[576 + 96];
-                BitConverter.GetBytes(1.0).CopyTo(header, 12);                     // leqDuration
+                BitConverter.GetBytes(2.0).CopyTo(header, 12);                     // leqDuration: Leqs a second
                 BitConverter.GetBytes(6).CopyTo(header, 20);                       // leqCount
                 BitConverter.GetBytes((Start - new DateTime(1308, 12, 30)).TotalSeconds).CopyTo(header, 24);
                 header[576 + 22] = (byte)'A';                                      // weighting
@@ -65,7 +66,7 @@ namespace SolvoZo.Squid.Tests {
                 Assert.True(r.Read());
                 Assert.Equal(4, r.GetInt(0));
                 Assert.Equal(Start, r.GetDateTime(1));
-                Assert.Equal(Start.AddSeconds(6), r.GetDateTime(2));
+                Assert.Equal(Start.AddSeconds(3), r.GetDateTime(2));
                 Assert.Equal("dBA", r.GetString(3));
                 Assert.Equal("ushort*10", r.GetString(4));
                 byte[] th = (byte[])r[5];
@@ -73,8 +74,8 @@ namespace SolvoZo.Squid.Tests {
                 r.Dispose();
                 r = conn.ExecuteReader(new DBCommand("SELECT StartTime, EndTime, Label, Type FROM TimeHistoryMarker"));
                 Assert.True(r.Read());
-                Assert.Equal(Start.AddSeconds(1), r.GetDateTime(0));
-                Assert.Equal(Start.AddSeconds(3), r.GetDateTime(1));
+                Assert.Equal(Start.AddSeconds(0.5), r.GetDateTime(0));
+                Assert.Equal(Start.AddSeconds(1.5), r.GetDateTime(1));
                 Assert.Equal("Code 3", r.GetString(2));
                 Assert.False(r.Read());
                 r.Dispose();
@@ -104,6 +105,14 @@ namespace SolvoZo.Squid.Tests {
                 Assert.Equal(new byte[] { 1, 2, 3, 4 }, TestData.Scalar(target, "SELECT Data FROM Alert"));
                 Assert.Equal("XY123", TestData.Scalar(target, "SELECT FlightNumber FROM Flight, Event WHERE Flight.ID = Event.Flight AND Event.Instrument = 2"));
                 Assert.Equal("81.2", TestData.Scalar(target, "SELECT Value FROM EventValue, Event WHERE Event.ID = Measurement AND Name = 'LAMax' AND Event.StartTime = '2026-12-01 10:05:00'"));
+                Assert.Null(import.Status);
+
+                // a file that is not a package ends the import, which says so
+                File.WriteAllText(data.File("notes.mtp"), "not a package");
+                MTPFile wrong = new MTPFile();
+                wrong.SetupImport(new Hashtable { { "FileName", data.File("notes.mtp") }, { "Database", new DBConnection(data.File("target.vdb")) } });
+                Wait(wrong.DoImport);
+                Assert.NotNull(wrong.Status);
             }
         }
 
@@ -117,7 +126,15 @@ namespace SolvoZo.Squid.Tests {
                 SQLFile export = new SQLFile();
                 export.SetupExport(new Hashtable { { "FileName", file }, { "Database", new DBConnection(data.File("source.vdb")) },
                                                    { "Start", Start }, { "End", Start.AddHours(1) } });
-                Wait(export.DoExport);
+                // the script is the same on a machine whose culture writes 72,3 and 01.12.2026
+                CultureInfo culture = CultureInfo.DefaultThreadCurrentCulture;
+                CultureInfo.DefaultThreadCurrentCulture = new CultureInfo("de-DE");
+                try {
+                    Wait(export.DoExport);
+                } finally {
+                    CultureInfo.DefaultThreadCurrentCulture = culture;
+                }
+                Assert.Null(export.Status);
                 SQLFile import = new SQLFile();
                 import.SetupImport(new Hashtable { { "FileName", file }, { "Database", target } });
                 Wait(import.DoImport);
@@ -125,6 +142,7 @@ namespace SolvoZo.Squid.Tests {
                 Assert.Equal(75L, TestData.Scalar(target, "SELECT Score FROM Event WHERE Flight = 1"));
                 Assert.Equal("81.2", TestData.Scalar(target, "SELECT Value FROM EventValue WHERE Measurement = 1"));
                 Assert.Equal(1L, TestData.Scalar(target, "SELECT COUNT(*) FROM Alert"));
+                Assert.Equal("real", TestData.Scalar(target, "SELECT typeof(Leq) FROM Alert"));
 
                 // the script's date text is stored as dates, so the same period exports the same rows
                 SQLFile again = new SQLFile();
@@ -132,6 +150,13 @@ namespace SolvoZo.Squid.Tests {
                                                   { "Start", Start }, { "End", Start.AddHours(1) } });
                 Wait(again.DoExport);
                 Assert.Equal(File.ReadAllText(file), File.ReadAllText(data.File("again.sql")));
+
+                // a database without the measurement tables cannot be exported, and the export says so
+                SQLFile failed = new SQLFile();
+                failed.SetupExport(new Hashtable { { "FileName", data.File("failed.sql") }, { "Database", data.Create("settings.vdb", "Settings") },
+                                                   { "Start", Start }, { "End", Start.AddHours(1) } });
+                Wait(failed.DoExport);
+                Assert.NotNull(failed.Status);
             }
         }
 
@@ -172,6 +197,13 @@ namespace SolvoZo.Squid.Tests {
                 Assert.Equal(new[] { 0, 100 }, progress);
                 Assert.True(new FileInfo(data.File("data.vdb")).Length < before);
                 Assert.Equal(1L, TestData.Scalar(conn, "SELECT COUNT(*) FROM Alert"));
+
+                // a pack that fails still completes, so the program carries on
+                complete = false;
+                DBConnection missing = new DBConnection(data.File("missing.vdb"));
+                missing.PackComplete += delegate { complete = true; };
+                missing.Pack().Join();
+                Assert.True(complete);
             }
         }
 

@@ -26,6 +26,12 @@ namespace SolvoZo.Squid.Tests {
             Assert.Equal(80f, alertBack.Threshold2);
 
             Assert.Throws<FormatException>(() => new LiveAlertPacket().Decode(new Queue<byte>(level.Encode())));
+
+            // text of multi-byte characters is cut to whole characters that fit the byte field
+            LiveLevelPacket greek = new LiveLevelPacket { Instrument = 1, Level = 60f, Type = "ΛΑεq ΛΑmax" };
+            Assert.Equal("ΛΑεq Λ", ((LiveLevelPacket)new LiveLevelPacket().Decode(new Queue<byte>(greek.Encode()))).Type);
+            LiveStoragePacket storage = new LiveStoragePacket { Progress = 50, Status = new string('é', 150) };
+            Assert.Equal(new string('é', 100), ((LiveStoragePacket)new LiveStoragePacket().Decode(new Queue<byte>(storage.Encode()))).Status);
         }
 
         [Fact]
@@ -38,6 +44,12 @@ namespace SolvoZo.Squid.Tests {
                 Assert.Equal(85.4f, meter.Value);
                 Assert.True(meter.Overload);
                 meter.DrawToBitmap(image, new Rectangle(0, 0, 300, 200));
+                meter.Dispose();
+                Assert.False(FormHelper.Get<Timer>(meter, "tmrRefresh").Enabled);
+            }
+            using (LineGraph line = new LineGraph()) {
+                line.Clear();
+                line.Value = 61f;
             }
             using (EventGraph graph = new EventGraph { Width = 300, Height = 200, Threshold1 = 65, Threshold2 = 75 })
             using (Bitmap image = new Bitmap(300, 200)) {

@@ -104,19 +104,22 @@ namespace SolvoZo.Squid.Tests {
                 DateTime t = new DateTime(Now.Year, Now.Month, Now.Day, Now.Hour, Now.Minute, Now.Second).AddHours(-5);
                 string evt = "INSERT INTO Event (Instrument, StartTime, Duration, Exclude) VALUES (@p0, @p1, @p2, @p3)";
                 string value = "INSERT INTO EventValue (Name, Value, Measurement) VALUES (@p0, @p1, @p2)";
-                string flight = "INSERT INTO Flight (Time, FlightNumber) VALUES (@p0, @p1)";
+                string flight = "INSERT INTO Flight (Time, FlightNumber, Runway, Direction, EngineType) VALUES (@p0, @p1, @p2, @p3, @p4)";
+                // instrument 1 hears runway 27 departures at once and runway 09 arrivals 50 s later
+                TestData.Execute(core.SettingsDatabase, "INSERT INTO CorrelationModifier (Instrument, Runway, Direction, Modifier) VALUES (1, '27', 'D', 0);" +
+                    "INSERT INTO CorrelationModifier (Instrument, Runway, Direction, Modifier) VALUES (1, '09', 'A', 50)");
                 // one candidate 15 s after the maximum (start + 10 s): score 75
                 Insert(main, evt, 1, t, 30, false); Insert(main, value, "LAMaxTime", "10", 1);
-                Insert(main, flight, t.AddSeconds(25), "ONE");
+                Insert(main, flight, t.AddSeconds(25), "ONE", "27", "D", "J");
                 // two candidates, 30 s and 6 s away: the nearer wins with 90
                 Insert(main, evt, 1, t.AddHours(1), 30, false); Insert(main, value, "LAMaxTime", "0", 2);
-                Insert(main, flight, t.AddHours(1).AddSeconds(30), "FAR"); Insert(main, flight, t.AddHours(1).AddSeconds(-6), "NEAR");
+                Insert(main, flight, t.AddHours(1).AddSeconds(30), "FAR", "27", "D", "J"); Insert(main, flight, t.AddHours(1).AddSeconds(-6), "NEAR", "27", "D", "J");
                 // none within 60 s
                 Insert(main, evt, 1, t.AddHours(2), 30, false); Insert(main, value, "LAMaxTime", "0", 3);
-                Insert(main, flight, t.AddHours(2).AddSeconds(120), "LATE");
+                Insert(main, flight, t.AddHours(2).AddSeconds(120), "LATE", "27", "D", "J");
                 // an excluded event is left alone
                 Insert(main, evt, 1, t.AddHours(3), 30, true); Insert(main, value, "LAMaxTime", "0", 4);
-                Insert(main, flight, t.AddHours(3), "EXCL");
+                Insert(main, flight, t.AddHours(3), "EXCL", "27", "D", "J");
                 // a sound gate pair: a short event at gate 1 then a long one at gate 2, a landing
                 TestData.Execute(main, "INSERT INTO Instrument (Name, Serial) VALUES ('SG1 East', 'G1'); INSERT INTO Instrument (Name, Serial) VALUES ('SG2 West', 'G2')");
                 Insert(main, evt, 2, t.AddHours(4), 5, false);
@@ -124,7 +127,16 @@ namespace SolvoZo.Squid.Tests {
                 foreach (int id in new[] { 5, 6 }) {
                     Insert(main, value, "LAeq", "70", id); Insert(main, value, "LAMax", "80", id); Insert(main, value, "FallRate", "2", id);
                 }
-                Insert(main, flight, t.AddHours(4).AddSeconds(40), "GATE");
+                Insert(main, flight, t.AddHours(4).AddSeconds(40), "GATE", "27", "D", "J");
+                // a flight on a runway with no modifier for the instrument is no candidate
+                Insert(main, evt, 1, t.AddHours(-1), 30, false); Insert(main, value, "LAMaxTime", "0", 7);
+                Insert(main, flight, t.AddHours(-1).AddSeconds(5), "UNSET", "18", "A", "J");
+                // a turboprop stretches the 50 s delay by a fifth, to 60 s: score 100
+                Insert(main, evt, 1, t.AddHours(-2), 30, false); Insert(main, value, "LAMaxTime", "0", 8);
+                Insert(main, flight, t.AddHours(-2).AddSeconds(-60), "TURBO", "09", "A", "T");
+                // an event without an LAMaxTime value is matched at its start
+                Insert(main, evt, 1, t.AddHours(-3), 30, false);
+                Insert(main, flight, t.AddHours(-3).AddSeconds(6), "NOVALUE", "27", "D", "J");
                 core.ReloadSettings();
 
                 RunTasks(core);
@@ -136,6 +148,9 @@ namespace SolvoZo.Squid.Tests {
                 Assert.Null(linked(4));
                 Assert.Equal("GATE 33", linked(5));
                 Assert.Equal("GATE 33", linked(6));
+                Assert.Null(linked(7));
+                Assert.Equal("TURBO 100", linked(8));
+                Assert.Equal("NOVALUE 90", linked(9));
                 Assert.Equal(t.AddHours(4), Convert.ToDateTime(TestData.Scalar(main, "SELECT Time FROM Flight WHERE FlightNumber = 'GATE'")));
                 Assert.NotNull(core.Settings.LastCorrelation);
             }

@@ -76,6 +76,7 @@ namespace SolvoZo.Squid.Tests {
             HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url);
             request.AllowAutoRedirect = false;
             request.Referer = referer;
+            request.Timeout = 20000;
             HttpWebResponse response;
             try {
                 response = (HttpWebResponse)request.GetResponse();
@@ -111,6 +112,8 @@ namespace SolvoZo.Squid.Tests {
             string[] missing = Get(site + "missing.html");
             Assert.Equal("404", missing[0]);
             Assert.Contains("Not available", missing[2]);
+            // an image that is nowhere gets an answer, not a hung connection
+            Assert.Equal("500", Get(site + "nowhere.png")[0]);
         }
 
         [Fact]
@@ -128,6 +131,10 @@ namespace SolvoZo.Squid.Tests {
             Assert.Equal("Ready", Get(site + "status.sdc?id=2")[2]);
             Assert.Equal("302", Get(site + "command.sdc?id=2&action=Disconnect", site + "index.html")[0]);
             Assert.Equal("Disconnected", Get(site + "status.sdc?id=2")[2]);
+            // without a Referer header the answer goes to this site's index page
+            string[] noReferer = Get(site + "command.sdc?id=2&action=Disconnect");
+            Assert.Equal("302", noReferer[0]);
+            Assert.Equal(site + "index.aspx", noReferer[1]);
             Assert.Contains("Connect+Failed", Get(site + "command.sdc?id=7&action=Connect", site + "index.html")[1]);
         }
 

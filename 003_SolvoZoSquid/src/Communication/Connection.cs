@@ -227,7 +227,7 @@ namespace SolvoZo.Squid.Communication
         {
             // Counts pending notifications instead of raising the event here, so the caller's
             // receive thread never runs event handlers.
-            dataReceived++;
+            Interlocked.Increment(ref dataReceived);
         }
 
         protected virtual void Receive()
@@ -238,11 +238,11 @@ namespace SolvoZo.Squid.Communication
         {
             while (running)
             {
-                // The counter is read and changed with no lock or Interlocked call, so an
-                // increment that happens at the same moment as this decrement can be lost.
-                if (dataReceived > 0)
+                // The counter is changed with Interlocked calls, so an increment that happens at
+                // the same moment as this decrement is not lost.
+                if (Thread.VolatileRead(ref dataReceived) > 0)
                 {
-                    dataReceived--;
+                    Interlocked.Decrement(ref dataReceived);
                     // Launch an event if there is data received
                     if (DataReceived != null)
                     {

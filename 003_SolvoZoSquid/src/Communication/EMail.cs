@@ -38,14 +38,15 @@ namespace SolvoZo.Squid.Communication
                     server = server.Substring(0, colonPos);
                 }
 
-                var client = new SmtpClient(server, port);
-
-                if (username != null && password != null)
+                using (var client = new SmtpClient(server, port))
                 {
-                    client.Credentials = new System.Net.NetworkCredential(username, password);
+                    if (username != null && password != null)
+                    {
+                        client.Credentials = new System.Net.NetworkCredential(username, password);
+                    }
+
+                    client.Send(mail);
                 }
-                
-                client.Send(mail);
             }
             catch(ArgumentException ex)
             {

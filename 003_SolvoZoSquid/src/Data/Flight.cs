@@ -40,9 +40,9 @@ namespace SolvoZo.Squid.Data
         public TimeSpan TimeOfDay
         {
             get { return time.TimeOfDay; }
-            // Setting this rebuilds Time on the current local date, so any date already held in
-            // Time is dropped. Assigning 14:30 on a record timed yesterday gives today at 14:30.
-            set { time = DateTime.Now.Date.Add(value); }
+            // Setting this keeps the date held in Time. Assigning 14:30 on a record timed yesterday
+            // gives yesterday at 14:30.
+            set { time = time.Date.Add(value); }
         }
 
         public DateTime Time

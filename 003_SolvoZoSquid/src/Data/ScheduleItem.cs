@@ -102,6 +102,8 @@ namespace SolvoZo.Squid.Data
                     //get the meas. secondary section
                     int start = data.IndexOf(';');
                     int end = data.IndexOf(';', start + 1);
+                    // with no second ';' the measurement section is the end, and there are no actions
+                    if (end == -1) end = data.Length;
                     // This takes everything after the second ';', so "5;a;x,y" gives ["x","y"].
                     string measurements = data.Substring(end + 1, data.Length- (end + 1));
                     //split it out
@@ -124,7 +126,8 @@ namespace SolvoZo.Squid.Data
                 //start replacing the given string
                 int start = data.IndexOf(';');
                 int end = data.IndexOf(';', start+1);
-                
+                // with no second ';' one is added after the measurement section
+                if (end == -1) { data += ";"; end = data.Length - 1; }
                 string temp2 = data.Remove(end + 1, data.Length-(end+1));
                 temp2 = temp2.Insert(end + 1, temp.ToString());
                 data = temp2;

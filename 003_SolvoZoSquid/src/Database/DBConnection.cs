@@ -21,6 +21,7 @@ namespace SolvoZo.Squid.Database {
     private string databaseFile;
     private string password;
     private DBRemoteReader remoteReader;
+    private volatile DBException remoteError;
 
     /// <summary>
     /// Gets or sets the file to access.
@@ -38,10 +39,10 @@ namespace SolvoZo.Squid.Database {
       this.databaseFile = databaseFile;
       this.password = password;
 
-      // The file path and password are spliced into the connection string between single quotes,
-      // so it is built here once and never rebuilt; changing DatabaseFile later does not reopen a
-      // different file.
-      string connectionString = "Data Source='" + databaseFile + "';";
+      // The file path and password are put into the connection string between single quotes, with
+      // their own quotes doubled, so it is built here once and never rebuilt; changing DatabaseFile
+      // later does not reopen a different file.
+      string connectionString = "Data Source='" + databaseFile.Replace("'", "''") + "';";
       // NonExclusive modes let other connections (including Copy instances and the DDA calls
       // below) open the same file at the same time.
       if (readOnly) {
@@ -51,7 +52,7 @@ namespace SolvoZo.Squid.Database {
       }
 
       if (password != null) {
-        connectionString += "Password='" + password + "';";
+        connectionString += "Password='" + password.Replace("'", "''") + "';";
       }
 
       // Pooling is on, so Close returns the underlying handle to the pool rather than releasing
@@ -275,12 +276,14 @@ namespace SolvoZo.Squid.Database {
     /// <param name="transaction">transaction ado.net object.</param>
     /// <returns>Remote reader.</returns>
     public static DBRemoteReader ExecuteRemoteReader(DBConnection connection, DBCommand command, DBTransaction transaction) {
-      // Blocks the calling thread, polling once a second, until the worker thread publishes a
-      // reader. If the query throws on the worker, ReturnRemoteReader stays null and this loop
-      // does not return.
+      // Blocks the calling thread, polling, until the worker thread publishes a reader or the
+      // error of its query, which is thrown here.
       connection.BeginExecuteRemoteReader(command, transaction);
-      while (connection.ReturnRemoteReader == null) {
-        Thread.Sleep(1000);
+      while (connection.ReturnRemoteReader == null && connection.remoteError == null) {
+        Thread.Sleep(10);
+      }
+      if (connection.remoteError != null) {
+        throw connection.remoteError;
       }
       return connection.ReturnRemoteReader;
     }
@@ -301,10 +304,15 @@ namespace SolvoZo.Squid.Database {
       // Cleared first so a reader left over from an earlier call is not mistaken for this call's
       // result.
       remoteReader = null;
+      remoteError = null;
       new Thread(delegate(object state) {
         // Runs on a new thread; the result is only visible through ReturnRemoteReader once this
         // assignment completes.
-        remoteReader = this.ExecuteRemoteReader(command, transaction);
+        try {
+          remoteReader = this.ExecuteRemoteReader(command, transaction);
+        } catch (DBException ex) {
+          remoteError = ex;
+        }
       }) { Name = "Executing remote query" }.Start();
     }
 
@@ -514,11 +522,12 @@ namespace SolvoZo.Squid.Database {
     private string GetInfo(string name) {
       string info = "";
 
+      DBReader reader = null;
       try {
         this.Open();
 
         DBCommand command = new DBCommand("SELECT Name, Value FROM Info");
-        DBReader reader = this.ExecuteReader(command);
+        reader = this.ExecuteReader(command);
 
         while (reader.Read()) {
           // Name matching is exact and case-sensitive, and the first matching row wins.
@@ -527,10 +536,12 @@ namespace SolvoZo.Squid.Database {
             break;
           }
         }
-        reader.Close();
-        reader.Dispose();
       } catch (DBException) {
       } finally {
+        if (reader != null) {
+          reader.Close();
+          reader.Dispose();
+        }
         // Closed even on failure, so GetVersion and GetId always leave the connection closed.
         this.Close();
       }
@@ -545,15 +556,18 @@ namespace SolvoZo.Squid.Database {
       // Packing runs on a background thread; PackStatus and PackComplete are raised on that
       // thread, not the caller's.
       Thread db = new Thread(delegate() {
-        using (VistaDB.DDA.IVistaDBDDA dda = VistaDB.DDA.VistaDBEngine.Connections.OpenDDA()) {
-          VistaDB.DDA.OperationCallbackDelegate callback = new VistaDB.DDA.OperationCallbackDelegate(InvokePackStatus);
-          // Packing needs the file free of other users, so open connections on this file should be
-          // closed and pools cleared first.
-          dda.PackDatabase(databaseFile, password, true, callback);
+        try {
+          using (VistaDB.DDA.IVistaDBDDA dda = VistaDB.DDA.VistaDBEngine.Connections.OpenDDA()) {
+            VistaDB.DDA.OperationCallbackDelegate callback = new VistaDB.DDA.OperationCallbackDelegate(InvokePackStatus);
+            // Packing needs the file free of other users, so open connections on this file should be
+            // closed and pools cleared first.
+            dda.PackDatabase(databaseFile, password, true, callback);
+          }
+        } catch (Exception ex) {
+          ErrorLogger.Log(ex, "pack database");
         }
 
-        // Raised only when PackDatabase returns normally; an exception ends the thread without
-        // raising it.
+        // Raised whether or not the pack worked, so the caller can carry on; a failure is logged.
         if (PackComplete != null) {
           PackComplete(this, EventArgs.Empty);
         }

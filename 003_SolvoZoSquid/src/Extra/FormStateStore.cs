@@ -57,7 +57,7 @@ namespace SolvoZo.Squid.Extra
                         {
                             foreach (XmlNode node in form.ChildNodes)
                             {
-                                currentState.Add(XmlConvert.DecodeName(node.Name), node.InnerText);
+                                currentState[XmlConvert.DecodeName(node.Name)] = node.InnerText;
                             }
                         }
                     }

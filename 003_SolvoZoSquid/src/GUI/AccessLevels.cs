@@ -367,6 +367,10 @@ namespace SolvoZo.Squid.GUI
                 ErrorLogger.Log(ex);
                 MessageBox.Show("Error reading security settings from database");
             }
+            finally
+            {
+                connection.Close();
+            }
         }
 
         private void loadActions()
@@ -390,6 +394,10 @@ namespace SolvoZo.Squid.GUI
             {
                 ErrorLogger.Log(ex);
                 MessageBox.Show("Error reading security settings from database");
+            }
+            finally
+            {
+                connection.Close();
             }
         }
 
@@ -483,8 +491,14 @@ namespace SolvoZo.Squid.GUI
                 connection.Execute(cmd);
                 connection.Close();
             }
-            catch (DBException)
+            catch (DBException ex)
             {
+                ErrorLogger.Log(ex);
+                MessageBox.Show("Error saving security settings to database");
+            }
+            finally
+            {
+                connection.Close();
             }
 
             loadLevels();
@@ -507,6 +521,10 @@ namespace SolvoZo.Squid.GUI
             catch (DBException ex)
             {
                 ErrorLogger.Log(ex);
+            }
+            finally
+            {
+                connection.Close();
             }
             loadLevels();
             currentLevel = "";
@@ -540,8 +558,13 @@ namespace SolvoZo.Squid.GUI
                         else txtPassword.Text = "";
                     }
                 }
-                catch (DBException)
+                catch (DBException ex)
                 {
+                    // the fields may still hold the last level, so nothing is saved over this one
+                    ErrorLogger.Log(ex);
+                    currentLevel = "";
+                    Cursor = Cursors.Default;
+                    return;
                 }
                 finally
                 {

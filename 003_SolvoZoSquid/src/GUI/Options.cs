@@ -373,10 +373,12 @@ namespace SolvoZo.Squid.GUI {
                     // Updates are collected during the walk and sent together in one call.
                     _Conn.ExecuteAll(cmds.ToArray());
                 }
-                catch (DBException) { }
+                // nothing was saved, so Apply stays enabled
+                catch (DBException) { return; }
                 finally { _Conn.Close(); }
                 if (_alertThresholdChanged)
                 {
+                    _alertThresholdChanged = false;
                     MessageBox.Show("You must reconnect instruments after changing the Alert Thresholds.", "Noise-Hub", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 }
             } else if (tabs.SelectedTab == tabCorrelation) {
@@ -404,11 +406,12 @@ namespace SolvoZo.Squid.GUI {
                             cmd.AddParameter("@Runway", item.SubItems[1].Text);
                             cmd.AddParameter("@Direction", item.SubItems[2].Text);
                             // The modifier text was not checked when the row was added. A
-                            // non-numeric value throws FormatException here, and only that row is
-                            // dropped.
+                            // non-numeric or too large value throws FormatException or
+                            // OverflowException here, and only that row is dropped.
                             cmd.AddParameter("@Modifier", Int32.Parse(item.SubItems[3].Text));
                             _SetConn.Execute(cmd);
                         } catch (FormatException) {
+                        } catch (OverflowException) {
                         } catch (SolvoZo.Squid.Database.DBException) { }
                     }
                     try {
@@ -468,7 +471,8 @@ namespace SolvoZo.Squid.GUI {
                                 {
                                     srcId = instrument.Id;
                                 }
-                                else if (instrument.Name == item.SubItems[1].Text)
+                                // not else: the source may also be the destination
+                                if (instrument.Name == item.SubItems[1].Text)
                                 {
                                     dstId = instrument.Id;
                                 }
@@ -485,8 +489,8 @@ namespace SolvoZo.Squid.GUI {
                 finally { _SetConn.Close(); }
             
             }
-            // The button is cleared even when the database calls failed, since those errors are
-            // swallowed above.
+            // The button is cleared even when the correlation or advanced tab's database calls
+            // failed, since those errors are swallowed above; a failed standard save returns first.
             btnSave.Enabled = false;
         }
 

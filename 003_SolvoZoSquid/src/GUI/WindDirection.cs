@@ -40,14 +40,17 @@ namespace SolvoZo.Squid.GUI
                 g.DrawLine(Pens.Black, (int)centerX, (int)centerY, (int)(centerX + radius * Math.Sin(angle * Math.PI / 180.0)), (int)(centerY - radius * Math.Cos(angle * Math.PI / 180.0)));
             }
 
-            g.FillEllipse(new SolidBrush(Color.White), (int)(centerX - borderRadius), (int)(centerY - borderRadius), (int)(borderRadius * 2), (int)(borderRadius * 2));
+            g.FillEllipse(Brushes.White, (int)(centerX - borderRadius), (int)(centerY - borderRadius), (int)(borderRadius * 2), (int)(borderRadius * 2));
 
             double x = centerX + borderRadius * Math.Sin(windDirection * Math.PI / 180.0);
             double y = centerY - borderRadius * Math.Cos(windDirection * Math.PI / 180.0);
 
-            g.FillEllipse(new SolidBrush(Color.Black), (int)(centerX - centerRadius), (int)(centerY - centerRadius), (int)(centerRadius * 2), (int)(centerRadius * 2));
+            g.FillEllipse(Brushes.Black, (int)(centerX - centerRadius), (int)(centerY - centerRadius), (int)(centerRadius * 2), (int)(centerRadius * 2));
 
-            g.DrawLine(new Pen(Color.Black, 2.0f), (int)centerX, (int)centerY, (int)x, (int)y);
+            using (Pen arrow = new Pen(Color.Black, 2.0f))
+            {
+                g.DrawLine(arrow, (int)centerX, (int)centerY, (int)x, (int)y);
+            }
 
             g.Dispose();
 

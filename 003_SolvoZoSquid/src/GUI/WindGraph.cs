@@ -52,7 +52,9 @@ namespace SolvoZo.Squid.GUI {
 			// not shown in the label.
 			foreach (KeyValuePair<TimeSpan, Int32> kvp in data) {
 				wd = new WindDirection(arrowSize, arrowSize);
-				g.DrawImage(wd.DrawImage(kvp.Value), x, 0);
+				using (Image arrow = wd.DrawImage(kvp.Value)) {
+					g.DrawImage(arrow, x, 0);
+				}
 				g.DrawString(kvp.Key.Hours.ToString("00") + ":" + kvp.Key.Minutes.ToString("00"), f, Brushes.Black, x, arrowSize);
 				x += arrowSize + margin;
 			}

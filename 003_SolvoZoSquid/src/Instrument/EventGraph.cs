@@ -301,7 +301,9 @@ namespace SolvoZo.Squid.Instrument
             System.Drawing.Font font = new System.Drawing.Font("Tahoma", 6f, System.Drawing.FontStyle.Regular);
             Brush brush = new SolidBrush(System.Drawing.Color.Black);
             System.Drawing.Pen pen = new System.Drawing.Pen(System.Drawing.Color.Black);
-            graphics.FillRectangle(new SolidBrush(System.Drawing.Color.WhiteSmoke), 0x19, 0, this.graphWidth, this.graphHeight);
+            System.Drawing.Pen thickPen = new System.Drawing.Pen(System.Drawing.Color.Black, 2f);
+            System.Drawing.Font titleFont = new System.Drawing.Font("Tahoma", 7f, System.Drawing.FontStyle.Regular);
+            graphics.FillRectangle(Brushes.WhiteSmoke, 0x19, 0, this.graphWidth, this.graphHeight);
             graphics.DrawRectangle(pen, 0x19, 0, this.graphWidth, this.graphHeight);
             // Seconds on each side of the MinDuration segment. threshold1X is its left end and
             // threshold2X its right end.
@@ -343,12 +345,12 @@ namespace SolvoZo.Squid.Instrument
                 num7 = (int) (this.threshold2X + (this.wScale * (this.threshold2 / this.minFall)));
                 num8 = this.graphHeight;
             }
-            graphics.DrawLine(new System.Drawing.Pen(System.Drawing.Color.Black, 2f), (float) this.threshold1X, (float) this.threshold1Y, (float) this.threshold2X, (float) this.threshold2Y);
+            graphics.DrawLine(thickPen, (float) this.threshold1X, (float) this.threshold1Y, (float) this.threshold2X, (float) this.threshold2Y);
             graphics.DrawLine(pen, (float) num, (float) num2, (float) this.threshold1X, (float) this.threshold1Y);
             graphics.DrawLine(pen, (float) num3, (float) num4, (float) this.threshold1X, (float) this.threshold1Y);
             graphics.DrawLine(pen, (float) this.threshold2X, (float) this.threshold2Y, (float) num5, (float) num6);
             graphics.DrawLine(pen, (float) this.threshold2X, (float) this.threshold2Y, (float) num7, (float) num8);
-            graphics.FillRectangle(new SolidBrush(System.Drawing.Color.White), 0x19, this.graphHeight + 1, this.graphWidth, 0x19);
+            graphics.FillRectangle(Brushes.White, 0x19, this.graphHeight + 1, this.graphWidth, 0x19);
             // Ticks every 10 dB from 0 through valueHeight inclusive. Labels are right-aligned to
             // x=25.
             for (int i = 0; i <= this.valueHeight; i += 10)
@@ -358,7 +360,7 @@ namespace SolvoZo.Squid.Instrument
                 graphics.DrawString(i.ToString(), font, brush, (float) (25f - graphics.MeasureString(i.ToString(), font).Width), (float) y);
             }
             StringFormat format = new StringFormat(StringFormatFlags.DirectionVertical);
-            graphics.DrawString(Language.Level_dB, new System.Drawing.Font("Tahoma", 7f, System.Drawing.FontStyle.Regular), brush, 0f, (float) (this.graphHeight / 2), format);
+            graphics.DrawString(Language.Level_dB, titleFont, brush, 0f, (float) (this.graphHeight / 2), format);
             graphics.DrawLine(pen, 25f, (float) this.graphHeight, 25f, (float) (this.graphHeight + 5));
             graphics.DrawLine(pen, (float) this.threshold1X, (float) this.graphHeight, (float) this.threshold1X, (float) (this.graphHeight + 5));
             // threshold1X is labelled with rfWidth rounded. threshold2X gets rfWidth+MinDuration
@@ -368,7 +370,7 @@ namespace SolvoZo.Squid.Instrument
             graphics.DrawString((this.rfWidth + this.minDuration).ToString(), font, brush, (float) (this.threshold2X + 2), (float) this.graphHeight);
             graphics.DrawLine(pen, (float) (0x19 + this.graphWidth), (float) this.graphHeight, (float) (0x19 + this.graphWidth), (float) (this.graphHeight + 5));
             graphics.DrawString(this.valueWidth.ToString(), font, brush, (float) ((0x19 + this.graphWidth) - graphics.MeasureString(this.valueWidth.ToString(), font).Width), (float) this.graphHeight);
-            graphics.DrawString(Language.Duration_seconds, new System.Drawing.Font("Tahoma", 7f, System.Drawing.FontStyle.Regular), brush, (float) ((this.graphWidth / 2) + 5), (float) (this.graphHeight + 5));
+            graphics.DrawString(Language.Duration_seconds, titleFont, brush, (float) ((this.graphWidth / 2) + 5), (float) (this.graphHeight + 5));
             if (this.editMode)
             {
                 // A 4 px offset with the 7 px ellipse roughly centres each dot on its point.
@@ -385,18 +387,21 @@ namespace SolvoZo.Squid.Instrument
                     this.editMarkers[5] = new System.Drawing.Point(num7, num8);
                     for (int j = 0; j < this.editMarkers.Length; j++)
                     {
-                        graphics.FillEllipse(new SolidBrush(System.Drawing.Color.Blue), (this.editMarkers[j].X - num14), (this.editMarkers[j].Y - num14), 7, 7);
+                        graphics.FillEllipse(Brushes.Blue, (this.editMarkers[j].X - num14), (this.editMarkers[j].Y - num14), 7, 7);
                     }
                 }
                 else
                 {
-                    graphics.FillEllipse(new SolidBrush(System.Drawing.Color.Blue), (this.editMarkers[this.moving].X - num14), (this.editMarkers[this.moving].Y - num14), 7, 7);
+                    graphics.FillEllipse(Brushes.Blue, (this.editMarkers[this.moving].X - num14), (this.editMarkers[this.moving].Y - num14), 7, 7);
                 }
             }
             e.Graphics.DrawImage(image, 0, 0);
             font.Dispose();
+            titleFont.Dispose();
             brush.Dispose();
             pen.Dispose();
+            thickPen.Dispose();
+            format.Dispose();
             graphics.Dispose();
             image.Dispose();
         }

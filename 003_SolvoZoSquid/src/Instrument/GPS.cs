@@ -57,7 +57,8 @@ namespace SolvoZo.Squid.Instrument
 
         /// <summary>
         /// Reads at most one line per notification, and a line of any other type is discarded. Each
-        /// field is read by its fixed position in the sentence.
+        /// field is read by its fixed position in the sentence; a line that does not parse is
+        /// logged and leaves the last values.
         /// </summary>
         private void connection_DataReceived(Connection sender)
         {
@@ -93,6 +94,15 @@ namespace SolvoZo.Squid.Instrument
                     {
                         ErrorLogger.Log(exp);
                     }
+                    // a sentence without a fix has empty fields, and a cut one has too few
+                    catch (FormatException exp)
+                    {
+                        ErrorLogger.Log(exp);
+                    }
+                    catch (IndexOutOfRangeException exp)
+                    {
+                        ErrorLogger.Log(exp);
+                    }
                 }
                 else if (line.StartsWith("$GPGSA"))
                 {
@@ -111,6 +121,10 @@ namespace SolvoZo.Squid.Instrument
                             status = Language.Acquiring3D;
                     }
                     catch (ArgumentException exp)
+                    {
+                        ErrorLogger.Log(exp);
+                    }
+                    catch (IndexOutOfRangeException exp)
                     {
                         ErrorLogger.Log(exp);
                     }

@@ -54,12 +54,13 @@ namespace SolvoZo.Squid.Instrument {
         /// </summary>
         public void LoadSettings() {
             DBConnection conn = core.SettingsDatabase;
+            DBReader reader = null;
             try {
                 conn.Open();
 
                 DBCommand comm = new DBCommand("SELECT Name, Value FROM Settings");
 
-                DBReader reader = conn.ExecuteReader(comm);
+                reader = conn.ExecuteReader(comm);
                 
                 while (reader.Read()) {
                     // An unparseable or null value leaves the previous setting and moves on to the
@@ -110,6 +111,8 @@ namespace SolvoZo.Squid.Instrument {
             } catch (DBException ex) {
                 ErrorLogger.Log(ex);
             } finally {
+                // also on the error path; disposing a reader twice is harmless
+                if (reader != null) reader.Dispose();
                 conn.Close();
                 conn.Dispose();
             }

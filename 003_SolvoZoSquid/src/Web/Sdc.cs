@@ -29,8 +29,11 @@ namespace SolvoZo.Squid.Web
             switch (file)
             {
                 case "command.sdc":
-                    int dest = int.Parse(request.QueryString["id"]);
+                    int dest;
+                    int.TryParse(request.QueryString["id"], out dest);
                     string action = request.QueryString["action"];
+                    // without a Referer header the answer goes to this site's index page
+                    Uri referrer = request.UrlReferrer ?? new Uri(request.Url, "/index.aspx");
                     switch (action)
                     {
                         case "Connect":
@@ -38,22 +41,22 @@ namespace SolvoZo.Squid.Web
                             {
                                 core.Connect(dest);
                                 Thread.Sleep(5000);
-                                response.Redirect("http://" + request.UrlReferrer.Authority + "/index.aspx");
-                                ErrorLogger.Log(request.UrlReferrer.Host);
-                                ErrorLogger.Log(request.UrlReferrer);
+                                response.Redirect("http://" + referrer.Authority + "/index.aspx");
+                                ErrorLogger.Log(referrer.Host);
+                                ErrorLogger.Log(referrer);
                             }
                             catch (Communication.CommunicationException e)
                             {
-                                response.Redirect("http://" + request.UrlReferrer.Authority + "/index.aspx?message=" + HttpUtility.UrlEncode("Connect Failed: " + e.Message));
+                                response.Redirect("http://" + referrer.Authority + "/index.aspx?message=" + HttpUtility.UrlEncode("Connect Failed: " + e.Message));
                             }
                             break;
                         case "Disconnect":
                             core.Disconnect(dest);
                             Thread.Sleep(5000);
-                            response.Redirect("http://" + request.UrlReferrer.Authority + "/index.aspx");
+                            response.Redirect("http://" + referrer.Authority + "/index.aspx");
                             break;
                         default:
-                            response.Redirect(request.UrlReferrer.ToString());
+                            response.Redirect(referrer.ToString());
                             break;
                     }
                     break;
@@ -180,7 +183,7 @@ namespace SolvoZo.Squid.Web
             int instrument = 0;
             try
             {
-                instrument = int.Parse(request.QueryString["id"]);
+                instrument = int.Parse(request.QueryString["id"] ?? "");
             }
             catch (FormatException)
             {
@@ -225,11 +228,11 @@ namespace SolvoZo.Squid.Web
             DateTime start, end;
             try
             {
-                instrument = int.Parse(request.QueryString["id"]);
-                start = DateTime.Parse(request.QueryString["start"]);
-                end = DateTime.Parse(request.QueryString["end"]);
-                start = start.Add(TimeSpan.Parse(request.QueryString["startTime"]));
-                end = end.Add(TimeSpan.Parse(request.QueryString["endTime"]));
+                instrument = int.Parse(request.QueryString["id"] ?? "");
+                start = DateTime.Parse(request.QueryString["start"] ?? "");
+                end = DateTime.Parse(request.QueryString["end"] ?? "");
+                start = start.Add(TimeSpan.Parse(request.QueryString["startTime"] ?? ""));
+                end = end.Add(TimeSpan.Parse(request.QueryString["endTime"] ?? ""));
             }
             catch (FormatException)
             {
@@ -331,7 +334,7 @@ namespace SolvoZo.Squid.Web
             int instrument = 0;
             try
             {
-                instrument = int.Parse(request.QueryString["id"]);
+                instrument = int.Parse(request.QueryString["id"] ?? "");
             }
             catch (FormatException)
             {

@@ -142,11 +142,12 @@ namespace SolvoZo.Squid.Web
 
         private void ProcessRequest(IAsyncResult result)
         {
+            HttpListenerResponse response = null;
             try
             {
                 HttpListenerContext context = listener.EndGetContext(result);
                 HttpListenerRequest request = context.Request;
-                HttpListenerResponse response = context.Response;
+                response = context.Response;
                 response.AddHeader(HttpResponseHeader.Server.ToString(), SERVER);
                 string path = "";
                 string filename = "";
@@ -258,6 +259,19 @@ namespace SolvoZo.Squid.Web
             catch (Exception ex)
             {
                 ErrorLogger.Log(ex, "web server");
+                // the request is answered, so the client is not left waiting
+                if (response != null)
+                {
+                    try
+                    {
+                        response.StatusCode = 500;
+                        response.Close();
+                    }
+                    catch (Exception)
+                    {
+                        response.Abort();
+                    }
+                }
             }
         }
         private string GetContentType(string file)

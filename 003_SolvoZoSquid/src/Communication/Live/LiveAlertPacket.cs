@@ -94,6 +94,9 @@ namespace SolvoZo.Squid.Communication.Live {
 				} else {
 					this.levelType = value;
 				}
+				// The field holds TYPE_MAX_LENGTH bytes of UTF-8, so whole characters are dropped
+				// until it fits.
+				while (Encoding.UTF8.GetByteCount(this.levelType) > TYPE_MAX_LENGTH) this.levelType = this.levelType.Substring(0, this.levelType.Length - 1);
 			}
 		}
 
@@ -157,9 +160,9 @@ namespace SolvoZo.Squid.Communication.Live {
 			EncodeAdd(ref data, ref offset, BitConverter.GetBytes(this.Instrument));
 			EncodeAdd(ref data, ref offset, BitConverter.GetBytes(this.time));
 			for (int i = 0; i < LEVELS_MAX_COUNT; i++) {
-				// Levels must have been set before encoding. The getter returns the 300-slot
-				// buffer, so indexing up to 299 stays in range.
-				EncodeAdd(ref data, ref offset, BitConverter.GetBytes(this.Levels[i]));
+				// Levels must have been set before encoding. A decoded packet holds only the levels
+				// that were sent, so the slots past them are written as 0.
+				EncodeAdd(ref data, ref offset, BitConverter.GetBytes(i < this.Levels.Length ? this.Levels[i] : 0f));
 			}
 			EncodeAdd(ref data, ref offset, BitConverter.GetBytes(this.levelsCount));
 			EncodeAdd(ref data, ref offset, BitConverter.GetBytes(this.Threshold1));

@@ -29,24 +29,34 @@ namespace SolvoZo.Squid.Communication.Live
 
             try
             {
-                //try to see if this is an IP Address, if it is, talk directly to it
-                IPAddress addr = IPAddress.Parse(ipAddress);
-                socket.Connect(new IPEndPoint(addr, port));
-            }
-            catch (FormatException)
-            {
-                //otherwise, lookup the hostname
-                //select ipv4 over ipv6
+                try
+                {
+                    //try to see if this is an IP Address, if it is, talk directly to it
+                    IPAddress addr = IPAddress.Parse(ipAddress);
+                    socket.Connect(new IPEndPoint(addr, port));
+                }
+                catch (FormatException)
+                {
+                    //otherwise, lookup the hostname
+                    //select ipv4 over ipv6
 
-                IPAddress[] addresses = System.Net.Dns.GetHostAddresses(ipAddress);
-                if (addresses.Length == 2 && addresses[0].AddressFamily == System.Net.Sockets.AddressFamily.InterNetworkV6)
-                {
-                    socket.Connect(new IPEndPoint(addresses[1], port));
+                    IPAddress[] addresses = System.Net.Dns.GetHostAddresses(ipAddress);
+                    IPAddress ipv4 = Array.Find(addresses, a => a.AddressFamily == System.Net.Sockets.AddressFamily.InterNetwork);
+                    if (ipv4 != null && addresses[0].AddressFamily == System.Net.Sockets.AddressFamily.InterNetworkV6)
+                    {
+                        socket.Connect(new IPEndPoint(ipv4, port));
+                    }
+                    else
+                    {
+                        socket.Connect(new IPEndPoint(addresses[0], port));
+                    }
                 }
-                else
-                {
-                    socket.Connect(new IPEndPoint(addresses[0], port));
-                }
+            }
+            // a refused connection or a failed lookup leaves no socket open
+            catch (SocketException)
+            {
+                socket.Close();
+                throw;
             }
 
             foreach (LiveRegisterPacket.RegistrationType type in regTypes)
@@ -138,6 +148,8 @@ namespace SolvoZo.Squid.Communication.Live
                     int count;
                     byte[] input = new byte[1024];
                     count = this.socket.Receive(input);
+                    // the peer has closed the connection
+                    if (count == 0) break;
 
                     for (int i = 0; i < count; i++)
                     {
@@ -195,6 +207,12 @@ namespace SolvoZo.Squid.Communication.Live
                                 }
                             }
                         }
+                        // a head byte that no packet starts with is dropped, so the packets after it can be read
+                        if (!process && bytesRemaining.Count > 0 && !Array.Exists(supportedLivePackets, p => p.Id == bytesRemaining.Peek()))
+                        {
+                            bytesRemaining.Dequeue();
+                            process = true;
+                        }
                     }
                 }
             }
@@ -217,8 +235,12 @@ namespace SolvoZo.Squid.Communication.Live
         {
             running = false;
             socket.Close();
-            nop.Stop();
-            nop.Elapsed -= new ElapsedEventHandler(nop_Elapsed);
+            // the timer is made last in the constructor, so a disconnect before then has none
+            if (nop != null)
+            {
+                nop.Stop();
+                nop.Elapsed -= new ElapsedEventHandler(nop_Elapsed);
+            }
         }
         #endregion
 

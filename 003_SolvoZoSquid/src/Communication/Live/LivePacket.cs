@@ -72,7 +72,7 @@ namespace SolvoZo.Squid.Communication.Live
             if (typeof(T) == typeof(uint))
             {
                 T local3 = (T) (object) BitConverter.ToUInt32(data, idx);
-                idx += 8;
+                idx += 4;
                 return local3;
             }
             if (typeof(T) == typeof(float))

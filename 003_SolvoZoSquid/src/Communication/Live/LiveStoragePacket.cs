@@ -27,12 +27,13 @@ namespace SolvoZo.Squid.Communication.Live {
 			set {
 				// Null is not accepted here, because value.Length is read before any check.
 				if (value.Length > STATUS_MAX_LENGTH) {
-					// Longer text is cut to 200 characters so it fits the fixed field that Encode
-					// writes.
+					// Longer text is cut to 200 characters, and then whole characters are dropped
+					// until its UTF-8 bytes fit the fixed field that Encode writes.
 					this.status = value.Substring(0, STATUS_MAX_LENGTH);
 				} else {
 					this.status = value;
 				}
+				while (Encoding.UTF8.GetByteCount(this.status) > STATUS_MAX_LENGTH) this.status = this.status.Substring(0, this.status.Length - 1);
 			}
 		}
 
@@ -77,8 +78,8 @@ namespace SolvoZo.Squid.Communication.Live {
 			int offset = 1;
 
 			EncodeAdd(ref data, ref offset, BitConverter.GetBytes(Progress));
-			// The status is written into a field capped at STATUS_MAX_LENGTH. Multi-byte UTF-8
-			// characters can make the byte count larger than the character count.
+			// The status is written into a field of STATUS_MAX_LENGTH bytes, which the setter keeps
+			// its UTF-8 bytes within.
 			EncodeAdd(ref data, ref offset, Encoding.UTF8.GetBytes(Status), STATUS_MAX_LENGTH);
 
 			return data;

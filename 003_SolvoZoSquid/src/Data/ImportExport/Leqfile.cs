@@ -23,6 +23,7 @@ namespace SolvoZo.Squid.Data.ImportExport
 		private int instrument;
 		private string fileName;
 		protected DBConnection connection;
+		private string status;
 		
 		
 		[StructLayout(LayoutKind.Sequential, Pack = 1)]
@@ -123,9 +124,12 @@ namespace SolvoZo.Squid.Data.ImportExport
 		}
 		
 		
+		/// <summary>
+		/// Null, or why the last import with a callback failed.
+		/// </summary>
 		public string Status {
 			get {
-				throw new NotSupportedException();
+				return status;
 			}
 		}
 		
@@ -176,9 +180,13 @@ namespace SolvoZo.Squid.Data.ImportExport
 		{
 			if(callback != null) {
 				// With a callback the import runs on a thread-pool thread, and the callback runs
-				// only after DoImport returns; an exception there skips the callback.
+				// after DoImport returns; an exception there is kept as the status.
 				ThreadPool.QueueUserWorkItem(delegate {
-				                             	DoImport();
+				                             	try {
+				                             		DoImport();
+				                             	} catch(Exception ex) {
+				                             		status = ex.Message;
+				                             	}
 				                             	callback();
 				                             });
 			}
@@ -192,16 +200,22 @@ namespace SolvoZo.Squid.Data.ImportExport
 			BinaryReader br = new BinaryReader(File.OpenRead(fileName));
 
 			GlobalHeader header = new GlobalHeader();
-			byte[] headerBytes = br.ReadBytes(Marshal.SizeOf(header));
-			header = (GlobalHeader) ReadStruct(
-			                                   headerBytes,
-			                                   header.GetType());
-			
 			ChannelHeader channelHeader = new ChannelHeader();
-			byte[] channelHeaderBytes = br.ReadBytes(Marshal.SizeOf(channelHeader));
-			channelHeader = (ChannelHeader) ReadStruct(
-			                                           channelHeaderBytes,
-			                                           channelHeader.GetType());
+			try {
+				byte[] headerBytes = br.ReadBytes(Marshal.SizeOf(header));
+				header = (GlobalHeader) ReadStruct(
+				                                   headerBytes,
+				                                   header.GetType());
+				
+				byte[] channelHeaderBytes = br.ReadBytes(Marshal.SizeOf(channelHeader));
+				channelHeader = (ChannelHeader) ReadStruct(
+				                                           channelHeaderBytes,
+				                                           channelHeader.GetType());
+			} catch(ArgumentException) {
+				// a file too short for its headers is closed before the error goes on
+				br.Close();
+				throw;
+			}
 
 			// the file cannot hold more Leqs than the bytes left after the headers
 			long available = (br.BaseStream.Length - br.BaseStream.Position) / 2;
@@ -260,9 +274,9 @@ namespace SolvoZo.Squid.Data.ImportExport
 							// store marker details
 							marker.TableName = "TimeHistoryMarker";
 							marker.InstrumentID = instrument;
-							// StartTime advances one second per Leq index, whatever leqDuration
-							// says.
-							marker.AddMeasurementValue("StartTime", header.Time.AddSeconds(i));
+							// StartTime advances by one Leq, 1 / leqDuration seconds, per index, as
+							// the time history's end does.
+							marker.AddMeasurementValue("StartTime", header.Time.AddSeconds(i / header.leqDuration));
 							marker.AddMeasurementValue("Type", "LeqFile");
 							lastCode = code;
 						}
@@ -274,7 +288,7 @@ namespace SolvoZo.Squid.Data.ImportExport
 						   code == 15)
 						{
 							// store marker details
-							marker.AddMeasurementValue("EndTime", header.Time.AddSeconds(i));
+							marker.AddMeasurementValue("EndTime", header.Time.AddSeconds(i / header.leqDuration));
 							marker.AddMeasurementValue("Label", LeqFile.GetLabel(header, lastCode));
 							markers.Add(marker);
 							marker = new Measurement();
@@ -289,9 +303,9 @@ namespace SolvoZo.Squid.Data.ImportExport
 			if(lastCode > 0 &&
 			   lastCode < 15)
 			{
-				// An open marker ends at header.leqCount seconds after the start, which may lie
-				// past the last Leq actually read when the file was short.
-				marker.AddMeasurementValue("EndTime", header.Time.AddSeconds(header.leqCount));
+				// An open marker ends with the time history, header.leqCount Leqs after the start,
+				// which may lie past the last Leq actually read when the file was short.
+				marker.AddMeasurementValue("EndTime", header.Time.AddSeconds(header.leqCount * (1.0/header.leqDuration)));
 				marker.AddMeasurementValue("Label", LeqFile.GetLabel(header, lastCode));
 				markers.Add(marker);
 			}
@@ -321,8 +335,8 @@ namespace SolvoZo.Squid.Data.ImportExport
 				bh[i * 2 + 1] = b[1];
 			}
 			
-			// A DBException is logged and swallowed, so the caller is not told the import failed;
-			// the connection is closed whether or not the store worked.
+			// A DBException is logged and thrown on, so the caller is told the import failed; the
+			// connection is closed whether or not the store worked.
 			try {
 				connection.Open();
 				
@@ -343,6 +357,7 @@ namespace SolvoZo.Squid.Data.ImportExport
 					marker.QuickStore(connection);
 			} catch(DBException ex) {
 				ErrorLogger.Log(ex, "error in leq import");
+				throw;
 			} finally {
 				connection.Close();
 			}
@@ -404,12 +419,14 @@ namespace SolvoZo.Squid.Data.ImportExport
 		{
 			int size = Marshal.SizeOf(structType);
 			IntPtr buff = Marshal.AllocHGlobal(size);
-			// The data must be at least the struct size; a short read from a truncated file makes
-			// Copy throw.
-			Marshal.Copy(data, 0, buff, size);
-			object obj = Marshal.PtrToStructure(buff, structType);
-			Marshal.FreeHGlobal(buff);
-			return obj;
+			try {
+				// The data must be at least the struct size; a short read from a truncated file
+				// makes Copy throw, and the buffer is still freed.
+				Marshal.Copy(data, 0, buff, size);
+				return Marshal.PtrToStructure(buff, structType);
+			} finally {
+				Marshal.FreeHGlobal(buff);
+			}
 		}
 	}
 }

@@ -18,6 +18,7 @@ namespace SolvoZo.Squid.Data.ImportExport
 		private DBConnection connection;
 		private DateTime start;
 		private DateTime end;
+		private string status;
 
 		public MTPFile()
 		{
@@ -48,11 +49,14 @@ namespace SolvoZo.Squid.Data.ImportExport
 			}
 		}
 
+		/// <summary>
+		/// Null, or why the last import or export failed.
+		/// </summary>
 		public string Status
 		{
 			get
 			{
-				throw new NotSupportedException();
+				return status;
 			}
 		}
 
@@ -103,26 +107,28 @@ namespace SolvoZo.Squid.Data.ImportExport
 			System.Threading.ThreadPool.QueueUserWorkItem(
 				new System.Threading.WaitCallback(
 					delegate(object b) {
-						// read in file
-						FileStream fs = File.OpenRead(fileName);
-						GZipStream reader = new GZipStream(fs, CompressionMode.Decompress, false);
-						XmlTextReader xml = new XmlTextReader(reader);
-						xml.XmlResolver = null;
-
-						Dictionary<int, int> calID = new Dictionary<int, int>();
-						Dictionary<int, int> eventID = new Dictionary<int, int>();
-						Dictionary<int, int> measID = new Dictionary<int, int>();
-						Dictionary<int, int> flightID = new Dictionary<int, int>();
-
-						xml.Read();
-						xml.Read();
-						if(xml.Name != "NoiseHubMTP")
-						{
-							throw new FormatException("not a noisehub mtp file");
-						}
-
+						XmlTextReader xml = null;
 						try
 						{
+							// read in file
+							FileStream fs = File.OpenRead(fileName);
+							GZipStream reader = new GZipStream(fs, CompressionMode.Decompress, false);
+							// closing the XML reader closes the gzip and file streams under it
+							xml = new XmlTextReader(reader);
+							xml.XmlResolver = null;
+
+							Dictionary<int, int> calID = new Dictionary<int, int>();
+							Dictionary<int, int> eventID = new Dictionary<int, int>();
+							Dictionary<int, int> measID = new Dictionary<int, int>();
+							Dictionary<int, int> flightID = new Dictionary<int, int>();
+
+							xml.Read();
+							xml.Read();
+							if(xml.Name != "NoiseHubMTP")
+							{
+								throw new FormatException("not a noisehub mtp file");
+							}
+
 							connection.Open();
 
 							while(xml.Read())
@@ -183,18 +189,20 @@ namespace SolvoZo.Squid.Data.ImportExport
 								}
 							}
 						}
-						catch(DBException)
+						// a file that is not a package, or a database error, ends the import
+						catch(Exception ex)
 						{
+							status = ex.Message;
 						}
 						finally
 						{
 							connection.Close();
 							DBConnection.Dispose(connection);
+							if(xml != null)
+							{
+								xml.Close();
+							}
 						}
-
-						xml.Close();
-						reader.Close();
-						reader.Dispose();
 
 						callback();
 					}
@@ -397,6 +405,8 @@ namespace SolvoZo.Squid.Data.ImportExport
 			}
 			catch(DBException)
 			{
+				// without its instrument the rows that follow cannot be imported
+				throw;
 			}
 		}
 
@@ -482,14 +492,19 @@ namespace SolvoZo.Squid.Data.ImportExport
 			command.AddParameter("@InstrumentID", instrument);
 			if(idLookup2 != null && flight != 0)
 			{
-				command.AddParameter("@Flight", idLookup2[flight]);
+				// a flight that was not imported leaves the row unlinked
+				int newFlight;
+				command.AddParameter("@Flight", idLookup2.TryGetValue(flight, out newFlight) ? (object)newFlight : null);
 			}
 			try
 			{
 				connection.Execute(command);
 			}
-			catch(DBException)
+			catch(DBException ex)
 			{
+				// the row is not mapped, so its child rows are not attached to another parent
+				status = ex.Message;
+				return;
 			}
 
 			if(idLookup != null && id != 0)
@@ -559,7 +574,13 @@ namespace SolvoZo.Squid.Data.ImportExport
 			command.CommandText = "INSERT INTO " + type + " (" + columns + ")";
 			command.CommandText += " VALUES (" + columnParams + ")";
 
-			command.AddParameter("@Measurement", idLookup[measurement]);
+			// a value whose parent row was not imported is left out
+			int parent;
+			if(!idLookup.TryGetValue(measurement, out parent))
+			{
+				return;
+			}
+			command.AddParameter("@Measurement", parent);
 			try
 			{
 				connection.Execute(command);
@@ -617,7 +638,13 @@ namespace SolvoZo.Squid.Data.ImportExport
 			command.CommandText = "INSERT INTO " + type + " (" + columns + ")";
 			command.CommandText += " VALUES (" + columnParams + ")";
 
-			command.AddParameter("@Event", idLookup[event_id]);
+			// a segment whose event was not imported is left out
+			int parent;
+			if(!idLookup.TryGetValue(event_id, out parent))
+			{
+				return;
+			}
+			command.AddParameter("@Event", parent);
 			try
 			{
 				connection.Execute(command);
@@ -710,7 +737,18 @@ namespace SolvoZo.Squid.Data.ImportExport
 			System.Threading.ThreadPool.QueueUserWorkItem(
 				new System.Threading.WaitCallback(
 					delegate(object b) {
-						FileStream fs = File.Create(fileName);
+						FileStream fs;
+						try
+						{
+							fs = File.Create(fileName);
+						}
+						// a file that cannot be made ends the export
+						catch(Exception ex)
+						{
+							status = ex.Message;
+							callback();
+							return;
+						}
 						GZipStream writer = new GZipStream(fs, CompressionMode.Compress, false);
 						XmlWriter xml = XmlWriter.Create(writer);
 						xml.WriteStartDocument();
@@ -740,8 +778,9 @@ namespace SolvoZo.Squid.Data.ImportExport
 								MessageBox.Show("Export failed, too much data");
 							}
 						}
-						catch(DBException)
+						catch(DBException ex)
 						{
+							status = ex.Message;
 						}
 						finally
 						{
@@ -790,8 +829,10 @@ namespace SolvoZo.Squid.Data.ImportExport
 				reader.Close();
 				reader.Dispose();
 			}
-			catch(DBException)
+			catch(DBException ex)
 			{
+				// the export goes on, and reports that it is not whole
+				status = ex.Message;
 			}
 		}
 
@@ -908,8 +949,9 @@ namespace SolvoZo.Squid.Data.ImportExport
 					xml.WriteEndElement();
 				}
 			}
-			catch(DBException)
+			catch(DBException ex)
 			{
+				status = ex.Message;
 			}
 		}
 
@@ -984,8 +1026,9 @@ namespace SolvoZo.Squid.Data.ImportExport
 					}
 				}
 			}
-			catch(DBException)
+			catch(DBException ex)
 			{
+				status = ex.Message;
 			}
 		}
 
@@ -1062,8 +1105,9 @@ namespace SolvoZo.Squid.Data.ImportExport
 					}
 				}
 			}
-			catch(DBException)
+			catch(DBException ex)
 			{
+				status = ex.Message;
 			}
 		}
 

@@ -7,6 +7,7 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Windows.Forms;
 using System.Threading;
+using System.Globalization;
 
 using SolvoZo.Squid.Database;
 
@@ -21,6 +22,7 @@ namespace SolvoZo.Squid.Data.ImportExport
         private DBConnection connection;
         private DateTime start;
         private DateTime end;
+        private string status;
 
         public SQLFile()
         {
@@ -32,9 +34,12 @@ namespace SolvoZo.Squid.Data.ImportExport
         {
             get { throw new NotSupportedException(); }
         }
+        /// <summary>
+        /// Null, or why the last import or export failed.
+        /// </summary>
         public string Status
         {
-            get { throw new NotSupportedException(); }
+            get { return status; }
         }
         public string Name
         {
@@ -85,14 +90,18 @@ namespace SolvoZo.Squid.Data.ImportExport
                 }
                 catch (DBException ex)
                 {
-                    if (ex.InnerException != null)
-                    {
-                        MessageBox.Show(ex.InnerException.ToString());
-                    }
+                    status = ex.Message;
+                    MessageBox.Show(ex.InnerException != null ? ex.InnerException.ToString() : ex.Message);
                 }
                 catch (FormatException ex)
                 {
+                    status = ex.Message;
                     MessageBox.Show(ex.Message);
+                }
+                // the script file cannot be read
+                catch (IOException ex)
+                {
+                    status = ex.Message;
                 }
 
                 callback();
@@ -151,10 +160,11 @@ namespace SolvoZo.Squid.Data.ImportExport
         {
             ThreadPool.QueueUserWorkItem(delegate
             {
-                StreamWriter writer = new StreamWriter(filename);
+                StreamWriter writer = null;
 
                 try
                 {
+                    writer = new StreamWriter(filename);
                     connection.Open();
 
                     WriteTable("Alarm", writer);
@@ -166,15 +176,21 @@ namespace SolvoZo.Squid.Data.ImportExport
                     WriteTable("Event", writer);
                     WriteTable("Weather", writer);
                 }
-                catch (DBException) { }
+                // a database, file or other error ends the export, and is kept as its status
+                catch (Exception ex)
+                {
+                    status = ex.Message;
+                }
                 finally
                 {
                     connection.Close();
                     DBConnection.Dispose(connection);
+                    if (writer != null)
+                    {
+                        writer.Close();
+                        writer.Dispose();
+                    }
                 }
-
-                writer.Close();
-                writer.Dispose();
 
                 callback();
             });
@@ -261,7 +277,8 @@ namespace SolvoZo.Squid.Data.ImportExport
                         else
                         {
                             line.Append('\'');
-                            line.Append(Escape(values[i].ToString()));
+                            // dates and numbers are written the same whatever the machine's culture
+                            line.Append(Escape(values[i] is DateTime ? ((DateTime)values[i]).ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture) : Convert.ToString(values[i], CultureInfo.InvariantCulture)));
                             line.Append("', ");
                         }
                     }
@@ -271,7 +288,10 @@ namespace SolvoZo.Squid.Data.ImportExport
                     writer.Write(line.ToString());
                 }
             }
-            catch (DBException) { }
+            catch (DBException ex)
+            {
+                status = ex.Message;
+            }
 
             if (hasTableValue)
             {
@@ -332,7 +352,10 @@ namespace SolvoZo.Squid.Data.ImportExport
                     }
                 }
             }
-            catch (DBException) { }
+            catch (DBException ex)
+            {
+                status = ex.Message;
+            }
         }
         /// <summary>
         /// Escape a value for use inside a quoted SQL string literal.

@@ -61,6 +61,8 @@ namespace SolvoZo.Squid.GUI.Live
 		
 		public float[] Values {
 			set {
+				// Overload holds for this set of readings only.
+				overload = false;
 				// Missing series are added pre-filled with zeros, so the Dequeue below never hits
 				// an empty queue.
 				int missing = value.Length - timeHistory.Count;
@@ -189,8 +191,9 @@ namespace SolvoZo.Squid.GUI.Live
 		
 		public void Clear()
 		{
-			// Leaves no queues, so a later Value set fails on timeHistory[0].
+			// Leaves one empty series, pre-filled with zeros, for later Value sets.
 			timeHistory.Clear();
+			timeHistory.Add(new Queue<float>(new float[timeHistoryLength]));
 		}
 		
 		

@@ -25,7 +25,8 @@ namespace SolvoZo.Squid.GUI.Live
             this.value = float.NaN;
             this.label = "";
             this.overload = false;
-            this.tmrRefresh = new System.Windows.Forms.Timer();
+            // Made in the components container, so disposing the control stops and disposes it.
+            this.tmrRefresh = new System.Windows.Forms.Timer(this.components);
             this.tmrRefresh.Tick += new EventHandler(this.tmrRefresh_Tick);
             this.tmrRefresh.Interval = 500;
             // A Windows Forms timer ticks on the UI thread, so Refresh in the tick runs on the
@@ -56,12 +57,14 @@ namespace SolvoZo.Squid.GUI.Live
         {
             try
             {
-                e.Graphics.DrawImage(this.DrawImage(), 0, 0);
+                using (Image image = this.DrawImage())
+                {
+                    e.Graphics.DrawImage(image, 0, 0);
+                }
             }
             catch (Exception)
             {
             }
-            e.Graphics.Dispose();
         }
 
         protected override void OnPaintBackground(PaintEventArgs e)

@@ -44,7 +44,7 @@ namespace SolvoZo.Squid.GUI.Live
                 // Dequeue throws on an empty queue, so the queue must never be empty. Removing
                 // before adding keeps its length as set here or by SetTimeHistory.
                 timeHistory.Dequeue();
-                timeHistory.Enqueue(value);
+                timeHistory.Enqueue(base.Value);
             }
         }
 

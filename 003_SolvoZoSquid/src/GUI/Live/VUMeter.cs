@@ -155,16 +155,16 @@ namespace SolvoZo.Squid.GUI.Live
 			double meterHeight = (double)drawHeight * 0.8;
 
 			//Paint
-			g.FillRectangle(new SolidBrush(Color.White), 4, 4, Width-8, (int)meterY-4);
+			g.FillRectangle(Brushes.White, 4, 4, Width-8, (int)meterY-4);
 
 			//I want a mechanical look:
-			g.FillEllipse(new SolidBrush(Color.Black), 
+			g.FillEllipse(Brushes.Black, 
 								(int)(meterX-meterWidth/4), 
 								(int)(meterY-meterHeight/6), 
 								(int)(meterWidth/2), 
 								(int)(meterHeight/3));
 
-			g.FillRectangle(new SolidBrush(Color.WhiteSmoke), 4, (int)meterY+1, Width-8, 100);
+			g.FillRectangle(Brushes.WhiteSmoke, 4, (int)meterY+1, Width-8, 100);
 
 			int userAngle = 0;
 			//Meter Labels
@@ -176,8 +176,8 @@ namespace SolvoZo.Squid.GUI.Live
 				double inX = meterX + (meterWidth + 10) * Math.Sin(tickAngle * (Math.PI/180));
 				double inY = meterY - (meterHeight + 10) * Math.Cos(tickAngle * (Math.PI/180));
 
-				g.DrawLine(new Pen(Color.Black, 1), (int)outX, (int)outY, (int)inX, (int)inY);
-				g.DrawString(userAngle.ToString(), axisFont, new SolidBrush(Color.Black), (int)inX-5, (int)inY-leftOffset);
+				g.DrawLine(Pens.Black, (int)outX, (int)outY, (int)inX, (int)inY);
+				g.DrawString(userAngle.ToString(), axisFont, Brushes.Black, (int)inX-5, (int)inY-leftOffset);
 
 				// Labels step by leftOffset (10), the same 10 dB as each tick's angle step, so the
 				// seven labels read 0 to 60 while the dial spans 0 to 150.
@@ -187,14 +187,19 @@ namespace SolvoZo.Squid.GUI.Live
 			//Draw the arm
 			double aX = meterX + meterWidth * Math.Sin(angle * (Math.PI/180));
 			double aY = meterY - meterHeight * Math.Cos(angle * (Math.PI/180));
-			g.DrawLine(new Pen(Color.Black, 2), (int)meterX, (int)meterY, (int)aX, (int)aY);
+			using (Pen arm = new Pen(Color.Black, 2))
+			{
+				g.DrawLine(arm, (int)meterX, (int)meterY, (int)aX, (int)aY);
+			}
 
 			//Display Value (roughly) centered
+			// the font of the last frame is released before its size is made anew
+			if (valueFont != null) valueFont.Dispose();
 			valueFont = new Font("Tahoma", (float)(Height-meterY-20), FontStyle.Regular, GraphicsUnit.Pixel);
 			SizeF sValue = g.MeasureString(displayStr, valueFont);
 			SizeF sLabel = g.MeasureString(Label, labelFont);
-			g.DrawString(displayStr, valueFont, new SolidBrush(Color.Black), drawX + (int)(drawWidth/2 - sValue.Width/2), (int)(Height-sValue.Height)); 
-			g.DrawString(Label, labelFont, new SolidBrush(Color.Black), drawX + (int)(drawWidth/2 - sLabel.Width/2), drawY + (int)(drawHeight/2-sLabel.Height));
+			g.DrawString(displayStr, valueFont, Brushes.Black, drawX + (int)(drawWidth/2 - sValue.Width/2), (int)(Height-sValue.Height)); 
+			g.DrawString(Label, labelFont, Brushes.Black, drawX + (int)(drawWidth/2 - sLabel.Width/2), drawY + (int)(drawHeight/2-sLabel.Height));
 
 			//Draw LED?
 			if(ShowWarningLED)
@@ -218,16 +223,19 @@ namespace SolvoZo.Squid.GUI.Live
 				g.FillEllipse(Brushes.Black, (int)ledX-2, (int)ledY - 2, leftOffset+4, leftOffset+4);
 
 				//"Glow"
-				g.FillEllipse(new SolidBrush(Color.FromArgb(150, LEDColor)), 
-				(int)ledX, (int)ledY, leftOffset, leftOffset);
+				using (SolidBrush glow = new SolidBrush(Color.FromArgb(150, LEDColor)))
+					g.FillEllipse(glow, 
+					(int)ledX, (int)ledY, leftOffset, leftOffset);
 
 				//LED Border/shading
-				g.FillEllipse(new SolidBrush(Color.FromArgb(200, LEDColor)),
-				(int)ledX-1, (int)ledY-1, leftOffset, leftOffset);
+				using (SolidBrush shading = new SolidBrush(Color.FromArgb(200, LEDColor)))
+					g.FillEllipse(shading,
+					(int)ledX-1, (int)ledY-1, leftOffset, leftOffset);
 
 				//LED:
-				g.FillEllipse(new SolidBrush(LEDColor), 
-				(int)ledX, (int)ledY, 8, 8);
+				using (SolidBrush led = new SolidBrush(LEDColor))
+					g.FillEllipse(led, 
+					(int)ledX, (int)ledY, 8, 8);
 			}
 
 			// The bitmap is returned to the caller and not disposed here; only the Graphics is
