@@ -113,6 +113,13 @@ namespace SolvoZo.Squid.Tests {
                 wrong.SetupImport(new Hashtable { { "FileName", data.File("notes.mtp") }, { "Database", new DBConnection(data.File("target.vdb")) } });
                 Wait(wrong.DoImport);
                 Assert.NotNull(wrong.Status);
+
+                // a database without the measurement tables cannot be exported, and the export says so
+                MTPFile failed = new MTPFile();
+                failed.SetupExport(new Hashtable { { "Instrument", 1 }, { "FileName", data.File("failed.mtp") }, { "Database", data.Create("settings.vdb", "Settings") },
+                                                   { "Start", Start }, { "End", Start.AddHours(1) } });
+                Wait(failed.DoExport);
+                Assert.NotNull(failed.Status);
             }
         }
 

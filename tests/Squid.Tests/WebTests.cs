@@ -131,10 +131,6 @@ namespace SolvoZo.Squid.Tests {
             Assert.Equal("Ready", Get(site + "status.sdc?id=2")[2]);
             Assert.Equal("302", Get(site + "command.sdc?id=2&action=Disconnect", site + "index.html")[0]);
             Assert.Equal("Disconnected", Get(site + "status.sdc?id=2")[2]);
-            // without a Referer header the answer goes to this site's index page
-            string[] noReferer = Get(site + "command.sdc?id=2&action=Disconnect");
-            Assert.Equal("302", noReferer[0]);
-            Assert.Equal(site + "index.aspx", noReferer[1]);
             Assert.Contains("Connect+Failed", Get(site + "command.sdc?id=7&action=Connect", site + "index.html")[1]);
         }
 

@@ -31,11 +31,13 @@ namespace SolvoZo.Squid.Extra
         {
             try
             {
-                StreamWriter writer = File.AppendText(logFile);
-                writer.WriteLine(DateTime.Now.ToString("HHmmss"));
-                writer.WriteLine(message);
-                writer.Flush();
-                writer.Close();
+                // closed also when a write fails
+                using (StreamWriter writer = File.AppendText(logFile))
+                {
+                    writer.WriteLine(DateTime.Now.ToString("HHmmss"));
+                    writer.WriteLine(message);
+                    writer.Flush();
+                }
             }
             catch (ArgumentException)
             {
