@@ -35,8 +35,8 @@ namespace SolvoZo.Squid.Communication.Live
                         alarms[i] = value[i].Substring(0, ALARM_MAX_LENGTH);
                     else
                         alarms[i] = value[i];
-                    // whole characters are dropped until the UTF-8 bytes fit the 100-byte slot
-                    while (Encoding.UTF8.GetByteCount(alarms[i]) > ALARM_MAX_LENGTH) alarms[i] = alarms[i].Substring(0, alarms[i].Length - 1);
+                    // the slot holds 100 bytes of UTF-8
+                    alarms[i] = FitField(alarms[i], ALARM_MAX_LENGTH);
                 }
             }
         }

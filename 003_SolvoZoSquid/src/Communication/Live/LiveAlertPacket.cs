@@ -94,9 +94,8 @@ namespace SolvoZo.Squid.Communication.Live {
 				} else {
 					this.levelType = value;
 				}
-				// The field holds TYPE_MAX_LENGTH bytes of UTF-8, so whole characters are dropped
-				// until it fits.
-				while (Encoding.UTF8.GetByteCount(this.levelType) > TYPE_MAX_LENGTH) this.levelType = this.levelType.Substring(0, this.levelType.Length - 1);
+				// The field holds TYPE_MAX_LENGTH bytes of UTF-8.
+				this.levelType = FitField(this.levelType, TYPE_MAX_LENGTH);
 			}
 		}
 

@@ -33,9 +33,8 @@ namespace SolvoZo.Squid.Communication.Live
 				{
 					type = value;
 				}
-				// The field holds TYPE_MAX_LENGTH bytes of UTF-8, so whole characters are dropped
-				// until it fits.
-				while (Encoding.UTF8.GetByteCount(type) > TYPE_MAX_LENGTH) type = type.Substring(0, type.Length - 1);
+				// The field holds TYPE_MAX_LENGTH bytes of UTF-8.
+				type = FitField(type, TYPE_MAX_LENGTH);
 			}
 		}
 

@@ -24,6 +24,19 @@ namespace SolvoZo.Squid.Communication.Live
             idx += Math.Max(toAdd.Length, size);
         }
 
+        /// <summary>
+        /// Drops whole characters from the end of text until its UTF-8 bytes fit a field of size
+        /// bytes, so that EncodeAdd never writes past the field.
+        /// </summary>
+        protected static string FitField(string text, int size)
+        {
+            while (Encoding.UTF8.GetByteCount(text) > size)
+            {
+                text = text.Substring(0, text.Length - 1);
+            }
+            return text;
+        }
+
         public abstract byte[] Encode();
         public abstract LivePacket Decode(byte[] data);
         /// <summary>

@@ -33,7 +33,7 @@ namespace SolvoZo.Squid.Communication.Live {
 				} else {
 					this.status = value;
 				}
-				while (Encoding.UTF8.GetByteCount(this.status) > STATUS_MAX_LENGTH) this.status = this.status.Substring(0, this.status.Length - 1);
+				this.status = FitField(this.status, STATUS_MAX_LENGTH);
 			}
 		}
 

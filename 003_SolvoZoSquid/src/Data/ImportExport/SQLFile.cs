@@ -7,9 +7,9 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Windows.Forms;
 using System.Threading;
-using System.Globalization;
 
 using SolvoZo.Squid.Database;
+using SolvoZo.Squid.Extra;
 
 namespace SolvoZo.Squid.Data.ImportExport
 {
@@ -278,7 +278,7 @@ namespace SolvoZo.Squid.Data.ImportExport
                         {
                             line.Append('\'');
                             // dates and numbers are written the same whatever the machine's culture
-                            line.Append(Escape(values[i] is DateTime ? ((DateTime)values[i]).ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture) : Convert.ToString(values[i], CultureInfo.InvariantCulture)));
+                            line.Append(Escape(values[i] is DateTime ? ((DateTime)values[i]).ToString("yyyy-MM-dd HH:mm:ss", Converter.INTERNAL_CULTURE) : Convert.ToString(values[i], Converter.INTERNAL_CULTURE)));
                             line.Append("', ");
                         }
                     }
