@@ -671,13 +671,13 @@ namespace SolvoZo.Squid {
                         Measurement.UpdateIndex(conn, day.Key, MEASUREMENT_TABLES[t, 0], day.Value);
                     }
                 }
+                InvokeStatusChanged(0, "");
             } catch (DBException ex) {
                 AddSystemError(ex.Message);
             } finally {
                 conn.Close();
                 conn.Dispose();
             }
-            InvokeStatusChanged(0, "");
         }
 
         /// <summary>
@@ -698,13 +698,13 @@ namespace SolvoZo.Squid {
                     conn.Execute(new DBCommand("DELETE FROM " + table + "Value WHERE Measurement NOT IN (SELECT ID FROM " + table + ")"));
                 }
                 conn.Execute(new DBCommand("DELETE FROM TimeHistorySegment WHERE Event NOT IN (SELECT ID FROM Event)"));
+                InvokeStatusChanged(0, "");
             } catch (DBException ex) {
                 AddSystemError(ex.Message);
             } finally {
                 conn.Close();
                 conn.Dispose();
             }
-            InvokeStatusChanged(0, "");
         }
 
         #endregion

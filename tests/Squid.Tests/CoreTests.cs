@@ -88,6 +88,10 @@ namespace SolvoZo.Squid.Tests {
                 Assert.Equal(2L, TestData.Scalar(core.MainDatabase, "SELECT COUNT(*) FROM MeasurementIndex WHERE (Instrument = 1 AND Type = 'Event') OR (Instrument = 2 AND Type = 'Alert')"));
                 Assert.Equal(1L, TestData.Scalar(core.MainDatabase, "SELECT COUNT(*) FROM Event"));
                 Assert.Equal(0L, TestData.Scalar(core.MainDatabase, "SELECT COUNT(*) FROM EventValue"));
+                // a failed rebuild keeps its error as the program's status
+                TestData.Execute(core.MainDatabase, "DROP TABLE MeasurementIndex");
+                core.RebuildMeasurementIndex();
+                Assert.NotEqual("", core.GetStatusMessage(0));
             }
         }
 
