@@ -50,7 +50,7 @@ namespace BrivoNia{
                     if (configBlock.Length != 256)
                         throw new InvalidOperationException("WBS");
 
-                    if (configBlock[0] != 77 && (configBlock[0] < 4 || configBlock[0] > 7))
+                    if (configBlock[0] != DEFAULT_TYPE && (configBlock[0] < 4 || configBlock[0] > 7))
                         throw new InvalidOperationException("NCL");
 
 			        return configBlock[0];
@@ -288,15 +288,9 @@ namespace BrivoNia{
 			        // Running and DelayStart both just set bit 0, so StartTimeOffset decides which
 			        // one reads back. Stopped clears only bit 0. All other flag bits are kept.
 			        if(value == LoggerState.Running || value == LoggerState.DelayStart){
-				        byte current = configBlock[0x20];
-				        byte mask = 0x01;
-				        current |= mask;
-				        configBlock[0x20] = current;
+				        configBlock[0x20] |= 0x01;
 			        }else{
-				        byte current = configBlock[0x20];
-				        byte mask = 0xFE;
-				        current &= mask;
-				        configBlock[0x20] = current;
+				        configBlock[0x20] &= 0xFE;
 			        }
 		        }
 	        }
@@ -327,7 +321,7 @@ namespace BrivoNia{
                 throw new InvalidOperationException("NC");
             if (configBlock.Length != 256)
                 throw new InvalidOperationException("WBS");
-            if (configBlock[0] != 77)
+            if (configBlock[0] != DEFAULT_TYPE)
                 throw new InvalidOperationException("NCL");
         }
         #endregion
@@ -365,12 +359,12 @@ namespace BrivoNia{
 		        if(bytesRead == size)
 			        configBlock = data;
 	        }else
-		        throw new System.IO.IOException("CRC");
+		        throw new IOException("CRC");
 
 	        // The Type getter throws InvalidOperationException when no block was kept or its size
 	        // or type byte is wrong, so a failed read surfaces here.
 	        if(Type != DEFAULT_TYPE)
-		                throw new System.IO.IOException("NCL");
+		                throw new IOException("NCL");
         }
 
         /// <summary>
@@ -482,8 +476,8 @@ namespace BrivoNia{
 			        for(int j = 0; j < bytesRead; j += 2){
 				        // Samples arrive high byte first. Swapping the pair gives the right value
 				        // through BitConverter on a little-endian host.
-				        byte[] dataFloatConverter = {data[j+1], data[j]};
-				        ushort dataShort = BitConverter.ToUInt16(dataFloatConverter, 0);
+				        byte[] sampleBytes = {data[j+1], data[j]};
+				        ushort dataShort = BitConverter.ToUInt16(sampleBytes, 0);
 				        // Each sample becomes (M × raw + C) × ScalingFactor.
 				        float dataEnergy = (m * dataShort + c);
                 	        rawData.Add(dataEnergy * scale);
