@@ -53,10 +53,10 @@ namespace SolvoZo.Squid.Instrument
                 EventHandler handler = this._ValueChanged;
                 while (true)
                 {
-                    EventHandler a = handler;
-                    EventHandler handler3 = (EventHandler) Delegate.Combine(a, value);
-                    handler = Interlocked.CompareExchange<EventHandler>(ref this._ValueChanged, handler3, a);
-                    if (ReferenceEquals(handler, a))
+                    EventHandler original = handler;
+                    EventHandler combined = (EventHandler) Delegate.Combine(original, value);
+                    handler = Interlocked.CompareExchange<EventHandler>(ref this._ValueChanged, combined, original);
+                    if (ReferenceEquals(handler, original))
                     {
                         return;
                     }
@@ -68,8 +68,8 @@ namespace SolvoZo.Squid.Instrument
                 while (true)
                 {
                     EventHandler source = handler;
-                    EventHandler handler3 = (EventHandler) Delegate.Remove(source, value);
-                    handler = Interlocked.CompareExchange<EventHandler>(ref this._ValueChanged, handler3, source);
+                    EventHandler remaining = (EventHandler) Delegate.Remove(source, value);
+                    handler = Interlocked.CompareExchange<EventHandler>(ref this._ValueChanged, remaining, source);
                     if (ReferenceEquals(handler, source))
                     {
                         return;
@@ -105,21 +105,21 @@ namespace SolvoZo.Squid.Instrument
         /// </summary>
         private System.Drawing.Point FindClosest(System.Drawing.Point point, System.Drawing.Point[] editMarkers)
         {
-            System.Drawing.Point point2 = editMarkers[0];
-            foreach (System.Drawing.Point point3 in editMarkers)
+            System.Drawing.Point closest = editMarkers[0];
+            foreach (System.Drawing.Point marker in editMarkers)
             {
-                int num = point3.X - point.X;
-                int num2 = point3.Y - point.Y;
-                double num3 = Math.Sqrt(Math.Pow((double) num, 2.0) + Math.Pow((double) num2, 2.0));
-                num = point2.X - point.X;
-                num2 = point2.Y - point.Y;
-                double num4 = Math.Sqrt(Math.Pow((double) num, 2.0) + Math.Pow((double) num2, 2.0));
-                if (num3 < num4)
+                int dx = marker.X - point.X;
+                int dy = marker.Y - point.Y;
+                double distance = Math.Sqrt(Math.Pow(dx, 2.0) + Math.Pow(dy, 2.0));
+                dx = closest.X - point.X;
+                dy = closest.Y - point.Y;
+                double closestDistance = Math.Sqrt(Math.Pow(dx, 2.0) + Math.Pow(dy, 2.0));
+                if (distance < closestDistance)
                 {
-                    point2 = point3;
+                    closest = marker;
                 }
             }
-            return point2;
+            return closest;
         }
 
         protected override void OnMouseDown(MouseEventArgs e)
@@ -160,7 +160,7 @@ namespace SolvoZo.Squid.Instrument
                         // Pixel Y becomes dB as valueHeight - Y/hScale. With hScale 2 and
                         // valueHeight 120, Y=100 gives 70 dB. The clamp keeps drags outside the
                         // plot within 0..valueHeight.
-                        this.threshold1 = this.valueHeight - (((decimal) e.Y) / this.hScale);
+                        this.threshold1 = this.valueHeight - (e.Y / this.hScale);
                         if (this.threshold1 > this.valueHeight)
                         {
                             this.threshold1 = this.valueHeight;
@@ -172,7 +172,7 @@ namespace SolvoZo.Squid.Instrument
                         break;
 
                     case 1:
-                        this.threshold2 = this.valueHeight - (((decimal) e.Y) / this.hScale);
+                        this.threshold2 = this.valueHeight - (e.Y / this.hScale);
                         if (this.threshold2 > this.valueHeight)
                         {
                             this.threshold2 = this.valueHeight;
@@ -190,7 +190,7 @@ namespace SolvoZo.Squid.Instrument
                         // the result is (60-50)/4 = 2.5 dB/s, clamped to 0..24.
                         if (this.threshold1X > e.X)
                         {
-                            this.maxRise = ((((decimal) e.Y) / this.hScale) - (this.valueHeight - this.threshold1)) / (((decimal) (this.threshold1X - e.X)) / this.wScale);
+                            this.maxRise = ((e.Y / this.hScale) - (this.valueHeight - this.threshold1)) / ((this.threshold1X - e.X) / this.wScale);
                             if (this.maxRise > 24M)
                             {
                                 this.maxRise = 24M;
@@ -205,7 +205,7 @@ namespace SolvoZo.Squid.Instrument
                     case 3:
                         if (this.threshold1X > e.X)
                         {
-                            this.minRise = ((((decimal) e.Y) / this.hScale) - (this.valueHeight - this.threshold1)) / (((decimal) (this.threshold1X - e.X)) / this.wScale);
+                            this.minRise = ((e.Y / this.hScale) - (this.valueHeight - this.threshold1)) / ((this.threshold1X - e.X) / this.wScale);
                             if (this.minRise > 24M)
                             {
                                 this.minRise = 24M;
@@ -222,7 +222,7 @@ namespace SolvoZo.Squid.Instrument
                     case 4:
                         if (e.X > this.threshold2X)
                         {
-                            this.maxFall = ((((decimal) e.Y) / this.hScale) - (this.valueHeight - this.threshold2)) / (((decimal) (e.X - this.threshold2X)) / this.wScale);
+                            this.maxFall = ((e.Y / this.hScale) - (this.valueHeight - this.threshold2)) / ((e.X - this.threshold2X) / this.wScale);
                             if (this.maxFall > 24M)
                             {
                                 this.maxFall = 24M;
@@ -237,7 +237,7 @@ namespace SolvoZo.Squid.Instrument
                     case 5:
                         if (e.X > this.threshold2X)
                         {
-                            this.minFall = ((((decimal) e.Y) / this.hScale) - (this.valueHeight - this.threshold2)) / (((decimal) (e.X - this.threshold2X)) / this.wScale);
+                            this.minFall = ((e.Y / this.hScale) - (this.valueHeight - this.threshold2)) / ((e.X - this.threshold2X) / this.wScale);
                             if (this.minFall > 24M)
                             {
                                 this.minFall = 24M;
@@ -293,8 +293,8 @@ namespace SolvoZo.Squid.Instrument
             // bottom edges inside the control.
             if (this.moving == -1)
             {
-                this.graphWidth = (base.Width - 0x19) - 1;
-                this.graphHeight = (base.Height - 15) - 1;
+                this.graphWidth = (base.Width - yAxisWidth) - 1;
+                this.graphHeight = (base.Height - xAxisWidth) - 1;
                 this.hScale = this.graphHeight / this.valueHeight;
                 this.wScale = this.graphWidth / this.valueWidth;
             }
@@ -303,96 +303,96 @@ namespace SolvoZo.Squid.Instrument
             System.Drawing.Pen pen = new System.Drawing.Pen(System.Drawing.Color.Black);
             System.Drawing.Pen thickPen = new System.Drawing.Pen(System.Drawing.Color.Black, 2f);
             System.Drawing.Font titleFont = new System.Drawing.Font("Tahoma", 7f, System.Drawing.FontStyle.Regular);
-            graphics.FillRectangle(Brushes.WhiteSmoke, 0x19, 0, this.graphWidth, this.graphHeight);
-            graphics.DrawRectangle(pen, 0x19, 0, this.graphWidth, this.graphHeight);
+            graphics.FillRectangle(Brushes.WhiteSmoke, yAxisWidth, 0, this.graphWidth, this.graphHeight);
+            graphics.DrawRectangle(pen, yAxisWidth, 0, this.graphWidth, this.graphHeight);
             // Seconds on each side of the MinDuration segment. threshold1X is its left end and
             // threshold2X its right end.
             this.rfWidth = (this.valueWidth - this.minDuration) / 2M;
-            this.threshold1X = 0x19 + ((int) (this.wScale * this.rfWidth));
+            this.threshold1X = yAxisWidth + ((int) (this.wScale * this.rfWidth));
             this.threshold1Y = (int) (this.hScale * (this.valueHeight - this.threshold1));
             this.threshold2X = this.threshold1X + ((int) (this.wScale * this.minDuration));
             this.threshold2Y = (int) (this.hScale * (this.valueHeight - this.threshold2));
-            int num = 0x19;
+            int maxRiseX = yAxisWidth;
             // The rise line starts at the left edge, maxRise*rfWidth dB below Threshold1. If that
             // is below 0 dB, it starts at the bottom instead, Threshold1/maxRise seconds left of
             // threshold1X. With Threshold1 70 and rfWidth 10, maxRise 1 starts at 60 dB; maxRise
             // 10 starts at 0 dB, 7 s left.
-            int num2 = (int) (this.hScale * (this.valueHeight - (this.threshold1 - (this.maxRise * this.rfWidth))));
-            if (num2 > this.graphHeight)
+            int maxRiseY = (int) (this.hScale * (this.valueHeight - (this.threshold1 - (this.maxRise * this.rfWidth))));
+            if (maxRiseY > this.graphHeight)
             {
-                num = (int) (this.threshold1X - (this.wScale * (this.threshold1 / this.maxRise)));
-                num2 = this.graphHeight;
+                maxRiseX = (int) (this.threshold1X - (this.wScale * (this.threshold1 / this.maxRise)));
+                maxRiseY = this.graphHeight;
             }
-            int num3 = 0x19;
-            int num4 = (int) (this.hScale * (this.valueHeight - (this.threshold1 - (this.minRise * this.rfWidth))));
-            if (num4 > this.graphHeight)
+            int minRiseX = yAxisWidth;
+            int minRiseY = (int) (this.hScale * (this.valueHeight - (this.threshold1 - (this.minRise * this.rfWidth))));
+            if (minRiseY > this.graphHeight)
             {
-                num3 = (int) (this.threshold1X - (this.wScale * (this.threshold1 / this.minRise)));
-                num4 = this.graphHeight;
+                minRiseX = (int) (this.threshold1X - (this.wScale * (this.threshold1 / this.minRise)));
+                minRiseY = this.graphHeight;
             }
             // The fall ends work the same way, measured rightward from threshold2X.
-            int num5 = 0x19 + this.graphWidth;
-            int num6 = (int) (this.hScale * (this.valueHeight - (this.threshold2 - (this.maxFall * this.rfWidth))));
-            if (num6 > this.graphHeight)
+            int maxFallX = yAxisWidth + this.graphWidth;
+            int maxFallY = (int) (this.hScale * (this.valueHeight - (this.threshold2 - (this.maxFall * this.rfWidth))));
+            if (maxFallY > this.graphHeight)
             {
-                num5 = (int) (this.threshold2X + (this.wScale * (this.threshold2 / this.maxFall)));
-                num6 = this.graphHeight;
+                maxFallX = (int) (this.threshold2X + (this.wScale * (this.threshold2 / this.maxFall)));
+                maxFallY = this.graphHeight;
             }
-            int num7 = 0x19 + this.graphWidth;
-            int num8 = (int) (this.hScale * (this.valueHeight - (this.threshold2 - (this.minFall * this.rfWidth))));
-            if (num8 > this.graphHeight)
+            int minFallX = yAxisWidth + this.graphWidth;
+            int minFallY = (int) (this.hScale * (this.valueHeight - (this.threshold2 - (this.minFall * this.rfWidth))));
+            if (minFallY > this.graphHeight)
             {
-                num7 = (int) (this.threshold2X + (this.wScale * (this.threshold2 / this.minFall)));
-                num8 = this.graphHeight;
+                minFallX = (int) (this.threshold2X + (this.wScale * (this.threshold2 / this.minFall)));
+                minFallY = this.graphHeight;
             }
-            graphics.DrawLine(thickPen, (float) this.threshold1X, (float) this.threshold1Y, (float) this.threshold2X, (float) this.threshold2Y);
-            graphics.DrawLine(pen, (float) num, (float) num2, (float) this.threshold1X, (float) this.threshold1Y);
-            graphics.DrawLine(pen, (float) num3, (float) num4, (float) this.threshold1X, (float) this.threshold1Y);
-            graphics.DrawLine(pen, (float) this.threshold2X, (float) this.threshold2Y, (float) num5, (float) num6);
-            graphics.DrawLine(pen, (float) this.threshold2X, (float) this.threshold2Y, (float) num7, (float) num8);
-            graphics.FillRectangle(Brushes.White, 0x19, this.graphHeight + 1, this.graphWidth, 0x19);
+            graphics.DrawLine(thickPen, this.threshold1X, this.threshold1Y, this.threshold2X, this.threshold2Y);
+            graphics.DrawLine(pen, maxRiseX, maxRiseY, this.threshold1X, this.threshold1Y);
+            graphics.DrawLine(pen, minRiseX, minRiseY, this.threshold1X, this.threshold1Y);
+            graphics.DrawLine(pen, this.threshold2X, this.threshold2Y, maxFallX, maxFallY);
+            graphics.DrawLine(pen, this.threshold2X, this.threshold2Y, minFallX, minFallY);
+            graphics.FillRectangle(Brushes.White, yAxisWidth, this.graphHeight + 1, this.graphWidth, 0x19);
             // Ticks every 10 dB from 0 through valueHeight inclusive. Labels are right-aligned to
             // x=25.
             for (int i = 0; i <= this.valueHeight; i += 10)
             {
                 int y = (int) (this.hScale * (this.valueHeight - i));
-                graphics.DrawLine(pen, 20f, (float) y, 25f, (float) y);
-                graphics.DrawString(i.ToString(), font, brush, (float) (25f - graphics.MeasureString(i.ToString(), font).Width), (float) y);
+                graphics.DrawLine(pen, 20f, y, yAxisWidth, y);
+                graphics.DrawString(i.ToString(), font, brush, (yAxisWidth - graphics.MeasureString(i.ToString(), font).Width), y);
             }
             StringFormat format = new StringFormat(StringFormatFlags.DirectionVertical);
-            graphics.DrawString(Language.Level_dB, titleFont, brush, 0f, (float) (this.graphHeight / 2), format);
-            graphics.DrawLine(pen, 25f, (float) this.graphHeight, 25f, (float) (this.graphHeight + 5));
-            graphics.DrawLine(pen, (float) this.threshold1X, (float) this.graphHeight, (float) this.threshold1X, (float) (this.graphHeight + 5));
+            graphics.DrawString(Language.Level_dB, titleFont, brush, 0f, (this.graphHeight / 2), format);
+            graphics.DrawLine(pen, yAxisWidth, this.graphHeight, yAxisWidth, (this.graphHeight + 5));
+            graphics.DrawLine(pen, this.threshold1X, this.graphHeight, this.threshold1X, (this.graphHeight + 5));
             // threshold1X is labelled with rfWidth rounded. threshold2X gets rfWidth+MinDuration
             // unrounded.
-            graphics.DrawString(Math.Round(this.rfWidth).ToString(), font, brush, (float) (this.threshold1X + 2), (float) this.graphHeight);
-            graphics.DrawLine(pen, (float) this.threshold2X, (float) this.graphHeight, (float) this.threshold2X, (float) (this.graphHeight + 5));
-            graphics.DrawString((this.rfWidth + this.minDuration).ToString(), font, brush, (float) (this.threshold2X + 2), (float) this.graphHeight);
-            graphics.DrawLine(pen, (float) (0x19 + this.graphWidth), (float) this.graphHeight, (float) (0x19 + this.graphWidth), (float) (this.graphHeight + 5));
-            graphics.DrawString(this.valueWidth.ToString(), font, brush, (float) ((0x19 + this.graphWidth) - graphics.MeasureString(this.valueWidth.ToString(), font).Width), (float) this.graphHeight);
-            graphics.DrawString(Language.Duration_seconds, titleFont, brush, (float) ((this.graphWidth / 2) + 5), (float) (this.graphHeight + 5));
+            graphics.DrawString(Math.Round(this.rfWidth).ToString(), font, brush, (this.threshold1X + 2), this.graphHeight);
+            graphics.DrawLine(pen, this.threshold2X, this.graphHeight, this.threshold2X, (this.graphHeight + 5));
+            graphics.DrawString((this.rfWidth + this.minDuration).ToString(), font, brush, (this.threshold2X + 2), this.graphHeight);
+            graphics.DrawLine(pen, (yAxisWidth + this.graphWidth), this.graphHeight, (yAxisWidth + this.graphWidth), (this.graphHeight + 5));
+            graphics.DrawString(this.valueWidth.ToString(), font, brush, ((yAxisWidth + this.graphWidth) - graphics.MeasureString(this.valueWidth.ToString(), font).Width), this.graphHeight);
+            graphics.DrawString(Language.Duration_seconds, titleFont, brush, ((this.graphWidth / 2) + 5), (this.graphHeight + 5));
             if (this.editMode)
             {
                 // A 4 px offset with the 7 px ellipse roughly centres each dot on its point.
-                int num14 = 4;
+                int markerOffset = 4;
                 // Markers are rebuilt from the drawn geometry only when idle. During a drag only
                 // the dragged marker is drawn, at the pointer.
                 if (this.moving == -1)
                 {
                     this.editMarkers[0] = new System.Drawing.Point(this.threshold1X, this.threshold1Y);
                     this.editMarkers[1] = new System.Drawing.Point(this.threshold2X, this.threshold2Y);
-                    this.editMarkers[2] = new System.Drawing.Point(num, num2);
-                    this.editMarkers[3] = new System.Drawing.Point(num3, num4);
-                    this.editMarkers[4] = new System.Drawing.Point(num5, num6);
-                    this.editMarkers[5] = new System.Drawing.Point(num7, num8);
+                    this.editMarkers[2] = new System.Drawing.Point(maxRiseX, maxRiseY);
+                    this.editMarkers[3] = new System.Drawing.Point(minRiseX, minRiseY);
+                    this.editMarkers[4] = new System.Drawing.Point(maxFallX, maxFallY);
+                    this.editMarkers[5] = new System.Drawing.Point(minFallX, minFallY);
                     for (int j = 0; j < this.editMarkers.Length; j++)
                     {
-                        graphics.FillEllipse(Brushes.Blue, (this.editMarkers[j].X - num14), (this.editMarkers[j].Y - num14), 7, 7);
+                        graphics.FillEllipse(Brushes.Blue, (this.editMarkers[j].X - markerOffset), (this.editMarkers[j].Y - markerOffset), editMarkerSize, editMarkerSize);
                     }
                 }
                 else
                 {
-                    graphics.FillEllipse(Brushes.Blue, (this.editMarkers[this.moving].X - num14), (this.editMarkers[this.moving].Y - num14), 7, 7);
+                    graphics.FillEllipse(Brushes.Blue, (this.editMarkers[this.moving].X - markerOffset), (this.editMarkers[this.moving].Y - markerOffset), editMarkerSize, editMarkerSize);
                 }
             }
             e.Graphics.DrawImage(image, 0, 0);

@@ -191,10 +191,10 @@ namespace SolvoZo.Squid.Web
                     }
                     else
                     {
-                        ResponseHelper resopnseHelper = new ResponseHelper(request, response);
-                        aspProcessor.ProcessRequest(path + filename, query, resopnseHelper);
+                        ResponseHelper responseHelper = new ResponseHelper(request, response);
+                        aspProcessor.ProcessRequest(path + filename, query, responseHelper);
                         response.Close();
-                        resopnseHelper.Dispose();
+                        responseHelper.Dispose();
                         return;
                     }
                 }
@@ -246,10 +246,10 @@ namespace SolvoZo.Squid.Web
                     }
                     else
                     {
-                        ResponseHelper resopnseHelper = new ResponseHelper(request, response);
-                        aspProcessor.ProcessRequest(LOCAL_PATH + "error.aspx", query, resopnseHelper);
+                        ResponseHelper responseHelper = new ResponseHelper(request, response);
+                        aspProcessor.ProcessRequest(LOCAL_PATH + "error.aspx", query, responseHelper);
                         response.Close();
-                        resopnseHelper.Dispose();
+                        responseHelper.Dispose();
                         return;
                     }
                 }

@@ -46,8 +46,8 @@ namespace SolvoZo.Squid.Communication.Live
         /// </summary>
         public virtual LivePacket Decode(Queue<byte> buffer)
         {
-            byte num = buffer.Dequeue();
-            if (num == this.Id)
+            byte id = buffer.Dequeue();
+            if (id == this.Id)
             {
                 byte[] data = new byte[this.Size - 1];
                 for (int i = 0; i < data.Length; i++)
@@ -56,7 +56,7 @@ namespace SolvoZo.Squid.Communication.Live
                 }
                 return this.Decode(data);
             }
-            throw new FormatException(string.Format("Incorrect Packet Id:{0} expected Id:{1}", num, this.Id));
+            throw new FormatException(string.Format("Incorrect Packet Id:{0} expected Id:{1}", id, this.Id));
         }
 
         protected T Decode<T>(byte[] data, ref int idx)
@@ -72,33 +72,33 @@ namespace SolvoZo.Squid.Communication.Live
         {
             if (typeof(T) == typeof(int))
             {
-                T local = (T) (object) BitConverter.ToInt32(data, idx);
+                T value = (T) (object) BitConverter.ToInt32(data, idx);
                 idx += 4;
-                return local;
+                return value;
             }
             if (typeof(T) == typeof(long))
             {
-                T local2 = (T) (object) BitConverter.ToInt64(data, idx);
+                T value = (T) (object) BitConverter.ToInt64(data, idx);
                 idx += 8;
-                return local2;
+                return value;
             }
             if (typeof(T) == typeof(uint))
             {
-                T local3 = (T) (object) BitConverter.ToUInt32(data, idx);
+                T value = (T) (object) BitConverter.ToUInt32(data, idx);
                 idx += 4;
-                return local3;
+                return value;
             }
             if (typeof(T) == typeof(float))
             {
-                T local4 = (T) (object) BitConverter.ToSingle(data, idx);
+                T value = (T) (object) BitConverter.ToSingle(data, idx);
                 idx += 4;
-                return local4;
+                return value;
             }
             if (typeof(T) == typeof(bool))
             {
-                T local5 = (T) (object) BitConverter.ToBoolean(data, idx);
+                T value = (T) (object) BitConverter.ToBoolean(data, idx);
                 idx++;
-                return local5;
+                return value;
             }
             if (!(typeof(T) == typeof(string)))
             {
@@ -106,9 +106,9 @@ namespace SolvoZo.Squid.Communication.Live
             }
             // length is required for strings; the default 0 yields an empty string. Trailing NUL
             // padding is trimmed after UTF-8 decoding.
-            T local6 = (T) (object) Encoding.UTF8.GetString(data, idx, length).TrimEnd(new char[1]);
+            T text = (T) (object) Encoding.UTF8.GetString(data, idx, length).TrimEnd('\0');
             idx += length;
-            return local6;
+            return text;
         }
 
         public abstract byte Id { get; }
