@@ -102,7 +102,7 @@ namespace SolvoZo.Squid
                 while (reader.Read())
                 {
                     // The stored integer is a percentage, so 120 becomes a factor of 1.2.
-                    this.aircraftModifiers.Add(reader.GetString(0), (float)reader.GetInt(1) / 100.0f);
+                    this.aircraftModifiers.Add(reader.GetString(0), reader.GetInt(1) / 100.0f);
                 }
 
                 reader.Close();
@@ -192,7 +192,7 @@ namespace SolvoZo.Squid
                         {
                             try
                             {
-                                evt.Time = evt.Time.AddSeconds((double)(int.Parse(str)));
+                                evt.Time = evt.Time.AddSeconds(int.Parse(str));
                             }
                             catch (FormatException) { }
                         }
@@ -261,7 +261,7 @@ namespace SolvoZo.Squid
                 if (!evt.Exclude)
                 {
                     // Whole seconds: 10,000,000 ticks make one second.
-                    long eventTime = evt.Time.Ticks / 10000000;
+                    long eventTime = evt.Time.Ticks / TimeSpan.TicksPerSecond;
 
                     List<Flight> possibleFlights = flights.FindAll((Flight f) =>
                     {
@@ -277,7 +277,7 @@ namespace SolvoZo.Squid
                                                              this.GetAircraftModifier(f.AircraftType) *
                                                              this.GetEngineModifier(f.EngineType)));
 
-                        long time = f.Time.Ticks / 10000000 + offset;
+                        long time = f.Time.Ticks / TimeSpan.TicksPerSecond + offset;
 
                         // A flight stays a candidate when its shifted time is within ±maxOffset
                         // seconds of the event, bounds included.
@@ -591,7 +591,7 @@ namespace SolvoZo.Squid
         /// </summary>
         private int CalculateEventScore(Flight flight, Event evt)
         {
-            long eventTime =  evt.Time.Ticks / 10000000;
+            long eventTime =  evt.Time.Ticks / TimeSpan.TicksPerSecond;
 
             long offset = (long)Math.Round((this.GetTimeModifier(evt.Instrument,
                                                                  flight.Runway,
@@ -599,9 +599,9 @@ namespace SolvoZo.Squid
                                                     this.GetAircraftModifier(flight.AircraftType) *
                                                     this.GetEngineModifier(flight.EngineType)));
 
-            long time = flight.Time.Ticks / 10000000 + offset;
+            long time = flight.Time.Ticks / TimeSpan.TicksPerSecond + offset;
 
-            long distance = (long)Math.Abs(time - eventTime);
+            long distance = Math.Abs(time - eventTime);
 
             if (distance >= this.maxOffset)
                 return 0;

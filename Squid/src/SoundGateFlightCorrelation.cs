@@ -261,7 +261,7 @@ namespace SolvoZo.Squid {
 
 			// The score falls linearly with distance. For example, maxOffset 300 and a difference
 			// of 60 give 240/300*100 = 80.
-			return Convert.ToInt32((float)(maxOffset - diff) / (float)maxOffset * 100.0f);
+			return Convert.ToInt32((float)(maxOffset - diff) / maxOffset * 100.0f);
 		}
 
 		/// <summary>

@@ -227,7 +227,7 @@ namespace SolvoZo.Squid.GUI
             btnAdd.Size = new Size(30, 30);
             btnAdd.TabIndex = 15;
             btnAdd.UseVisualStyleBackColor = true;
-            btnAdd.Click += button3_Click;
+            btnAdd.Click += btnAdd_Click;
             // 
             // btnRemove
             // 
@@ -236,7 +236,7 @@ namespace SolvoZo.Squid.GUI
             btnRemove.Size = new Size(30, 30);
             btnRemove.TabIndex = 16;
             btnRemove.UseVisualStyleBackColor = true;
-            btnRemove.Click += button4_Click;
+            btnRemove.Click += btnRemove_Click;
             // 
             // lstLevel
             // 
@@ -310,7 +310,7 @@ namespace SolvoZo.Squid.GUI
             MaximizeBox = false;
             Name = "AccessLevels";
             Text = "Access Levels";
-            Load += Form1_Load;
+            Load += AccessLevels_Load;
             FormClosing += AccessLevels_FormClosing;
             grpActions.ResumeLayout(false);
             grpActions.PerformLayout();
@@ -318,7 +318,7 @@ namespace SolvoZo.Squid.GUI
             PerformLayout();
         }
 
-        private void Form1_Load(object sender, EventArgs e)
+        private void AccessLevels_Load(object sender, EventArgs e)
         {
             Icon = ImageManager.LoadIcon("window");
             btnAdd.Image = ImageManager.LoadImage("add");
@@ -480,7 +480,7 @@ namespace SolvoZo.Squid.GUI
             }
         }
 
-        private void button3_Click(object sender, EventArgs e)
+        private void btnAdd_Click(object sender, EventArgs e)
         {
             try
             {
@@ -506,7 +506,7 @@ namespace SolvoZo.Squid.GUI
             lstLevel.SelectedIndex = lstLevel.Items.Count - 1;
         }
 
-        private void button4_Click(object sender, EventArgs e)
+        private void btnRemove_Click(object sender, EventArgs e)
         {
             if (lstLevel.SelectedItem == null) return;
             try

@@ -71,8 +71,8 @@ namespace SolvoZo.Squid.GUI {
             this.btnRemoveDuplicates = new System.Windows.Forms.Button();
             this.btnUpdateIndex = new System.Windows.Forms.Button();
             this.btnPackDatabase = new System.Windows.Forms.Button();
-            this.button2 = new System.Windows.Forms.Button();
-            this.button1 = new System.Windows.Forms.Button();
+            this.btnOK = new System.Windows.Forms.Button();
+            this.btnCancel = new System.Windows.Forms.Button();
             this.btnSave = new System.Windows.Forms.Button();
             this.toolTip = new System.Windows.Forms.ToolTip(this.components);
             this.btnRunWeatherTagging = new System.Windows.Forms.Button();
@@ -641,29 +641,29 @@ namespace SolvoZo.Squid.GUI {
             this.btnPackDatabase.UseVisualStyleBackColor = true;
             this.btnPackDatabase.Click += new System.EventHandler(this.btnPackDatabase_Click);
             // 
-            // button2
+            // btnOK
             // 
-            this.button2.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
-            this.button2.DialogResult = System.Windows.Forms.DialogResult.OK;
-            this.button2.Location = new System.Drawing.Point(218, 474);
-            this.button2.Name = "button2";
-            this.button2.Size = new System.Drawing.Size(100, 30);
-            this.button2.TabIndex = 21;
-            this.button2.Text = "OK";
-            this.button2.UseVisualStyleBackColor = true;
-            this.button2.Click += new System.EventHandler(this.button2_Click);
+            this.btnOK.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
+            this.btnOK.DialogResult = System.Windows.Forms.DialogResult.OK;
+            this.btnOK.Location = new System.Drawing.Point(218, 474);
+            this.btnOK.Name = "btnOK";
+            this.btnOK.Size = new System.Drawing.Size(100, 30);
+            this.btnOK.TabIndex = 21;
+            this.btnOK.Text = "OK";
+            this.btnOK.UseVisualStyleBackColor = true;
+            this.btnOK.Click += new System.EventHandler(this.btnOK_Click);
             // 
-            // button1
+            // btnCancel
             // 
-            this.button1.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
-            this.button1.DialogResult = System.Windows.Forms.DialogResult.Cancel;
-            this.button1.Location = new System.Drawing.Point(430, 474);
-            this.button1.Name = "button1";
-            this.button1.Size = new System.Drawing.Size(100, 30);
-            this.button1.TabIndex = 20;
-            this.button1.Text = "Cancel";
-            this.button1.UseVisualStyleBackColor = true;
-            this.button1.Click += new System.EventHandler(this.button1_Click);
+            this.btnCancel.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
+            this.btnCancel.DialogResult = System.Windows.Forms.DialogResult.Cancel;
+            this.btnCancel.Location = new System.Drawing.Point(430, 474);
+            this.btnCancel.Name = "btnCancel";
+            this.btnCancel.Size = new System.Drawing.Size(100, 30);
+            this.btnCancel.TabIndex = 20;
+            this.btnCancel.Text = "Cancel";
+            this.btnCancel.UseVisualStyleBackColor = true;
+            this.btnCancel.Click += new System.EventHandler(this.btnCancel_Click);
             // 
             // btnSave
             // 
@@ -685,16 +685,16 @@ namespace SolvoZo.Squid.GUI {
             this.btnRunWeatherTagging.TabIndex = 5;
             this.btnRunWeatherTagging.Text = "Tag";
             this.btnRunWeatherTagging.UseVisualStyleBackColor = true;
-            this.btnRunWeatherTagging.Click += new System.EventHandler(this.button3_Click);
+            this.btnRunWeatherTagging.Click += new System.EventHandler(this.btnRunWeatherTagging_Click);
             // 
             // Options
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(542, 516);
-            this.Controls.Add(this.button2);
+            this.Controls.Add(this.btnOK);
             this.Controls.Add(this.tabs);
-            this.Controls.Add(this.button1);
+            this.Controls.Add(this.btnCancel);
             this.Controls.Add(this.btnSave);
             this.KeyPreview = true;
             this.MaximizeBox = false;
@@ -722,13 +722,13 @@ namespace SolvoZo.Squid.GUI {
 
         private System.Windows.Forms.ErrorProvider errorProvider;
         private System.Windows.Forms.ImageList imageList;
-        private System.Windows.Forms.Button button2;
+        private System.Windows.Forms.Button btnOK;
         private System.Windows.Forms.TabControl tabs;
         private System.Windows.Forms.TabPage tabStandard;
         private System.Windows.Forms.GroupBox grpOptions;
         private System.Windows.Forms.ListView viewCategories;
         private System.Windows.Forms.TabPage tabAdvanced;
-        private System.Windows.Forms.Button button1;
+        private System.Windows.Forms.Button btnCancel;
         private System.Windows.Forms.Button btnSave;
         private System.Windows.Forms.ToolTip toolTip;
         private System.Windows.Forms.GroupBox grpMaintenance;

@@ -53,8 +53,8 @@ namespace SolvoZo.Squid.GUI {
             _Categories = new Dictionary<string, List<Option>>();
             Text = Language.Options;
             btnSave.Text = Language.Apply;
-            button1.Text = Language.Cancel;
-            button2.Text = Language.OK;
+            btnCancel.Text = Language.Cancel;
+            btnOK.Text = Language.OK;
             grpOptions.Text = Language.OptionsDescription;
             tabStandard.Text = Language.Standard;
             tabAdvanced.Text = Language.Advanced;
@@ -535,7 +535,7 @@ namespace SolvoZo.Squid.GUI {
         /// </summary>
         /// <param name="sender">The Cancel button.</param>
         /// <param name="e">The event arguments passed to the event,</param>
-        private void button1_Click(object sender, EventArgs e) {
+        private void btnCancel_Click(object sender, EventArgs e) {
             Close();
         }
 
@@ -557,7 +557,7 @@ namespace SolvoZo.Squid.GUI {
         /// </summary>
         /// <param name="sender">The OK button.</param>
         /// <param name="e">The event arguments passed to the event.</param>
-        private void button2_Click(object sender, EventArgs e) {
+        private void btnOK_Click(object sender, EventArgs e) {
             // OK saves only when there are pending changes, and like Apply it saves only the tab
             // that is showing.
             if (btnSave.Enabled) { btnSave_Click(sender, e); }
@@ -816,8 +816,8 @@ namespace SolvoZo.Squid.GUI {
         private void btnPackDatabase_Click(object sender, EventArgs e) {
             DBConnection conn = _Core.MainDatabase;
             btnSave.Enabled = false;
-            button1.Enabled = false;
-            button2.Enabled = false;
+            btnCancel.Enabled = false;
+            btnOK.Enabled = false;
             proPack.Visible = true;
             lblPackStatus.Visible = true;
             lblPackStatus.Text = "";
@@ -848,8 +848,8 @@ namespace SolvoZo.Squid.GUI {
             {
                 _Core.Restart();
                 btnSave.Enabled = true;
-                button1.Enabled = true;
-                button2.Enabled = true;
+                btnCancel.Enabled = true;
+                btnOK.Enabled = true;
                 proPack.Visible = false;
                 lblPackStatus.Visible = false;
             }
@@ -954,7 +954,7 @@ namespace SolvoZo.Squid.GUI {
             fc.ShareWeather(start, end);
         }
 
-        private void button3_Click(object sender, EventArgs e)
+        private void btnRunWeatherTagging_Click(object sender, EventArgs e)
         {
 
             // This applies the same single-run guard to weather tagging.

@@ -30,7 +30,7 @@ namespace SolvoZo.Squid.GUI
 
             double centerX = width / 2.0;
             double centerY = height / 2.0;
-            double radius = Math.Min((double)height, (double)width) / 2.0;
+            double radius = Math.Min(height, width) / 2.0;
 
             double borderRadius = radius * 0.9;
             double centerRadius = borderRadius * 0.2;

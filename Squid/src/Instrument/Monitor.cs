@@ -268,10 +268,9 @@ namespace SolvoZo.Squid.Instrument {
                 }
 
                 float max = 0;
-                foreach (float aa in alert.levels) {
-                    float a = (float)aa;
-                    if (a > max) {
-                        max = a;
+                foreach (float level in alert.levels) {
+                    if (level > max) {
+                        max = level;
                     }
                 }
 

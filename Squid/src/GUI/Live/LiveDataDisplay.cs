@@ -84,10 +84,10 @@ namespace SolvoZo.Squid.GUI.Live
         {
             try
             {
-                float f = core.GetRecentTimeHistory(instrument, 1)[0];
-                if (f != 0f)
+                float level = core.GetRecentTimeHistory(instrument, 1)[0];
+                if (level != 0f)
                 {
-                    this.Value = f;
+                    this.Value = level;
                 }
             }
             catch (IndexOutOfRangeException)
@@ -140,7 +140,7 @@ namespace SolvoZo.Squid.GUI.Live
                 // to one decimal. 1085.37 becomes 85.4 with Overload true.
                 if (value >= 1000f)
                 {
-                    this.value = Convert.ToSingle(Math.Round((double) (value % 1000f), 1));
+                    this.value = Convert.ToSingle(Math.Round(value % 1000f, 1));
                     this.overload = true;
                 }
                 else
