@@ -222,7 +222,7 @@ namespace SolvoZo.Squid.Data.ImportExport
 			// Clamped to both the header count and the number of 2-byte Leqs left in the stream,
 			// so a truncated file or a negative count never oversizes the array; 0 leaves both the
 			// loop and the array empty.
-			int leqCount = (int)Math.Max(0L, Math.Min((long)header.leqCount, available));
+			int leqCount = (int)Math.Max(0L, Math.Min(header.leqCount, available));
 			UInt16[] timeHistory = new UInt16[leqCount];
 			
 			byte lastCode = 0;
